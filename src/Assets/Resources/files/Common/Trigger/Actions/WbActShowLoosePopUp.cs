@@ -1,0 +1,102 @@
+public class WbActShowLoosePopUp : WbTriggerAction
+{
+
+	#region Private Data
+
+	private string popUpTitle= "";
+	private string popUpText = "";
+	private bool isEnded;
+	private bool freeGameLoose;
+	#endregion
+
+	#region Public Method
+
+	public WbActShowLoosePopUp()
+		: base()
+	{
+		actionPriority = 100;
+		setEndLogicBlock(true);
+	}
+
+	public WbActShowLoosePopUp(bool freeGameLoose, string popUpTitle, string popUpText)
+		: this()
+	{
+		this.freeGameLoose = freeGameLoose;
+		this.popUpTitle = popUpTitle;
+		this.popUpText  = popUpText;
+		actionPriority = 100;
+	}
+
+
+
+	public override void startAction()
+	{
+		if(freeGameLoose)
+		{
+			WbGuiManager.getInstance().showPopUp(WbTextProvider.getText(popUpTitle), WbTextProvider.getText(popUpText), 
+												 WbPopup.buttonsToShow.ONE, WbPopup.characterToShow.PROFESSOR, WbPopup.itemToShow.NONE);
+		}
+		else
+		{
+			WbGuiManager.getInstance().showPopUp(WbTextProvider.getText(popUpTitle), WbTextProvider.getText(popUpText), 
+												 WbPopup.buttonsToShow.TWO, WbPopup.characterToShow.PROFESSOR, WbPopup.itemToShow.NONE);
+		}
+		
+	}
+
+	public override void executeAction()
+	{
+		if(!WbGuiManager.getInstance().isPopUpShown() && !isEnded)
+		{
+			isEnded = true;
+			if(freeGameLoose)
+			{
+				WbGameManager.getInstance().loadScene("03_menu", true);
+			}
+			else
+			{
+				if(!WbGuiManager.getInstance().getPopUpValue())
+				{
+					WbGameManager.getInstance().loadScene("03_menu", true);
+				}
+				else
+				{
+					WbGameManager.getInstance().loadScenario(WbCampaign.getInstance().getCurrentMissionNr(),WbBalanceDataProvider.getServerity());
+				}
+			}
+		}
+	}
+
+	public override void setParameter(string key, string value)
+	{
+		switch(key)
+		{
+			case "POP_UP_TITLE" :
+				popUpTitle = value;
+				break;
+			case "POP_UP_TEXT" :
+				popUpText = value;
+				break;
+		}
+	}
+	
+	public override string getParameter()
+	{
+		string param = "";
+		
+		param += "POP_UP_TITLE#" + popUpTitle + "#";
+		param += "POP_UP_TEXT#" + popUpText;
+		
+		return param;
+	}
+
+
+
+	#endregion
+
+	public override WbTriggerActionType getTriggerActionType()
+	{
+		return WbTriggerActionType.ShowLoosePopUp;
+	}
+
+}

@@ -1,0 +1,44 @@
+public class WbActWinScenario : WbTriggerAction
+{
+
+	#region PublicMethod
+
+	public WbActWinScenario()
+		: base()
+	{
+		actionPriority = 100;
+	}
+
+	public override void startAction()
+	{
+		
+		int highestMissionNr = WbGamerProfile.getCurrentProfile().getHighestMissionNr();
+		int currentMissionNumber = WbCampaign.getInstance().getCurrentMissionNr();
+		if(currentMissionNumber >= highestMissionNr)
+		{
+				WbGamerProfile.getCurrentProfile().setHighestMissionNr(currentMissionNumber+1);
+			if(!WbDataAccessManager.getInstance().noSaveMode)
+				WbDataAccessManager.getInstance().saveStringToProfile(WbGamerProfile.getCurrentProfile().getSlotId(), WbGamerProfile.getCurrentProfile().serializeProfileToString());
+		}
+			
+		
+		
+		WbGameManager.getInstance().loadScene("03_menu", true);
+
+	}
+
+	public override void executeAction()
+	{
+	}
+
+	public override void setParameter(string key, string value)
+	{
+	}
+
+	#endregion
+
+	public override WbTriggerActionType getTriggerActionType()
+	{
+		return WbTriggerActionType.WinScenario;
+	}
+}

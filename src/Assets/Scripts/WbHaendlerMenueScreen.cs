@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class WbHaendlerMenueScreen : WbBaseBehaviour {
+	
+	public enum states {
+		IN, GO, OUT, OFF
+	}
+	
+	public GUIStyle haendlerStyle;
+	public string headerText = "";
+	public string text = "";
+	public WbHaendlerMenue.screens backScreen;
+
+	protected states state;
+
+	
+	public virtual void renderMe() {
+		
+	}
+	
+	
+	public GUIStyle getHaendlerStyle() {
+		return haendlerStyle;
+	}
+	
+	public void setState(states state) {
+		this.state = state;
+	}
+	
+	public WbHaendlerMenue.screens getBackScreen() {
+		return backScreen;
+	}
+	
+	
+	public string getText() {
+		return text;
+	}
+	
+	public string getHeader() {
+		return headerText;
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class WbStartScreen : WbHaendlerMenueScreen {
+	
+	
+	private Rect kepRect;
+	private Rect toyRect;
+	private Rect foodRect;
+	private Rect instrumentRect;
+	private Rect bookRect;
+	
+	
+	public GUIStyle kepStyle;
+	public GUIStyle toyStyle;
+	public GUIStyle foodStyle;
+	public GUIStyle instrumentStyle;
+	public GUIStyle bookStyle;
+	
+
+	public override void wbUpdate() {
+		
+	}
+	
+	
+	public override void renderMe() {
+		GUI.BeginGroup(((WbHaendlerMenue)GetComponent(typeof(WbHaendlerMenue))).getContentRect());
+		
+		if(WbGuiComponents.WbButton(kepRect, state == states.GO, false, kepStyle, 0, "", WbTextProvider.getText("02_TRADE_TT_KEEP"), WbButtonType.traderButton)[1])
+			((WbHaendlerMenue)GetComponent(typeof(WbHaendlerMenue))).switchToScreen(WbHaendlerMenue.screens.HIREKEEPER, WbHaendlerMenue.directions.DEEPER);
+		
+		if(WbGuiComponents.WbButton(toyRect, state == states.GO, false, toyStyle, 0, "", WbTextProvider.getText("02_TRADE_TT_TOYS"), WbButtonType.traderButton)[1])
+			((WbHaendlerMenue)GetComponent(typeof(WbHaendlerMenue))).switchToScreen(WbHaendlerMenue.screens.BUYTOYS, WbHaendlerMenue.directions.DEEPER);
+		
+		if(WbGuiComponents.WbButton(foodRect, state == states.GO, false, foodStyle, 0, "", WbTextProvider.getText("02_TRADE_TT_FEED"), WbButtonType.traderButton)[1])
+			((WbHaendlerMenue)GetComponent(typeof(WbHaendlerMenue))).switchToScreen(WbHaendlerMenue.screens.FOOD, WbHaendlerMenue.directions.DEEPER);
+		
+		if(WbGuiComponents.WbButton(instrumentRect, state == states.GO, false, instrumentStyle, 0, "", WbTextProvider.getText("02_TRADE_TT_TOOLS"), WbButtonType.traderButton)[1])
+			((WbHaendlerMenue)GetComponent(typeof(WbHaendlerMenue))).switchToScreen(WbHaendlerMenue.screens.BUYINSTRUMENTS, WbHaendlerMenue.directions.DEEPER);
+		
+		if(WbGuiComponents.WbButton(bookRect, state == states.GO, false, bookStyle, 0, "", WbTextProvider.getText("02_TRADE_TT_BOOKS"), WbButtonType.traderButton)[1])
+			((WbHaendlerMenue)GetComponent(typeof(WbHaendlerMenue))).switchToScreen(WbHaendlerMenue.screens.BUYBOOKS, WbHaendlerMenue.directions.DEEPER);
+		
+		GUI.EndGroup();
+	}
+}

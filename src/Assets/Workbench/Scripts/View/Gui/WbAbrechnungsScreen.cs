@@ -1,0 +1,302 @@
+using UnityEngine;
+
+/// <summary>
+/// Screen class that presents the stats summary of the treatment
+/// </summary>
+public class WbAbrechnungsScreen : WbGuiStateBase {
+	
+	/// enum type of screen
+	private enum screenTypes
+	{
+		HEALED,
+		NOT_HEALED
+	}
+
+	/// enum state of screen
+	private enum states
+	{
+		IN,
+		GO,
+		OUT,
+		OFF
+	}
+
+	/// style of the darken
+	public GUIStyle darkenStyle;
+	/// style of the screen background
+	public GUIStyle screenBackStyle;
+	/// style of the ok-button
+	public GUIStyle buttonStyle;
+	/// style of the header
+	public GUIStyle headerStyle;
+	/// style of the schnoerkeldings
+	public GUIStyle schnoerkeldingStyle;
+	/// style of the darkened schnoerkeldings
+	public GUIStyle darkSchnoerkeldingStyle;
+	/// style of the light rose coloured background card
+	public GUIStyle hellrosaCardStyle;
+	/// style of the dark rose coloured background card
+	public GUIStyle dunkelrosaCardStyle;
+	/// style array of the animal icons
+	public GUIStyle[] animalStyle;
+	/// style array of the darkened animal icons
+	public GUIStyle[] darkAnimalStyle;
+	/// style for the text
+	public GUIStyle textStyle;
+	/// style fpr wrapping text
+	public GUIStyle wrapTextStyle;
+	/// style fpr the overall meney text
+	public GUIStyle textOverallStyle;
+	/// style fpr the overall meney value
+	public GUIStyle textOverallValueStyle;
+	/// style of the reputation indicator text
+	public GUIStyle textReputationStyle;
+	
+	/// Rect of the full screen area
+	private Rect fullScreenRect;
+	/// Rect of the main screen area
+	private Rect mainScreenGroupRect;
+	/// Rect of the main screen area
+	private Rect mainScreenRect;
+	/// Rect of the button area
+	private Rect buttonRect;
+	/// Rect of the header area
+	private Rect headerRect;
+	/// Rect of the schnoerkeldings area
+	private Rect schnoerkeldingRect;
+	/// Rect of the light rose coloured card at up
+	private Rect hellrosaCardObenRect;
+	/// Rect of the light rose coloured card at down
+	private Rect hellrosaCardUntenRect;
+	/// Rect of the dark rose coloured card
+	private Rect dunkelrosaCardRect;
+	/// Rect of the animal icon area
+	private Rect animalRect;
+	/// Rect of the name label area
+	private Rect nameRect;
+	/// Rect of the name value area
+	private Rect nameValueRect;
+	/// Rect of the age label area
+	private Rect ageRect;
+	/// Rect of the age value area
+	private Rect ageValueRect;
+	/// Rect of the disease label area
+	private Rect diseaseRect;
+	/// Rect of the disease value area
+	private Rect diseaseValueRect;
+	/// Rect of the cost label area
+	private Rect costsRect;
+	/// Rect of the cost value area
+	private Rect costsValueRect;
+	/// Rect of the housing label area
+	private Rect housingRect;
+	/// Rect of the housing value area
+	private Rect housingValueRect;
+	/// Rect of the bonus label area
+	private Rect bonusRect;
+	/// Rect of the bones value area
+	private Rect bonusValueRect;
+	/// Rect of the overall label area
+	private Rect overallRect;
+	/// Rect of the overall value area
+	private Rect overallValueRect;
+	/// Rect of the reputation label area
+	private Rect reputationRect;
+	/// Rect of the message label area
+	private Rect messageRect;
+
+	/// text on the name label
+	private string nameString;
+	/// text of the name value
+	private string nameValueString;
+	/// text on the age label
+	private string ageString;
+	/// text of the age value
+	private string ageValueString;
+	/// text on the disease label
+	private string diseaseString;
+	/// text on the disease value
+	private string diseaseValueString;
+	/// text on the cost label
+	private string costsString;
+	/// text of the costs part
+	private string costsValueString;
+	/// text on the housing label
+	private string housingString;
+	/// text of the housing part
+	private string housingValueString;
+	/// text on the bonus label
+	private string bonusString;
+	/// text of the bonus part
+	private string bonusValueString;
+	/// text on the overall label
+	private string overallString;
+	/// text of the overall part
+	private string overallValueString;
+	/// text of the reputation part
+	private string reputationString;
+	/// text of the message
+	private string messageString;
+
+	/// action type of the screen
+	private screenTypes screenType;
+	/// lifecycle state of the screen
+	private states state;
+	/// pet type of  the current treatment
+	private WbPetType petType;
+	/// pet object of the current treatment
+	private WbPet pet;
+	/// reputation change value
+	private float reputationValue;
+	/// money change value
+	private int moneyValue;
+	/// fading monitoring value
+	private float fading;
+
+	/// title text of the screen
+	private string headerText = "";
+	
+	/// default constructor
+	public WbAbrechnungsScreen ()
+	{
+		
+	}
+
+	
+	/// overwriting of the process function in all lifecycles
+	public override void wbUpdate ()
+	{
+		if (state == states.OFF) {
+			return;
+		}
+
+		
+		if(state==states.IN)
+		{
+			if(fading==0){
+				WbGlobalSounds.play(GlobalGuiSounds.windowFadeIn);
+			}
+			if(fading==1){
+				fading=0;
+				state=states.GO;
+			}
+			else
+			{
+				fading+=Time.deltaTime * 1;
+				if(fading>1)
+				{
+					fading=1;
+				}
+				mainScreenGroupRect.y=WbGuiComponents.brrr(-500,28,fading);
+				headerRect.y=WbGuiComponents.brrr(-55,45,fading);
+			}
+		}
+		else if(state==states.GO)
+		{
+			return;
+		}
+		else if(state==states.OUT)
+		{
+			if(fading==1){
+				fading=0;
+				WbVet.getInstance().setMoney(WbVet.getInstance().getMoney()+moneyValue);
+				WbVet.getInstance().setReputation(WbVet.getInstance().getReputation()+reputationValue);
+				if(screenType==screenTypes.HEALED){
+					WbPetCounter.increaseCounter(pet.pet);
+				}
+				state=states.OFF;
+				WbActShowBillScreen.billScreenFinished();
+			}
+			else
+			{	
+				if(fading==0){
+					WbGlobalSounds.play(GlobalGuiSounds.windowFadeOut);
+				}
+				fading+=Time.deltaTime * 1;
+				if(fading>1)
+				{
+					fading=1;
+				}
+				mainScreenGroupRect.y=Mathf.SmoothStep(28,Screen.height,fading);
+				headerRect.y=Mathf.SmoothStep(45,-55,fading);
+			}
+		}
+	}
+
+	/// all visible elements of the screen ar rendered here (Unitys BUILD-IN-SYSTEM)
+	public override void renderMe ()
+	{
+
+		if (state == states.OFF) {
+			return;
+		}
+		
+
+		if(state == states.IN)
+		{
+			WbGuiManager.setGlobalAlphaValue (fading);
+			GUI.Label (fullScreenRect, "", darkenStyle);
+			WbGuiManager.setGlobalAlphaValue (1);
+		}
+		else if (state == states.OUT) 
+		{
+			WbGuiManager.setGlobalAlphaValue (1- fading);
+			GUI.Label (fullScreenRect, "", darkenStyle);
+			WbGuiManager.setGlobalAlphaValue (1);
+		}
+		else
+		{
+			GUI.Label(fullScreenRect,"",darkenStyle);
+		}
+
+		GUI.BeginGroup(mainScreenGroupRect);
+			GUI.Label(mainScreenRect,"",screenBackStyle);
+			
+			GUI.Label(dunkelrosaCardRect,"",dunkelrosaCardStyle);
+			GUI.Label(hellrosaCardObenRect,"",hellrosaCardStyle);
+			GUI.Label(hellrosaCardUntenRect,"",hellrosaCardStyle);
+			if(screenType==screenTypes.HEALED)
+			{
+				GUI.Label(schnoerkeldingRect,"",schnoerkeldingStyle);
+			}
+			else
+			{
+				GUI.Label(schnoerkeldingRect,"",darkSchnoerkeldingStyle);
+			}
+			
+
+			GUI.Label(nameRect,nameString,textStyle);
+			GUI.Label(nameValueRect,nameValueString,textStyle);
+			GUI.Label(ageRect,ageString,textStyle);
+			GUI.Label(ageValueRect,ageValueString,textStyle);
+			GUI.Label(diseaseRect,diseaseString,textStyle);
+			GUI.Label(diseaseValueRect,diseaseValueString,textStyle);
+
+			if(screenType==screenTypes.HEALED)
+			{
+				GUI.Label(animalRect,"",animalStyle[(int)petType]);
+			
+				GUI.Label(costsRect,costsString,textStyle);
+				GUI.Label(costsValueRect,costsValueString,textStyle);
+				GUI.Label(housingRect,housingString,textStyle);
+				GUI.Label(housingValueRect,housingValueString,textStyle);
+				GUI.Label(bonusRect,bonusString,textStyle);
+				GUI.Label(bonusValueRect,bonusValueString,textStyle);
+				GUI.Label(overallRect,overallString,textOverallStyle);
+				GUI.Label(overallValueRect,overallValueString,textOverallValueStyle);
+			}
+			else
+			{
+				GUI.Label(animalRect,"",darkAnimalStyle[(int)petType]);
+				GUI.Label(messageRect,messageString,wrapTextStyle);
+			}
+			GUI.Label(reputationRect,reputationString,textReputationStyle);
+
+			if(WbGuiComponents.WbButton(buttonRect,(state==states.GO),false,buttonStyle, 10,"Ok")[1])
+			{
+				state=states.OUT;
+			}
+		GUI.EndGroup();
+		GUI.Label(headerRect,headerText,headerStyle);
+	}
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+public class WbFutterbestandScreen : WbBuchhaltungScreen {
+	
+	public GUIStyle premiumFood;
+	public GUIStyle mediumFood;
+	public GUIStyle normalFood;
+	public GUIStyle foodBack;
+	
+	private Rect premiumFoodRect = new Rect(0, 0, 100, 100);
+	private Rect mediumFoodRect = new Rect(0, 0, 100, 100);
+	private Rect normalFoodRect = new Rect(0, 0, 100, 100);
+	
+	private Rect premiumFoodBackRect = new Rect(0, 0, 60, 30);
+	private Rect mediumFoodBackRect = new Rect(0, 0, 60, 30);
+	private Rect normalFoodBackRect = new Rect(0, 0, 60, 30);
+	
+	private Rect innerContentRect = new Rect(0,0,800,400);
+	
+	private int[] foodValue = new int[3];
+	private WbPetType shownAnimal;
+	
+	public override void wbUpdate () {
+		base.wbUpdate();
+		if(state!=states.OFF){
+			if(actAnimal!=shownAnimal){
+				shownAnimal = actAnimal;
+				foodValue[0] = WbPen.getNrOfFeed(actAnimal, WbFeedType.Normal);
+				foodValue[1] = WbPen.getNrOfFeed(actAnimal, WbFeedType.Medium);
+				foodValue[2] = WbPen.getNrOfFeed(actAnimal, WbFeedType.Premium);
+			}
+			switch(state){
+				case states.IN:
+					innerContentRect.x = WbGuiComponents.brrr(-500,0,fading);
+					if(fading==1){
+						fading = 0;
+						state = states.GO;
+					}
+					break;
+				case states.GO:
+					break;
+				case states.OUT:
+					innerContentRect.x = Mathf.SmoothStep(0,600,fading);
+					if(fading==1){
+						fading=0;
+						state = states.OFF;
+						GetComponent<WbBuchhaltung>().setScreen((int)nextScreen);
+					}
+					break;
+			}
+		}
+	}
+	
+	public override void renderMe (Rect contentRect) {
+		if(state!=states.OFF){
+			base.renderMe(contentRect);
+			GUI.BeginGroup(contentRect);
+			
+			GUI.BeginGroup(innerContentRect);
+			
+			GUI.Label(premiumFoodBackRect,""+foodValue[2],foodBack);
+			GUI.Label(premiumFoodRect,"",premiumFood);
+			
+			GUI.Label(mediumFoodBackRect,""+foodValue[1],foodBack);
+			GUI.Label(mediumFoodRect,"",mediumFood);
+			
+			GUI.Label(normalFoodBackRect,""+foodValue[0],foodBack);
+			GUI.Label(normalFoodRect,"",normalFood);
+			
+			GUI.EndGroup();
+			
+			GUI.EndGroup();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+public enum WbVetHair
+{
+    Bun,
+    Long,
+    PonyTail,
+    Short
+}

@@ -1,0 +1,135 @@
+using System;
+using UnityEngine;
+
+public class WbLoadGameScreen : WbMainMenuScreen
+{
+    private Rect rosaCardRect;
+    private Rect file1ButtonRect;
+    private Rect file2ButtonRect;
+    private Rect file3ButtonRect;
+    private Rect file4ButtonRect;
+    private Rect file1FieldRect;
+    private Rect file2FieldRect;
+    private Rect file3FieldRect;
+    private Rect file4FieldRect;
+
+    private String loadButtonString;
+
+    private screenStates screenState;
+
+    private int preloadingSlotNum;
+
+    private String[] slotDescs;
+    private bool[] slotEnabled;
+
+    private enum screenStates
+    {
+        inInit,
+        inPreloading,
+        inMenu,
+        inLoading,
+    }
+
+    public WbLoadGameScreen()
+    {
+        
+    }
+	
+    public override void wbUpdate()
+    {
+        base.wbUpdate();
+
+		if (state != states.OFF) {
+	        if (state == states.ON) {
+	            if (fading == 1) {
+	                fading = 0;
+	                state = states.GO;
+	            }
+	        } else if (state == states.GO) {
+	            if (screenState == screenStates.inInit) {
+	                //Preload the profile data
+	                preloadingSlotNum = 0;
+	                WbDataAccessManager.getInstance().loadStringFromSlot(WbGamerProfile.getCurrentProfile().getSlotId(), 0);
+	                screenState = screenStates.inPreloading;
+	            }
+	            else if (screenState == screenStates.inPreloading) {
+	                if (!WbDataAccessManager.getInstance().isWritingtoNAND()) {
+	                    string inString = WbDataAccessManager.getInstance().getLastLoadedString();
+	                    slotDescs[preloadingSlotNum] = WbSavegameUtil.getSavegameDescription(inString);
+	                    slotEnabled[preloadingSlotNum] = !WbSavegameUtil.isSavegameEmpty(inString);
+	                    preloadingSlotNum = preloadingSlotNum + 1;
+	                    if (preloadingSlotNum == 4) {
+	                        screenState = screenStates.inMenu;
+	                    }
+	                    else {
+	                        WbDataAccessManager.getInstance().loadStringFromSlot(WbGamerProfile.getCurrentProfile().getSlotId(), preloadingSlotNum);
+	                    }
+	                }
+	            }
+				else if (screenState == screenStates.inLoading) {
+				    if (!WbDataAccessManager.getInstance().isWritingtoNAND()) {
+				        string inString = WbDataAccessManager.getInstance().getLastLoadedString();
+				        WbGameManager.getInstance().loadSavegame(inString);
+				        nextScreen = WbMainMenu.screens.OFF;
+				        state = states.OUT;
+				    }
+				}
+	        }
+	        else if (state == states.OUT)
+	        {
+	            if (fading == 1)
+	            {
+	                fading = 0;
+	                state = states.OFF;
+                    GetComponent<WbMainMenu>().switchToScreen(nextScreen, goBack);
+	                screenState = screenStates.inInit;
+	                goBack = false;
+
+	                return;
+	            }
+	        }
+		}
+    }
+
+    public override void renderMe()
+    {
+		if (state != states.OFF) {
+	        base.renderMe();
+			
+
+	        GUI.BeginGroup(contentRect);
+	        GUI.Label(rosaCardRect, "", guiStyleProvider.rosaCardStyle);
+	
+
+	        GUI.Label(file1FieldRect, slotDescs[0], guiStyleProvider.valueBack);
+	        GUI.Label(file2FieldRect, slotDescs[1], guiStyleProvider.valueBack);
+	        GUI.Label(file3FieldRect, slotDescs[2], guiStyleProvider.valueBack);
+	        GUI.Label(file4FieldRect, slotDescs[3], guiStyleProvider.valueBack);
+
+	        if (WbGuiComponents.WbButton(file1ButtonRect, slotEnabled[0] && screenState == screenStates.inMenu, false, guiStyleProvider.normalButtonStyle, 10, loadButtonString, "", WbButtonType.acceptButton)[1])
+	        {
+	            WbDataAccessManager.getInstance().loadStringFromSlot(WbGamerProfile.getCurrentProfile().getSlotId(), 0);
+	            screenState = screenStates.inLoading;
+	        }
+	
+	        if (WbGuiComponents.WbButton(file2ButtonRect, slotEnabled[1] && screenState == screenStates.inMenu, false, guiStyleProvider.normalButtonStyle, 10, loadButtonString, "", WbButtonType.acceptButton)[1])
+	        {
+	            WbDataAccessManager.getInstance().loadStringFromSlot(WbGamerProfile.getCurrentProfile().getSlotId(), 1);
+	            screenState = screenStates.inLoading;
+	        }
+	
+	        if (WbGuiComponents.WbButton(file3ButtonRect, slotEnabled[2] && screenState == screenStates.inMenu, false, guiStyleProvider.normalButtonStyle, 10, loadButtonString, "", WbButtonType.acceptButton)[1])
+	        {
+	            WbDataAccessManager.getInstance().loadStringFromSlot(WbGamerProfile.getCurrentProfile().getSlotId(), 2);
+	            screenState = screenStates.inLoading;
+	        }
+	
+	        if (WbGuiComponents.WbButton(file4ButtonRect, slotEnabled[3] && screenState == screenStates.inMenu, false, guiStyleProvider.normalButtonStyle, 10, loadButtonString, "", WbButtonType.acceptButton)[1])
+	        {
+	            WbDataAccessManager.getInstance().loadStringFromSlot(WbGamerProfile.getCurrentProfile().getSlotId(), 3);
+	            screenState = screenStates.inLoading;
+	        }
+	        GUI.EndGroup();
+		}
+    }
+}

@@ -1,0 +1,22 @@
+public enum WbTriggerActionType
+{
+	CreatePet,
+	ShowMessage,
+	ShowDialog,
+	CreateCustomer,
+	ChangeGuiState,
+	ArrangeScene,
+	PickUpPet,
+	SendCustomerAway,
+	ShowBill,
+	ShowLoosePopUp,
+	WinScenario,
+	SetGameCam,
+	WaitTime,
+	PetInPen,
+	IncreaseVetValues,
+	RingBell,
+	ShowHudButton,
+	FlashObject,
+	SetRandomCustomer
+}

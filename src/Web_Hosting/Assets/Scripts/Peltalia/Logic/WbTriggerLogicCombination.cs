@@ -1,0 +1,5 @@
+public enum WbTriggerLogicCombination
+{
+	And,
+	Or
+}

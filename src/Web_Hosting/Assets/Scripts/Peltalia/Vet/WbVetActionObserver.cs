@@ -1,0 +1,4 @@
+public interface WbVetActionObserver
+{
+    void actionPlayed(WbVetActionType actionType);
+}

@@ -1,0 +1,7 @@
+public enum WbVetActionType
+{
+    VetSleep,
+    VetEat,
+    VetSport,
+    VetFreetime,
+}

@@ -1,0 +1,7 @@
+public enum WbVetBody
+{
+    HoseShirt,
+    Kittel,
+    Schlafanzug,
+    RockBluse
+}

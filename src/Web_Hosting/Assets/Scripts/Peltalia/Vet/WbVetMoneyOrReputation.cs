@@ -1,0 +1,5 @@
+public enum WbVetMoneyOrReputation
+{
+    Money,
+    Reputation
+}

@@ -1,0 +1,7 @@
+public enum WbVetValues
+{
+    Hunger = 0,
+    Fitness = 1,
+    Sport = 2,
+    Freizeit = 3
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WbHotspotProvider : WbBaseBehaviour {
+
+	public Texture[] hotspotTextures;
+	
+	public WbHotspotProvider ()
+	{
+	}
+
+    public void Start() {
+		WbDiagnoseGui.getInstance().registerHotspotTexture(this);
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class WbMgArcardePoints
+{
+	private float elapsedTime;
+	
+	private int points;
+	
+	private GUIStyle pointStyle;
+
+	private float buoyancySpeed;
+	
+	float maxTime = 2.0f;
+	
+	Vector2 size;
+	Rect actRect;
+	float sinVal;
+	float multiplier;
+	
+	public void Update() {
+		elapsedTime += Time.deltaTime;
+		actRect.x += Mathf.Sin(sinVal)*multiplier;
+		multiplier += 2*Time.deltaTime;
+		sinVal += 5*Time.deltaTime;
+		actRect.y -= buoyancySpeed*Time.deltaTime;
+	}
+	
+	public bool done(){
+		return elapsedTime > maxTime;
+	}
+	
+	public void renderMe() {
+		if (elapsedTime <= 0.5f) {
+			WbGuiManager.setGlobalAlphaValue(elapsedTime*2);
+		} else if (elapsedTime >= 1.5f && elapsedTime <= 2.0f) {
+			WbGuiManager.setGlobalAlphaValue((2-elapsedTime)*2);
+		}
+		else if (elapsedTime > 2.0f) {
+			WbGuiManager.setGlobalAlphaValue(0.0f);
+		}	
+		
+		GUI.Label(actRect, "" + points, pointStyle);
+		
+		WbGuiManager.setGlobalAlphaValue(1f);
+	}
+	
+}

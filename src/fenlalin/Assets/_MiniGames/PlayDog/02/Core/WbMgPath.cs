@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WbMgPath : WbBaseBehaviour 
+{
+	public int countPathObjects = 0;
+}
