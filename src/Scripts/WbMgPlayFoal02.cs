@@ -1142,6 +1142,88 @@ public partial class WbMgPlayFoal02 : WbMgPetMaster
 	}
 	
 	/// <summary>
+	/// The offset of the camera to the foal after the zoom.
+	/// </summary>
+	private Vector3 camOffset;
+	private float camVelX = 0f;
+	private float camVelZ = 0f;
+	
+	/// <summary>
+	/// Called after the scene setup and on each replay (by gameLogicReset).
+	/// Puts the foal on its start field, builds the hurdle and the items and starts the zoom.
+	/// </summary>
+	protected override void gameLogicInitializing() {
+		gameTime = 60f;
+		zoomTime = 0f;
+		isRunning = true;
+		isTimeOn = false;
+		playState = WbMgPlayState.Zooming;
+		
+		// Fohlen auf das Startfeld, Blick nach unten
+		selectedAnimal.transform.localPosition = destGamePosition;
+		selectedAnimal.transform.eulerAngles = new Vector3(0, 0, 0);
+		actDirection = Direction.Down;
+		destDirection = Direction.None;
+		rotValue = 0;
+		destRotValue = 0;
+		rotate = false;
+		rotTime = 0f;
+		walkedDistance = 0f;
+		actLanes.x = (1300 - Mathf.RoundToInt(selectedAnimal.transform.position.x)) / fieldSize;
+		actLanes.y = -((-101050 - Mathf.RoundToInt(selectedAnimal.transform.position.z)) / fieldSize);
+		
+		// lanes x lanes fields, field (0,0) at x = 1300, z = -101050 like the lanes of the foal
+		walkingRect = new Rect(1300 - mgPrefabComponent["FoalItems"].transform.position.x, -101050 - mgPrefabComponent["FoalItems"].transform.position.z, lanes * fieldSize, lanes * fieldSize);
+		maxSpawnPoints = 8;
+		jumpPoints = 300;
+		for(int i = 0; i < lanes; i++) {
+			for(int j = 0; j < lanes; j++) {
+				spawnArea[i, j] = true;
+			}
+		}
+		createGameArea();
+		
+		// the camera zooms from its start position half the way to the foal
+		camOffset = (camPosition - selectedAnimal.transform.position) * 0.5f;
+		targetPosition = selectedAnimal.transform.position + camOffset;
+		
+		gameStringTime = WbMgMaster.ConvertTimeToString((int) (gameTime * 60));
+		gui.setTime(gameStringTime);
+	}
+	
+	/// <summary>
+	/// The camera follows the foal with the offset it got from the zoom.
+	/// </summary>
+	private void moveCam() {
+		sceneCam.transform.position = new Vector3(
+			Mathf.SmoothDamp(sceneCam.transform.position.x, selectedAnimal.transform.position.x + camOffset.x, ref camVelX, dampingValue),
+			sceneCam.transform.position.y,
+			Mathf.SmoothDamp(sceneCam.transform.position.z, selectedAnimal.transform.position.z + camOffset.z, ref camVelZ, dampingValue));
+	}
+	
+	/// <summary>
+	/// Creates the hurdle.
+	/// </summary>
+	private void createBlockObject() {
+		mgPrefabComponent.Add("Block_1", (GameObject) Instantiate(block_0));
+		mgPrefabComponent["Block_1"].name = "Mg_PlayFoal02_Block_1";
+		mgPrefabComponent["Block_1"].transform.parent = mgPrefabComponent["FoalItems"].transform;
+		changeBlockObjectPosition();
+	}
+	
+	/// <summary>
+	/// Moves the hurdle to a free field and turns it along (0) or across (90) the field.
+	/// </summary>
+	private void changeBlockObjectPosition() {
+		freePoint(hurdleAnchor);
+		hurdleAnchor = getPoint(1);
+		hurdleLanes = new Vector2(hurdleAnchor % lanes, hurdleAnchor / lanes);
+		
+		mgPrefabComponent["Block_1"].transform.localPosition = new Vector3(walkingRect.x - (fieldSize * hurdleLanes.x), 0.0f, walkingRect.y + (fieldSize * hurdleLanes.y));
+		mgPrefabComponent["Block_1"].transform.localEulerAngles = new Vector3(0.0f, (Random.Range(0, 2) == 0) ? 0.0f : 90.0f, 0.0f);
+	}
+	
+	/// <summary>
 	/// The directions the foal can walk.
 	/// </summary>
 	private enum Direction : int {

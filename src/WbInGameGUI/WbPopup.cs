@@ -208,4 +208,26 @@ public partial class WbPopup : WbBaseBehaviour
 		WbGlobalSounds.play(GlobalGuiSounds.popupFadeOut);
 	}
 
+	// Setzt Layout, Buttontexte und Zustand fuer ein neues Popup; die Gruppe startet oberhalb des Bildschirms
+	private void reset ()
+	{
+		float guiWidth = Screen.width / WbGuiManager.getInstance().aspectRatioStretchFactor;
+		groupRect			= new Rect(guiWidth / 2f - 380, -460, 760, 460);
+		characterRect		= new Rect(0, 160, 200, 300);
+		backRect			= new Rect(140, 0, 620, 380);
+		headerRect			= new Rect(220, 20, 380, 50);
+		textRect			= new Rect(220, 80, 380, 280);
+		itemRect			= new Rect(610, 100, 120, 120);
+		buttonBackRect		= new Rect(250, 370, 400, 90);
+		notOkButtonRect		= new Rect(270, 380, 170, 70);
+		okButtonRect		= new Rect(460, 380, 170, 70);
+		centerButtonRect	= new Rect(365, 380, 170, 70);
+		
+		ok			= leftButtonText;
+		notOk		= rightButtonText;
+		centerText	= "OK";
+		
+		accepted	= false;
+		fading		= 0;
+	}
 }

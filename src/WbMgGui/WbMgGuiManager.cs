@@ -540,6 +540,25 @@ public class WbMgGuiMaster : WbGuiStateBase
         endScreen.resetAnimationStates();
     }
 
+    public void resetGuiFading()
+    {
+        fading = 0;
+        topGroupRect.y = -Screen.height;
+        bottomGroupRect.y = Screen.height;
+    }
+
+    public void resetCountdown()
+    {
+        countdownTime = 0;
+        beep1Played = false;
+        beep2Played = false;
+        beep3Played = false;
+        beepGoPlayed = false;
+        actCount1Rect = new Rect(count1Rect.x + count1Rect.width / 2, count1Rect.y + count1Rect.height / 2, 0, 0);
+        actCount2Rect = new Rect(count2Rect.x + count2Rect.width / 2, count2Rect.y + count2Rect.height / 2, 0, 0);
+        actCount3Rect = new Rect(count3Rect.x + count3Rect.width / 2, count3Rect.y + count3Rect.height / 2, 0, 0);
+    }
+
 
     public void setPoints(int points)
     {

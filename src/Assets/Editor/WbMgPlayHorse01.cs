@@ -848,6 +848,23 @@ public partial class WbMgPlayHorse01 : WbMgPetMaster {
 		playSound(curFootSoundIndex + 3);
 	}
 
+	private void moveCam() {
+		// Kamera faehrt mit dem Tempo des Pferdes zurueck und wippt im Galopp
+		localCamOffset = -sceneCam.transform.forward * 40.0f * (round - 1) + Vector3.up * 10.0f * (round - 1);
+		targetTransformCam = camPosition + localCamOffset;
+		if (round == 3 && back) {
+			targetTransformCam.y -= 5.0f;
+		}
+
+		float camY = Mathf.SmoothDamp(sceneCam.transform.localPosition.y, targetTransformCam.y, ref yVel, 0.3f);
+		float camZ = Mathf.SmoothDamp(sceneCam.transform.localPosition.z, targetTransformCam.z, ref zVel, 0.3f);
+		sceneCam.transform.localPosition = new Vector3(sceneCam.transform.localPosition.x, camY, camZ);
+
+		if (Mathf.Abs(camY - targetTransformCam.y) < 0.5f) {
+			back = !back;
+		}
+	}
+
 	protected override void sceneRestore() {
 		
 

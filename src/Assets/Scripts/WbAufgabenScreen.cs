@@ -79,4 +79,27 @@ public partial class WbAufgabenScreen : WbBuchhaltungScreen {
 			GUI.EndGroup();
 		}
 	}
+	
+	// Reads the tasks of the current sub-mission and lays out one line (back, checkbox, tick) per task
+	private void calcNewRects() {
+		WbMission mission = WbCampaign.getInstance().getCurrentMission();
+		string[] triggerTexts = mission.getCurrentSubmission().getTriggerText();
+		
+		szenarioHeaderText = WbTextProvider.getText(mission.getTitleId());
+		szenarioStates = mission.getCurrentSubmission().getTriggerStates();
+		numberOfSubMissions = triggerTexts.Length;
+		szenarioTexte = new string[numberOfSubMissions];
+		szenarioBackRects = new Rect[numberOfSubMissions];
+		checkBoxRects = new Rect[numberOfSubMissions];
+		hakenRects = new Rect[numberOfSubMissions];
+		
+		innerContentRect = new Rect(-500, 0, 900, 534);
+		HeaderRect = new Rect(215, 47, 581, 38);
+		for(int i = 0; i < numberOfSubMissions; i++) {
+			szenarioTexte[i] = WbTextProvider.getText(triggerTexts[i]);
+			szenarioBackRects[i] = new Rect(215, 110 + i * offset, 581, 40);
+			checkBoxRects[i] = new Rect(165, 113 + i * offset, 34, 34);
+			hakenRects[i] = new Rect(162, 106 + i * offset, 44, 40);
+		}
+	}
 }

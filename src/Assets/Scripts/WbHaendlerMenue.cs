@@ -332,4 +332,12 @@ public partial class WbHaendlerMenue : WbGuiStateBase {
 	public void textChanged() {
 		textBox.setData(textBoxRect, getActScreenComponent().getText());
 	}
+	
+	// Dealer, bubble and buttons back to their closed start values for the next screen's animation
+	private void resetValues() {
+		actHaendlerRect = new Rect(haendlerRect.x, 174, haendlerRect.width, haendlerRect.height);
+		actBubbleRect = new Rect(bubbleRect.x, bubbleRect.y + bubbleRect.height / 2, bubbleRect.width, 0);
+		actBackButtonRect = new Rect(backButtonRect.x + backButtonRect.width / 2, backButtonRect.y + backButtonRect.height / 2, 0, 0);
+		actBreakButtonRect = new Rect(breakButtonRect.x + breakButtonRect.width / 2, breakButtonRect.y + breakButtonRect.height / 2, 0, 0);
+	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class WbHaendlerMenueScreen : WbBaseBehaviour {
 	
 	public enum states {
-		IN, GO, OUT, OFF
+		IN, GO, OUT, OFF, RETURN
 	}
 	
 	public GUIStyle haendlerStyle;

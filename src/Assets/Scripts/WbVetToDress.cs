@@ -69,7 +69,7 @@ public class WbVetToDress : WbBaseBehaviour {
 		}
 	}
 	
-	public WbVetHair hairType=WbVetHair.Locken;
+	public WbVetHair hairType=WbVetHair.Long;
 
 	public void switchColor(bool forward){
 		if(forward){

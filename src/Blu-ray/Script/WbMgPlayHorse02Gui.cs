@@ -173,4 +173,12 @@ public class WbMgPlayHorse02Gui : WbMgGuiMaster
 	{
 		return noActionInList;
 	}
+
+	public void reset()
+	{
+		rectList.Clear();
+		fadeTime = 0f;
+		noActionInList = true;
+		state = WbMgPlayHorse02States.Idle;
+	}
 }

@@ -291,7 +291,7 @@ public class WbHuDButtonRad: WbBaseBehaviour
 		}
 
 
-		if ((WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").getAvailability() == WbAvailability.Available) &&
+		if ((WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").getAvailability() == WbContentAvailability.Bought) &&
 		    (WbKeeper.getInstance() != null) && !WbKeeper.getInstance().isFired() && (WbHuman.getCurrentHumanType() == WbHumanType.Keeper) &&
 		    WbKeeper.getInstance().isSleeping()) {
 			WbHuman.setCurrentHumanType(WbHumanType.Vet);
@@ -403,7 +403,7 @@ public class WbHuDButtonRad: WbBaseBehaviour
 				WbGuiComponents.WbTooltip(buttonToolTipPositions[2], WbTextProvider.getText("09_HUD_TT_BUILDINGMENUE"), 
 				                          WbGuiComponents.tooltipArrowDirection.DOWN, 0);
 				if (
-					(WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").getAvailability() == WbAvailability.Available) &&
+					(WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").getAvailability() == WbContentAvailability.Bought) &&
 					(WbKeeper.getInstance() != null) && !WbKeeper.getInstance().isFired()) {
 					WbGuiComponents.WbTooltip(buttonToolTipPositions[3], WbTextProvider.getText("09_HUD_TT_TOKEEPERHUD"), 
 					                          WbGuiComponents.tooltipArrowDirection.DOWN, 0);
@@ -425,7 +425,7 @@ public class WbHuDButtonRad: WbBaseBehaviour
 		Rect buttonRect = new Rect(0,0,0,0);
 		if (characterToShow == WbHumanType.Vet) {
 			buttonColor = 30;
-			if (WbGuiManager.getInstance().actPointedButton == WbGuiManager.pointedButton.storeMenu) {
+			if (WbGuiManager.getInstance().actPointedButton == WbGuiManager.pointedButton.trader) {
 				buttonRect.x = actButtonRects[0].x - (actButtonRects[0].width*pointedButtonValue/100/2);
 				buttonRect.y = actButtonRects[0].y - (actButtonRects[0].height*pointedButtonValue/100/2);
 				buttonRect.width = actButtonRects[0].width + (actButtonRects[0].width*pointedButtonValue/100);
@@ -495,7 +495,7 @@ public class WbHuDButtonRad: WbBaseBehaviour
 				WbGuiManager.getInstance().setGuiState(WbGuiManager.guiStates.BAUMENUE);
 			}
 			
-			if ((WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").getAvailability() == WbAvailability.Available) &&
+			if ((WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").getAvailability() == WbContentAvailability.Bought) &&
 			    (WbKeeper.getInstance() != null) && !WbKeeper.getInstance().isFired()) {
 				
 				buttonColor = 30;

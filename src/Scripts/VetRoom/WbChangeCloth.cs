@@ -360,7 +360,7 @@ public class WbChangeCloth : WbGuiStateBase
 			if(WbPokale.getSpecialPrize(WbSpecialPrizeType.allDayCloth) || WbCampaign.isTutorial)
 			{
 				GUI.Label(focusedFarbFeldRect, "", focusedFarbFeldStyle);
-				if(vetToDress.getBodyType() == WbVetBody.KittelHose)
+				if(vetToDress.getBodyType() == WbVetBody.HoseShirt)
 					GUI.Label(middleFarbFeldRect, "", hoseHemdRect);
 				else if(vetToDress.getBodyType() == WbVetBody.Kittel)
 					GUI.Label(middleFarbFeldRect, "", kittelRect);

@@ -42,7 +42,7 @@ public class WbActCreateCustomer : WbTriggerAction {
     public override void startAction() {
         currentCreateCustomerAction = this;
         if (WbGameLogicManager.getInstance().getCurrentCustomer() != null &&
-            WbGameLogicManager.getInstance().getCurrentCustomer().getCustomerState() == WbCustomerState.Goto) {
+            WbGameLogicManager.getInstance().getCurrentCustomer().getCustomerState() == WbCustomerState.GoIn) {
 
             loadingState = WbCreateCustomerState.WaitForCustomer;
             currentCustomer = WbGameLogicManager.getInstance().getCurrentCustomer();

@@ -1240,7 +1240,7 @@ public partial class WbDiagnoseGui:WbGuiStateBase{
 	
 	public void setMiniMapHotspotBG()
 	{
-		hotspotMiniMapBG.normal.background = hotspots.hotspotTextures[0];
+		hotspotMiniMapBG.normal.background = (Texture2D)hotspots.hotspotTextures[0];
 	}
 	
 	public void setAilmentIds(string[] ailmentId)
@@ -1292,10 +1292,10 @@ public partial class WbDiagnoseGui:WbGuiStateBase{
 			actTexture = null;
 			break;
 		case WbHotspotMiniMapState.possible:
-			actTexture = hotspots.hotspotTextures[1 + (int)hotspot];
+			actTexture = (Texture2D)hotspots.hotspotTextures[1 + (int)hotspot];
 			break;
 		case WbHotspotMiniMapState.finish:
-			actTexture = hotspots.hotspotTextures[7 + (int)hotspot];
+			actTexture = (Texture2D)hotspots.hotspotTextures[7 + (int)hotspot];
 			break;
 		default:
 			actTexture = null;
@@ -1356,4 +1356,30 @@ public partial class WbDiagnoseGui:WbGuiStateBase{
     public WbHotspotProvider getHotspotTexture() {
         return hotspots;
     }
+	
+	//one ring button per instrument, the ring starts closed
+	private void initRingMenu()
+	{
+		buttonRects = new Rect[smallIcons.Length];
+		xVelocity = new float[smallIcons.Length];
+		yVelocity = new float[smallIcons.Length];
+		angleStep = 360f/buttonRects.Length;
+		AngleStep = angleStep;
+	}
+	
+	//value of one of the 6 ailment bars (0..1)
+	public void setAilmentValue(int ailment, float value)
+	{
+		ailmentValue[ailment] = value;
+		ailmentGroupRectSmall[ailment].width = ailmentBGRectSmall[ailment].width * value;
+		ailmentGroupRectBig[ailment].width = ailmentBGRectBig[ailment].width * value;
+		ailmentGroupRectAct[ailment].width = ailmentBGRectAct[ailment].width * value;
+	}
+	
+	//screen position of the 3D instrument (from WorldToScreenPoint), the hearts are shown above it
+	public void setInstrumentPos(Vector3 screenPosition)
+	{
+		instrument3DPosition = new Vector3(screenPosition.x/guiManager.aspectRatioStretchFactor, Screen.height - screenPosition.y, screenPosition.z);
+		instrument3D = true;
+	}
 }//class WbDiagnoseGui

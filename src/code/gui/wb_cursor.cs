@@ -114,4 +114,17 @@ private float  actSize;
 	{
 		this.mousePositionOffset = mousePositionOffset;
 	}
+
+	public void showCursor (bool show)
+	{
+		isCursorShown = show;
+	}
+
+	// Standard-Mauszeiger: Haupttextur, kein Versatz, folgt wieder dem Zeiger
+	public void resetCursor ()
+	{
+		actCursor = mainCursor;
+		mousePositionOffset = new Vector2 (0, 0);
+		isCursorDisabled = false;
+	}
 }

@@ -45,7 +45,7 @@ public partial class WbTimeSystem : WbGameObject, WbPersistanceable, WbStateable
    }
 
    public override void commonUpdate (){
-      if (timerState == STATE_PAUSE || timeObjects.Count < 1 || (WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.IN_GAME && WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.GAME_MENU && WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.LOADING) || WbGuiManager.getInstance().isPopUpShown())
+      if (timerState == STATE_PAUSE || timeObjects.Count < 1 || (WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.GAME_MENU && WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.GAME_MENU && WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.LOADING) || WbGuiManager.getInstance().isPopUpShown())
          return;
       deltaTime += UnityEngine.Time.deltaTime;
       int timeSteps = (int) (deltaTime / (timeStepInSeconds / speedUpFactor));
@@ -147,5 +147,26 @@ public partial class WbTimeSystem : WbGameObject, WbPersistanceable, WbStateable
       state.addIntAttribute("DAY_COUNTER", dayCounter);
 
       return state;
+   }
+
+   /// Startet die Spielzeit neu: heutiges Datum um startHour, Tageszaehler 1.
+   public void initTime () {
+      timeStructure = System.DateTime.Today.AddHours(startHour);
+      oldDay = timeStructure.Day;
+      dayCounter = 1;
+      gameTime = 0;
+      deltaTime = 0.0f;
+   }
+
+   public void setState (WbObjectState stateObject) {
+      try {
+         timeStructure = new System.DateTime((int) stateObject.getLongAttribute("YEAR"), (int) stateObject.getLongAttribute("MONTH"),
+            (int) stateObject.getLongAttribute("DAY"), (int) stateObject.getLongAttribute("HOUR"), (int) stateObject.getLongAttribute("MINUTE"), 0);
+         gameTime = stateObject.getLongAttribute("GAME_TIME");
+         oldDay = stateObject.getIntAttribute("OLD_DAY");
+         dayCounter = stateObject.getIntAttribute("DAY_COUNTER");
+      } catch (System.Collections.Generic.KeyNotFoundException) {
+         WbMessageConsole.printMessage("Fehler beim setzen des Status von " + name, WbMessageType.Error);
+      }
    }
 }

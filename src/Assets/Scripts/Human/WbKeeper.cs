@@ -355,7 +355,7 @@ public class WbKeeper : WbHuman, WbPersistanceable, WbStateable
 		}
 
 
-		if ( _pet.getPetState () == WbPetState.Awake || _pet.getPetState () == WbPetState.Sleeping )
+		if ( _pet.getPetState () == WbPetState.Idle || _pet.getPetState () == WbPetState.Sleeping )
 		{
 			return true;
 		}

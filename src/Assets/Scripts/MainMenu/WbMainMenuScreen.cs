@@ -7,7 +7,9 @@ public class WbMainMenuScreen : WbBaseBehaviour
 		IN,
 		GO,
 		OUT,
-		OFF
+		OFF,
+		ON = IN,
+		SLIDEIN = IN
 	}
 
 	protected string headerText = string.Empty;

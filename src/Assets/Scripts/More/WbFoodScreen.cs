@@ -87,12 +87,12 @@ public class WbFoodScreen : WbHaendlerMenueScreen {
 			biggerContentRect.width = ((WbHaendlerMenue) GetComponent(typeof(WbHaendlerMenue))).getContentRect().width + 40;
 			biggerContentRect.height = ((WbHaendlerMenue) GetComponent(typeof(WbHaendlerMenue))).getContentRect().height + 40;
 
-			catGroup.update(WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A").getAvailability() == WbContentProvider.available && state == states.GO, false, false);
-			foalGroup.update(WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A").getAvailability() == WbContentProvider.available && state == states.GO, false, false);
-			rabbitGroup.update(WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A").getAvailability() == WbContentProvider.available && state == states.GO, false, false);
-			dogGroup.update(WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A").getAvailability() == WbContentProvider.available && state == states.GO, false, false);
-			pigGroup.update(WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A").getAvailability() == WbContentProvider.available && state == states.GO, false, false);
-			horseGroup.update(WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A").getAvailability() == WbContentProvider.available && state == states.GO, false, false);
+			catGroup.update(WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A").getAvailability() == WbContentAvailability.Bought && state == states.GO, false, false);
+			foalGroup.update(WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A").getAvailability() == WbContentAvailability.Bought && state == states.GO, false, false);
+			rabbitGroup.update(WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A").getAvailability() == WbContentAvailability.Bought && state == states.GO, false, false);
+			dogGroup.update(WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A").getAvailability() == WbContentAvailability.Bought && state == states.GO, false, false);
+			pigGroup.update(WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A").getAvailability() == WbContentAvailability.Bought && state == states.GO, false, false);
+			horseGroup.update(WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A").getAvailability() == WbContentAvailability.Bought && state == states.GO, false, false);
 		}
 	
 	}

@@ -371,4 +371,12 @@ public partial class WbMcHuepf : WbBaseBehaviour {
 
 
 
+	/// <summary>
+	/// Setzt den Button der Nachricht i zurueck auf den Startpunkt ueber dem Bildschirm, von dem sie beim naechsten Mal reinspringt.
+	/// </summary>
+	private void setBack(int i) {
+		buttonRects[i] = new Rect(24, -95.0f, 0, 0);
+		actTimes[i] = 0.0f;
+		xVelocity[i] = 0.0f;
+	}
 }

@@ -130,4 +130,11 @@ public class WbMgPlayInstructionsGui : WbMgGuiMaster {
 	public bool readyForNewList() {
 		return noActionInList;
 	}
+
+	public void reset() {
+		rectList.Clear();
+		fadeTime = 0;
+		noActionInList = true;
+		state = WbMgPlayInstructionStates.Idle;
+	}
 }

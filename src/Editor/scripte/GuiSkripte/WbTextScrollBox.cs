@@ -131,4 +131,28 @@ public class WbTextScrollBox : WbBaseBehaviour
 			
 		GUI.EndGroup();
 	}	
+	
+	// Neuer Text fuer die Box im Bereich area: der Text wird von vorne getippt, rechts bleibt Platz fuer das Steuerkreuz
+	public	void setData(Rect area, string text)
+	{
+		textBoxGroupRect	= area;
+		visibleTextRect		= new Rect(0, 0, area.width - 60, area.height);
+		textRect			= new Rect(0, 0, visibleTextRect.width, 0);
+		steuerKreuzRect		= new Rect(area.width - 27, area.height / 2, 0, 0);
+		pfeilUpRect			= new Rect(area.width - 50, area.height / 2 - 53, 46, 25);
+		pfeilDownRect		= new Rect(area.width - 50, area.height / 2 + 28, 46, 25);
+		
+		completeText		= text;
+		textToShow			= "";
+		typewriterDeltaTime	= 0;
+		nextTextPosition	= 0;
+		scrollVelocity		= 0;
+		xScaleVelocity		= 0;
+		yScaleVelocity		= 0;
+		textToScroll		= false;
+		canScrollUp			= false;
+		canScrollDown		= false;
+		
+		dataIsSet			= true;
+	}
 }

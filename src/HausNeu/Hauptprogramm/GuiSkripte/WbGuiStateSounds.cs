@@ -20,4 +20,19 @@ public class WbGuiStateSounds : WbBaseBehaviour
 			controller.removeAudioController();
 		} //end foreach
 	} //end remove
+
+    // Sound-Indizes der Preloader (vor / nach dem Einblenden)
+    public enum soundTypes
+    {
+        prefade,
+        postfade
+    }
+
+    // Sound-Indizes des Dialogsystems und des Benachrichtigungsscreens
+    public enum soundsIndex
+    {
+        VISUALIZE,
+        SPEAKING,
+        NEUTRALIZE
+    }
 } //end class

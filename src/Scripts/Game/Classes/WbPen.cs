@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 public enum WbPenType {
-	CatPen,DogPen,HorsePen,PigPen,RabbitPen,
+	CatPen,DogPen,HorsePen,PigPen,RabbitPen,INVALID
 };
 
 public class WbPen : WbContent, WbPersistanceable,WbStateable,WbContentObserver {

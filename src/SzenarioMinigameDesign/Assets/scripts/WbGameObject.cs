@@ -48,7 +48,7 @@ public abstract class WbGameObject: WbBaseBehaviour {
 	public override void wbUpdate() {
 		if(WbAction.nrOfActiveActions > 0)
 			miniGameUpdate();
-		else if(WbGuiManager.getInstance().getGuiState()!=WbGuiManager.guiStates.GAME_MENU && WbGuiManager.getInstance().getGuiState()!=WbGuiManager.guiStates.GAME_NONE)
+		else if(WbGuiManager.getInstance().getGuiState()!=WbGuiManager.guiStates.GAME_MENU && WbGuiManager.getInstance().getGuiState()!=WbGuiManager.guiStates.OFF)
 			menuUpdate();
 		else
 			gameUpdate();

@@ -963,4 +963,98 @@ public partial class WbPet : WbClickableGameObject, WbPersistanceable, WbStateab
                 yield break;
         }
     }
+
+    // Setzt den Zustand des Tieres und benachrichtigt die Beobachter
+    public void setPetState(WbPetState state)
+    {
+        WbPetState oldState = currentWbPetState;
+        currentWbPetState = state;
+
+        switch (state)
+        {
+            case WbPetState.Deliver:
+                // Neues Tier: volle Gesundheit, Kundentyp vom bringenden Kunden
+                health = 1.0f;
+                if (WbGameLogicManager.getInstance().getCurrentCustomer() != null)
+                    customerType = WbGameLogicManager.getInstance().getCurrentCustomer().customerType;
+                break;
+
+            case WbPetState.Idle:
+                // Nach der Anlieferung oder Behandlung kommt das Tier ins Gehege
+                if (oldState == WbPetState.Deliver || oldState == WbPetState.Therapy)
+                {
+                    Rect rect = WbPen.getPen(pen).getPenWalkingRect();
+                    transform.position = new Vector3(UnityEngine.Random.Range(rect.x, rect.x + rect.width), transform.position.y,
+                        UnityEngine.Random.Range(rect.y, rect.y + rect.height));
+                    putOnGround();
+                }
+                zParticleEmitter.emit = false;
+                crossFadeToAnimtion(idleAnimation);
+                currentSpeed = 0;
+                stopWalking = true;
+                continueWalking = UnityEngine.Random.Range(2.0f, 8.0f);
+                break;
+
+            case WbPetState.Sleeping:
+                break;
+
+            default:
+                zParticleEmitter.emit = false;
+                break;
+        }
+
+        foreach (WbPetObserver petObserver in observer)
+            petObserver.petChange(petId, state);
+    }
+
+    // Tier steht eine Weile und läuft dann zu einem zufälligen Punkt im Gehege
+    private void updateIdleState()
+    {
+        if (stopWalking)
+        {
+            crossFadeToAnimtion(idleAnimation);
+            continueWalking -= Time.deltaTime;
+            if (continueWalking > 0)
+                return;
+
+            Rect rect = WbPen.getPen(pen).getPenWalkingRect();
+            nextWalkPoint = new Vector3(UnityEngine.Random.Range(rect.x, rect.x + rect.width), transform.position.y,
+                UnityEngine.Random.Range(rect.y, rect.y + rect.height));
+            stopWalking = false;
+        }
+
+        crossFadeToAnimtion(walkAnimation);
+
+        Vector3 direction = nextWalkPoint - transform.position;
+        direction.y = 0;
+        currentSpeed = Mathf.SmoothDamp(currentSpeed, walkingSpeed, ref velocityMove, moveDamping);
+        float step = currentSpeed * Time.deltaTime;
+
+        if (direction.magnitude <= step)
+        {
+            transform.position = new Vector3(nextWalkPoint.x, transform.position.y, nextWalkPoint.z);
+            currentSpeed = 0;
+            stopWalking = true;
+            continueWalking = UnityEngine.Random.Range(2.0f, 8.0f);
+        }
+        else
+        {
+            transform.position += direction.normalized * step;
+
+            float rotation = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
+            float yAngle = Mathf.SmoothDampAngle(transform.localEulerAngles.y, rotation, ref velocityRotation, rotationDamping);
+            transform.eulerAngles = new Vector3(0, yAngle, 0);
+        }
+
+        putOnGround();
+    }
+
+    // Setzt das Tier auf die Höhe des Bodens (out_ground2)
+    private void putOnGround()
+    {
+        RaycastHit hit;
+        Vector3 position = transform.position;
+        if (groundCollider.Raycast(new Ray(new Vector3(position.x, position.y + 1000.0f, position.z), Vector3.down), out hit, 2000.0f))
+            transform.position = new Vector3(position.x, hit.point.y, position.z);
+    }
 }

@@ -574,6 +574,53 @@ public partial class WbMgPlayRabbit02 : WbMgPetMaster
     }
 	
 	
+	//the rabbit hops from the pen to the target knoll, waits there and slips into it
+	private void rabbitGoToTarget()
+	{
+		if(bunnyIsInHole)
+		{
+			return;
+		}
+		Vector3 toTarget = new Vector3(targetVec.x - selectedAnimal.transform.position.x, 0, targetVec.z - selectedAnimal.transform.position.z);
+		if(toTarget.magnitude > distanceToStopAtHole)
+		{
+			if(!selectedAnimal.animation.IsPlaying("walk"))
+			{
+				selectedAnimal.animation.CrossFade("walk", 0.1f);
+			}
+			selectedAnimal.transform.position += new Vector3(distance.x, 0, distance.z).normalized * Time.deltaTime * 100;
+			destAngleValue = Mathf.SmoothDampAngle(selectedAnimal.transform.eulerAngles.y, targetAngle, ref vel, 0.1f);
+			selectedAnimal.transform.eulerAngles = new Vector3(0, destAngleValue, 0);
+		}
+		else if(timeToHopInKnoll < timeToWaitAtHole)
+		{
+			timeToHopInKnoll += Time.deltaTime;
+			if(!selectedAnimal.animation.IsPlaying("idle"))
+			{
+				selectedAnimal.animation.CrossFade("idle", 0.1f);
+			}
+		}
+		else
+		{
+			if(!bounceSoundPlayed)
+			{
+				selectedAnimal.animation.CrossFade("bounce", 0.1f);
+				playSound(8);
+				bounceSoundPlayed = true;
+			}
+			hopTime += Time.deltaTime;
+			if(hopTime > 0.5f)
+			{
+				selectedAnimal.transform.position -= new Vector3(0, 3 * Time.deltaTime * 30, 0);
+			}
+			if(selectedAnimal.transform.position.y < -70)
+			{
+				hopTime = 0;
+				bunnyIsInHole = true;
+			}
+		}
+	}
+	
 	private float determinant(Vector3 vec1, Vector3 vec2)
 	{
 			return ((vec1.x*vec2.z) - (vec2.x*vec1.z));

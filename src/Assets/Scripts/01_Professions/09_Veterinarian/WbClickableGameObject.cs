@@ -28,7 +28,7 @@ public class WbClickableGameObject : WbTimeObject
 	// Called when object is created. this method is the same as 
 	// as the Unity21 awake. This method is executed for all objects, 
 	// even if the object is not displayed within the 3D-Scene.
-	public void wbAwake() {
+	public override void wbAwake() {
 		base.wbAwake ();
 		DontDestroyOnLoad(highlightableMaterial);
 	}

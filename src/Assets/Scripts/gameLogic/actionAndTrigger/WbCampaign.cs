@@ -193,7 +193,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 						this.currentTriggerAction = new WbActShowDialog ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.CreateCustomer)
 						this.currentTriggerAction = new WbActCreateCustomer ();
-					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.ChangeGUIState)
+					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.ChangeGuiState)
 						this.currentTriggerAction = new WbActChangeGuiState ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.ArrangeScene)
 						this.currentTriggerAction = new WbActArrangeScene ();
@@ -201,11 +201,11 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 						this.currentTriggerAction = new WbActPickUpPet ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.SendCustomerAway)
 						this.currentTriggerAction = new WbActSendCustomerAway ();
-					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.Show_bill_screen)
+					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.ShowBill)
 						this.currentTriggerAction = new WbActShowBillScreen ();
-					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.Show_loose_pop_up)
+					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.ShowLoosePopUp)
 						this.currentTriggerAction = new WbActShowLoosePopUp ();
-					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.Win_scenario)
+					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.WinScenario)
 						this.currentTriggerAction = new WbActWinScenario ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.SetGameCam)
 						this.currentTriggerAction = new WbActSetGameCam ();
@@ -213,7 +213,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 						this.currentTriggerAction = new WbActWaitTime ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.PetInPen)
 						this.currentTriggerAction = new WbActPetInPen ();
-					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.Vet_increase_values)
+					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.IncreaseVetValues)
 						this.currentTriggerAction = new WbActIncreaseVetValues ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.RingBell)
 						this.currentTriggerAction = new WbActRingBell ();
@@ -221,7 +221,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 						this.currentTriggerAction = new WbActShowHudButton ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.FlashObject)
 						this.currentTriggerAction = new WbActFlashObject ();
-					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.SetRandCustomer)
+					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.SetRandomCustomer)
 						this.currentTriggerAction = new WbActSetRandomCustomer ();
 					
 					if (currentTriggerAction != null) {
@@ -255,7 +255,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 					break;
 				case "available_content":
 					//wird  fuer buecher gebraucht, die freigeschaltet sind. buecher, die gar nicht da sind, sollen auch noch nicht freigeschaltet werden
-					if (!elem.data.StartsWith("Book") || WbContentProvider.getContentData(elem.data) == null || WbContentProvider.getContentData(elem.data).getAvailability() != WbContentProvider.ContentAvailability.NotThere) {
+					if (!elem.data.StartsWith("Book") || WbContentProvider.getContentData(elem.data) == null || WbContentProvider.getContentData(elem.data).getAvailability() != WbContentAvailability.NotAvailable) {
 						WbContentProvider.makeContentObjectAvailable(elem.data);
 					}
 					break;

@@ -559,6 +559,20 @@ public partial class WbDiagStartScreen : WbBaseBehaviour
 	cancelAllowed = !value;
 	}
 
+	private void resetAnimationStates()
+	{
+	showInstButtonText = false;
+	actBubbleHeader = "";
+	actProfRect.y = 300;
+	actBubbleRect.y = bubbleRect.y+bubbleRect.height/2;
+	actBubbleRect.height = 0;
+	actIllustrationBGRect = new Rect(illustrationBGRect.x+illustrationBGRect.width/2, illustrationBGRect.y+illustrationBGRect.height/2, 0, 0);
+	actIllustrationRect = new Rect(illustrationRect.x+illustrationRect.width/2, illustrationRect.y+illustrationRect.height/2, 0, 0);
+	actPreviousPageBtnRect = new Rect(previousPageBtnRect.x+previousPageBtnRect.width/2, previousPageBtnRect.y+previousPageBtnRect.height/2, 0, 0);
+	actExitPageBtnRect = new Rect(exitPageBtnRect.x+exitPageBtnRect.width/2, exitPageBtnRect.y+exitPageBtnRect.height/2, 0, 0);
+	actIluBtnRect = new Rect(iluBtnRect.x+iluBtnRect.width/2, iluBtnRect.y+iluBtnRect.height/2, 0, 0);
+	}
+
 	
 	
 }

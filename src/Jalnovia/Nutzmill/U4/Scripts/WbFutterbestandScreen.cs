@@ -44,7 +44,7 @@ public class WbFutterbestandScreen : WbBuchhaltungScreen {
 					if(fading==1){
 						fading=0;
 						state = states.OFF;
-						GetComponent<WbBuchhaltung>().setScreen((int)nextScreen);
+						GetComponent<WbBuchhaltung>().setScreen(nextScreen);
 					}
 					break;
 			}

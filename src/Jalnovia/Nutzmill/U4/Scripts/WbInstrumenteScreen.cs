@@ -50,7 +50,7 @@ public class WbInstrumenteScreen : WbBuchhaltungScreen {
 					if(fading==1){
 						fading=0;
 						state = states.OFF;
-						GetComponent<WbBuchhaltung>().setScreen((int)nextScreen);
+						GetComponent<WbBuchhaltung>().setScreen(nextScreen);
 					}
 					break;
 			}

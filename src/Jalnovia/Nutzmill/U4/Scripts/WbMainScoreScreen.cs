@@ -113,7 +113,7 @@ public class WbMainScoreScreen : WbBuchhaltungScreen {
 					if(fading==1){
 						fading=0;
 						state = states.OFF;
-						GetComponent<WbBuchhaltung>().setScreen((int)nextScreen);
+						GetComponent<WbBuchhaltung>().setScreen(nextScreen);
 					}
 					break;
 			}

@@ -121,7 +121,7 @@ public class WbMainScreen : WbBuchhaltungScreen {
 					if(fading==1){
 						fading=0;
 						state = states.OFF;
-						GetComponent<WbBuchhaltung>().setScreen((int)nextScreen);
+						GetComponent<WbBuchhaltung>().setScreen(nextScreen);
 					}
 					break;
 			}

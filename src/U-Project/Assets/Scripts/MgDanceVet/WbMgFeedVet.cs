@@ -490,4 +490,37 @@ public partial class WbMgFeedVet : WbMgVetMaster {
 			fading = 0.0f;
 		}
 	}
+	
+	protected override void gameLogicInitializing() {
+		mgStates = WbMgFeedVetStates.Showing;
+		fading = 0.0f;
+		chopCount = 0;
+		vegetableCount = 0;
+		changeState = false;
+		isPlayingCookingSound = false;
+		isRunning = true;
+		
+		goChoppingboard.transform.localPosition = new Vector3(26, 21.5f, -132);
+		goChoppingboard.transform.localEulerAngles = new Vector3(0, 180, 0);
+		
+		gui.setTime(WbMgMaster.ConvertTimeToString((int)(petTime*60.0f)));
+	}
+	
+	// der Loeffel ruehrt im Kreis durch den Topf
+	private void moveSpoon() {
+		anglePosition += Time.deltaTime * Mathf.PI;
+		if(anglePosition > 2 * Mathf.PI) {
+			anglePosition -= 2 * Mathf.PI;
+		}
+		
+		destSpoonPosition = new Vector3(
+			-17.45f + Mathf.Cos(anglePosition) * 4.0f,
+			goSpoon.transform.position.y,
+			-128.8897f + Mathf.Sin(anglePosition) * 4.0f);
+		
+		goSpoon.transform.position = new Vector3(
+			Mathf.SmoothDamp(goSpoon.transform.position.x, destSpoonPosition.x, ref xVel, 0.1f),
+			destSpoonPosition.y,
+			Mathf.SmoothDamp(goSpoon.transform.position.z, destSpoonPosition.z, ref zVel, 0.1f));
+	}
 }

@@ -25,6 +25,20 @@ public class WbSmallTierHud {
     private bool hidden;
     private float fadeoutVelocity;
 
+    // Small name and health panel that floats above the given pet
+    public WbSmallTierHud(WbPet pet, GUIStyle backStyle, int distance, GUIStyle indikatorStyle) {
+        this.pet = pet;
+        this.backStyle = backStyle;
+        this.distance = distance;
+        this.indikatorStyle = indikatorStyle;
+        mainGroupRect = new Rect(0f, -200f, 180f, 70f);
+        mainRect = new Rect(0f, 0f, 180f, 70f);
+        healthGroupRect = new Rect(53f, 48f, 0f, 12f);
+        indikatorRect = new Rect(0f, 0f, 73f, 12f);
+        petHeight = pet.collider.bounds.size.y;
+        state = states.OFF;
+    }
+
     public void update() {
         if (pet == null) {
             return;

@@ -33,6 +33,32 @@ public class WbRingmenu : WbBaseBehaviour {
         DontDestroyOnLoad(this);
     }
 
+    // Opens the ring menu around the screen centre with the active buttons of the clicked object
+    public bool setClickableGameObject(WbClickableGameObject src) {
+        if (state != states.OFF) {
+            return false;
+        }
+
+        source = src;
+        buttonStyles = src.getActionButtons();
+        buttonRects = new Rect[buttonStyles.Length];
+        xVelocity = new float[buttonStyles.Length];
+        yVelocity = new float[buttonStyles.Length];
+        ringCenter = new Vector2(Screen.width / WbGuiManager.getInstance().aspectRatioStretchFactor / 2f, Screen.height / 2f);
+
+        for (i = 0; i < buttonRects.Length; i++) {
+            buttonRects[i] = new Rect(ringCenter.x, ringCenter.y, 0f, 0f);
+        }
+
+        buttonWithFocus = 0;
+        actionToStart = -1;
+        fading = 0f;
+        fadingOut = false;
+        state = states.OPENING;
+        isOn = true;
+        return true;
+    }
+
     public void Update() {
         if (state == states.OFF) {
             return;

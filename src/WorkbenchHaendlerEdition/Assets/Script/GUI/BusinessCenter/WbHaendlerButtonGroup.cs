@@ -174,4 +174,41 @@ public partial class WbHaendlerButtonGroup {
 		this.mainStyleFocused = mainStyleFocused;
 		this.mainStyleDisabled = mainStyleDisabled;
 	}
+	
+	// Main button at position, small buttons folded in behind it (from) and fanned out around it (to)
+	private void createButtonGroup (bool enabled, Vector2 position, GUIStyle mainStyle, GUIStyle mainStyleFocused, GUIStyle mainStyleDisabled, GUIStyle [] smallButtonStyles, GUIStyle hakenStyle, GUIStyle kreuzStyle) {
+		this.enabled = enabled;
+		setTextures(mainStyle, mainStyleFocused, mainStyleDisabled);
+		this.smallButtonStyles = smallButtonStyles;
+		this.hakenStyle = hakenStyle;
+		this.kreuzStyle = kreuzStyle;
+		mainShadowStyle = WbGuiManager.getInstance().mainShadowStyle;
+		mainShadowStyleFocused = WbGuiManager.getInstance().mainShadowStyleFocused;
+		mainShadowStyleDisabled = WbGuiManager.getInstance().mainShadowStyleDisabled;
+		
+		mainRect = new Rect(position.x, position.y, 98, 166);
+		activeRect = mainRect;
+		focusedRect = mainRect;
+		from = new Rect[smallButtonStyles.Length];
+		to = new Rect[smallButtonStyles.Length];
+		act = new Rect[smallButtonStyles.Length];
+		fromHaken = new Rect[smallButtonStyles.Length];
+		toHaken = new Rect[smallButtonStyles.Length];
+		actHaken = new Rect[smallButtonStyles.Length];
+		for (int i=0; i<smallButtonStyles.Length; i++) {
+			from[i] = new Rect(position.x + localFrom[i].x, position.y + localFrom[i].y, localFrom[i].width, localFrom[i].height);
+			to[i] = new Rect(position.x + localTo[i].x, position.y + localTo[i].y, localTo[i].width, localTo[i].height);
+			act[i] = from[i];
+			fromHaken[i] = new Rect(position.x + localHakenFrom[i].x, position.y + localHakenFrom[i].y, localHakenFrom[i].width, localHakenFrom[i].height);
+			toHaken[i] = new Rect(position.x + localHakenTo[i].x, position.y + localHakenTo[i].y, localHakenTo[i].width, localHakenTo[i].height);
+			actHaken[i] = fromHaken[i];
+			// the focus area also covers the fanned out small buttons
+			float xMin = Mathf.Min(focusedRect.x, to[i].x);
+			float yMin = Mathf.Min(focusedRect.y, to[i].y);
+			float xMax = Mathf.Max(focusedRect.x + focusedRect.width, to[i].x + to[i].width);
+			float yMax = Mathf.Max(focusedRect.y + focusedRect.height, to[i].y + to[i].height);
+			focusedRect = new Rect(xMin, yMin, xMax - xMin, yMax - yMin);
+		}
+		returnArguments = new int[2];
+	}
 }

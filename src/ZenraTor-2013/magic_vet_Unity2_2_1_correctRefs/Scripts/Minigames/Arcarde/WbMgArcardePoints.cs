@@ -17,6 +17,15 @@ public class WbMgArcardePoints
 	float sinVal;
 	float multiplier;
 	
+	public WbMgArcardePoints(int points, Vector2 position, GUIStyle pointStyle) {
+		this.points = points;
+		this.pointStyle = pointStyle;
+		size = pointStyle.CalcSize(new GUIContent("" + points));
+		actRect = new Rect(position.x - size.x/2, position.y - size.y/2, size.x, size.y);
+		buoyancySpeed = 60.0f;
+		multiplier = 0.0f;
+	}
+	
 	public void Update() {
 		elapsedTime += Time.deltaTime;
 		actRect.x += Mathf.Sin(sinVal)*multiplier;

@@ -336,6 +336,21 @@ public class WbMgEndScreen : WbBaseBehaviour
 		this.vetMinigame=vetMinigame;
 	}
 	
+	public void resetAnimationStates() {
+		state=WbMgEndScreen.states.DARKEN_BACKGROUND;
+		fading=0;
+		gameRestarted=false;
+		gameExit=false;
+		resultVisible=false;
+		showBubbleText=false;
+		showButtonText=false;
+		actProfRect.y=300;
+		actBubbleRect.y=bubbleRect.y+bubbleRect.height/2;
+		actBubbleRect.height=0;
+		actRetryBtnRect=new Rect(retryBtnRect.x+retryBtnRect.width/2, retryBtnRect.y+retryBtnRect.height/2, 0, 0);
+		actExitBtnRect=new Rect(exitBtnRect.x+exitBtnRect.width/2, exitBtnRect.y+exitBtnRect.height/2, 0, 0);
+	}
+	
 	public enum states
 	{
 		DARKEN_BACKGROUND,

@@ -24,6 +24,27 @@ public class WbBaumenueButton
 	private bool[] buttonState;
 	private bool buyNow;
 	
+	//--- ein kaufbutton für einen content an position pos der karte, preisschild darunter
+	public WbBaumenueButton(Vector2 pos, GUIStyle buttonStyle, GUIStyle disableLayerStyle, GUIStyle preisSchildStyle, GUIStyle hakenStyle, GUIStyle crossStyle, GUIStyle iconActiveStyle, GUIStyle iconInactiveStyle, string contentName)
+	{
+		this.buttonStyle = buttonStyle;
+		this.disableLayerStyle = disableLayerStyle;
+		this.preisSchildStyle = preisSchildStyle;
+		this.hakenStyle = hakenStyle;
+		this.crossStyle = crossStyle;
+		this.iconActiveStyle = iconActiveStyle;
+		this.iconInactiveStyle = iconInactiveStyle;
+		this.contentName = contentName;
+		buttonGroupRect = new Rect(pos.x, pos.y, 96, 126);
+		buttonRect = new Rect(0, 0, 96, 96);
+		iconRect = new Rect(8, 8, 80, 80);
+		hakenRect = new Rect(56, 56, 40, 40);
+		crossRect = new Rect(56, 56, 40, 40);
+		disableLayerRect = new Rect(0, 0, 96, 96);
+		preisSchildRect = new Rect(0, 96, 96, 30);
+		contentdata = WbContentProvider.getContentData(contentName);
+	}
+	
 	public void update()
 	{
 		if(buyNow) 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class WbBaumenueCard : WbBaseBehaviour
 {
 	protected enum cardTypes{GEHEGE, HAUS, KLINIK, GARTEN}
-	public enum states{OFF, IN, GO, OUT}
+	public enum states{OFF, IN, GO, OUT, WAITING = OFF}
 	//--- styles
 	protected WbBaumenueGuiStyleProvider guiStyleProvider;
 	//--- cards-objects
@@ -26,6 +26,37 @@ public class WbBaumenueCard : WbBaseBehaviour
 	//--- einblenden & ausblenden
 	public states state;
 
+
+	//--- styles holen und die karte nach ihrem typ auslegen (pens: 3 spalten, sonst 4x2 raster), versteckt unten geparkt
+	public virtual void Start()
+	{
+		guiStyleProvider = (WbBaumenueGuiStyleProvider)GetComponent(typeof(WbBaumenueGuiStyleProvider));
+		cardGroupRect = new Rect(0, 400, 600, 420);
+		buttonRects = new Vector2[8];
+		if(cardType == cardTypes.GEHEGE)
+		{
+			backRect = new Rect(12, 0, 576, 420);
+			seperator1Rect = new Rect(203, 15, 2, 390);
+			seperator2Rect = new Rect(395, 15, 2, 390);
+			//--- gehege A, B, C oben, darunter die erweiterungen ihrer spalte (A zwei, B und C je eine)
+			buttonRects[0] = new Vector2(60, 20);
+			buttonRects[1] = new Vector2(252, 20);
+			buttonRects[2] = new Vector2(444, 20);
+			buttonRects[3] = new Vector2(60, 150);
+			buttonRects[4] = new Vector2(60, 280);
+			buttonRects[5] = new Vector2(252, 150);
+			buttonRects[6] = new Vector2(444, 150);
+		}
+		else
+		{
+			if(cardType == cardTypes.GARTEN) backRect = new Rect(12, 0, 576, 420);
+			else backRect = new Rect(12, 0, 96, 420);
+			for(int i = 0; i < buttonRects.Length; i++)
+			{
+				buttonRects[i] = new Vector2(36 + (i % 4) * 144, 40 + (i / 4) * 180);
+			}
+		}
+	}
 
 	public override void wbUpdate()
 	{

@@ -307,6 +307,25 @@ public partial class WbMgPlayDog02 : WbMgPetMaster {
 		return targetVector;
 	}
 
+	//sets the target of the dog ("random" place on the field, the "ball", "front" of the player) and the direction to it
+	private void getDistanceVector(String position)
+	{
+		switch(position)
+		{
+			case "random":
+				targetVec = getTargetPosition();
+				break;
+			case "ball":
+				targetVec = new Vector3(dog_ball.transform.position.x, selectedAnimal.transform.position.y, dog_ball.transform.position.z);
+				break;
+			case "front":
+				targetVec = new Vector3(arrow.transform.position.x, selectedAnimal.transform.position.y, arrow.transform.position.z);
+				break;
+		}
+
+		distance = (targetVec - selectedAnimal.transform.position).normalized;
+	}
+
 	private void goToTarget(String position)
 	{
 		getDistanceVector(position);

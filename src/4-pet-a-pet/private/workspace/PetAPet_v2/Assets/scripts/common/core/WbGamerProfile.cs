@@ -144,4 +144,70 @@ public class WbGamerProfile
 		
 		return WbXmlStructure.getXmlString(rootNode, "1.0", "UTF-8");
 	}
+	
+	public WbGamerProfile()
+	{
+		mgHighsores = new int[System.Enum.GetValues(typeof(WbMgType)).Length];
+	}
+	
+	// Gegenstueck zu serializeProfileToString; was im String fehlt, bleibt leer bzw. 0
+	public void deserializeProfileFromString(string profileString)
+	{
+		playerName = "";
+		birthDate = Vector3.zero;
+		clinicName = "";
+		highestMissionNr = 0;
+		profileInUse = false;
+		mgHighsores = new int[mgHighsores.Length];
+		
+		if ( profileString == null || profileString == "" )
+		{
+			return;
+		}
+		
+		WbSimpleXmlParser parser = new WbSimpleXmlParser(profileString, true);
+		foreach ( WbXmlElement element in parser.getXmlElements() )
+		{
+			if ( element.type != WbXmlElementType.Data )
+			{
+				continue;
+			}
+			
+			switch ( element.elementName )
+			{
+				case "name":
+					playerName = element.data;
+				break;
+				
+				case "birth_date":
+					string[] date = element.data.Split(' ');
+					birthDate = new Vector3(System.Convert.ToSingle(date[0]), System.Convert.ToSingle(date[1]), System.Convert.ToSingle(date[2]));
+				break;
+				
+				case "clinic_name":
+					clinicName = element.data;
+				break;
+				
+				case "slot_id":
+					slotId = System.Convert.ToInt32(element.data);
+				break;
+				
+				case "highest_mission_nr":
+					highestMissionNr = System.Convert.ToInt32(element.data);
+				break;
+				
+				case "highscore_points":
+					string[] points = element.data.Split(new char[] {' '}, System.StringSplitOptions.RemoveEmptyEntries);
+					for ( int i = 0; i < points.Length && i < mgHighsores.Length; i++ )
+					{
+						mgHighsores[i] = System.Convert.ToInt32(points[i]);
+					}
+				break;
+				
+				case "profile_in_use":
+					profileInUse = System.Convert.ToBoolean(element.data);
+				break;
+			}
+		}
+	}
 }

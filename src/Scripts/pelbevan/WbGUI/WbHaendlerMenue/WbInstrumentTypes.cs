@@ -1,0 +1,8 @@
+/// <summary>
+/// Quality tier of an instrument
+/// </summary>
+public enum WbInstrumentTypes
+{
+	BASIC,
+	PREMIUM
+}

@@ -1,0 +1,7 @@
+// Pointer state of a diagnosis hotspot collider.
+public enum WbHotspotState
+{
+	Enter,
+	Over,
+	Exit
+}
