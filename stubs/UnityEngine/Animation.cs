@@ -9,12 +9,10 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public class AnimationClip : Object
 	{
 		public float length = 1;
-		public float frameRate = 30;
 		public WrapMode wrapMode;
 		public AnimationClip() { }
 		internal AnimationClip(string name, float length) { this.name = name; this.length = length; }
@@ -32,10 +30,8 @@ namespace UnityEngine
 		public float weight;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public float length { get { return clip == null ? 1 : clip.length; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0; } set { speed = value * length; } }
 		internal WrapMode Mode { get { return wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip != null ? clip.wrapMode : WrapMode.Default; } }
 	}
 
@@ -45,11 +41,9 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		public bool animatePhysics;
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(states).GetEnumerator(); }
-		public int GetClipCount() { return states.Count; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -98,8 +92,6 @@ namespace UnityEngine
 			if (!s.enabled) Start(s);
 			s.weight = targetWeight;
 		}
-		public AnimationState PlayQueued(string animation) { return Queue(animation, QueueMode.CompleteOthers); }
-		public AnimationState PlayQueued(string animation, QueueMode queue) { return Queue(animation, queue); }
 		public AnimationState CrossFadeQueued(string animation) { return Queue(animation, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return Queue(animation, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return Queue(animation, queue); }
@@ -115,9 +107,6 @@ namespace UnityEngine
 
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.queued = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.queued = false; s.time = 0; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public bool isPlaying { get { foreach (AnimationState s in states) if (s.enabled) return true; return false; } }
 
@@ -135,7 +124,7 @@ namespace UnityEngine
 			{
 				a.AddClip(s.clip, s.name);
 				AnimationState n = a[s.name];
-				n.wrapMode = s.wrapMode; n.speed = s.speed; n.layer = s.layer; n.blendMode = s.blendMode;
+				n.wrapMode = s.wrapMode; n.speed = s.speed; n.layer = s.layer;
 			}
 		}
 
@@ -178,15 +167,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public float pitch = 1;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		float startedAt = -1;
 		float pausedAt = -1;
 		public float time { get { return startedAt < 0 ? 0 : Now() - startedAt; } set { if (startedAt >= 0) startedAt = Now() - value; } }
 		static float Now() { return Time.realtimeSinceStartup; }
-		float Length { get { return (clip == null ? 1 : clip.length) / (pitch > 0 ? pitch : 1); } }
+		float Length { get { return clip == null ? 1 : clip.length; } }
 		public bool isPlaying
 		{
 			get
@@ -198,13 +185,8 @@ namespace UnityEngine
 			}
 		}
 		public void Play() { startedAt = Now(); pausedAt = -1; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { startedAt = -1; pausedAt = -1; }
 		public void Pause() { if (startedAt >= 0 && pausedAt < 0) pausedAt = Now(); }
-		public void UnPause() { if (pausedAt >= 0) { startedAt += Now() - pausedAt; pausedAt = -1; } }
-		// A one-shot sound does not change the source's own play state.
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		internal override void EngineAwake() { if (playOnAwake && clip != null && enabled) Play(); }
 	}
 

@@ -18,23 +18,14 @@ namespace UnityEngine
 		}
 	}
 
-	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, Repaint = 7, Used = 12 }
 	public enum FocusType { Native, Keyboard, Passive }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
-	public enum TextClipping { Overflow, Clip }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 	public class Event
 	{
 		internal Vector2 screenMouse;   // top-left origin, before GUI.matrix
 		public EventType type;
 		public int button;
-		public KeyCode keyCode;
-		public char character;
-		public int clickCount;
-		public Vector2 delta;
 		public static Event current { get; internal set; }
 		// The pointer in the GUI space of the current group.
 		public Vector2 mousePosition
@@ -42,7 +33,6 @@ namespace UnityEngine
 			get { return GUIUtility.ScreenToGUIPoint(screenMouse); }
 			set { screenMouse = GUIUtility.GUIToScreenPoint(value); }
 		}
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag || type == EventType.MouseMove; } }
 		public void Use() { type = EventType.Used; }
 	}
 
@@ -50,20 +40,14 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Texture image;
-		public string tooltip = "";
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text ?? ""; }
 		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text ?? ""; this.image = image; }
-		public GUIContent(string text, string tooltip) { this.text = text ?? ""; this.tooltip = tooltip ?? ""; }
-		public GUIContent(GUIContent src) { text = src.text; image = src.image; tooltip = src.tooltip; }
-		public static GUIContent none { get { return new GUIContent(""); } }
 	}
 
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.black;
 	}
 
 	// A blank style: it keeps what the game sets, measures text with a fixed character size, and records what it draws.
@@ -73,30 +57,19 @@ namespace UnityEngine
 		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
 		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
 		public RectOffset border = new RectOffset(), margin = new RectOffset(), padding = new RectOffset(), overflow = new RectOffset();
-		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
 		public bool wordWrap;
-		public bool richText = true;
-		public TextClipping clipping;
-		public ImagePosition imagePosition;
-		public Vector2 contentOffset;
 		public float fixedWidth, fixedHeight;
-		public bool stretchWidth = true, stretchHeight;
 
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
-			name = other.name; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; font = other.font;
-			wordWrap = other.wordWrap; richText = other.richText; clipping = other.clipping; imagePosition = other.imagePosition;
-			contentOffset = other.contentOffset; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-			stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
+			name = other.name; fontSize = other.fontSize; wordWrap = other.wordWrap; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
 			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
 			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover); onActive = Copy(other.onActive); onFocused = Copy(other.onFocused);
 			border = Copy(other.border); margin = Copy(other.margin); padding = Copy(other.padding); overflow = Copy(other.overflow);
 		}
-		static GUIStyleState Copy(GUIStyleState s) { GUIStyleState r = new GUIStyleState(); r.background = s.background; r.textColor = s.textColor; return r; }
+		static GUIStyleState Copy(GUIStyleState s) { GUIStyleState r = new GUIStyleState(); r.background = s.background; return r; }
 		static RectOffset Copy(RectOffset o) { return new RectOffset(o.left, o.right, o.top, o.bottom); }
 
 		public static GUIStyle none { get { return new GUIStyle(); } }
@@ -130,42 +103,22 @@ namespace UnityEngine
 			if (content.image != null) h = Math.Max(h, content.image.height);
 			return h + padding.vertical;
 		}
-		public void CalcMinMaxWidth(GUIContent content, out float minWidth, out float maxWidth)
-		{
-			maxWidth = CalcSize(content).x;
-			minWidth = wordWrap ? Math.Min(maxWidth, CharWidth + padding.horizontal) : maxWidth;
-		}
 
 		public void Draw(Rect position, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { GUI.Record("Draw", position, "", this); }
 		public void Draw(Rect position, string text, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { GUI.Record("Draw", position, text, this); }
 		public void Draw(Rect position, GUIContent content, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { GUI.Record("Draw", position, content.text, this); }
-		public void Draw(Rect position, Texture image, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { GUI.Record("Draw", position, image == null ? "" : image.name, this); }
-		public void Draw(Rect position, GUIContent content, int controlID) { GUI.Record("Draw", position, content.text, this); }
-		public void Draw(Rect position, GUIContent content, int controlID, bool on) { GUI.Record("Draw", position, content.text, this); }
 	}
 
+	// The default skin: blank styles looked up by name ("label", "button", "window", ...).
 	public class GUISkin : Object
 	{
-		public GUIStyle box = Named("box"), button = Named("button"), label = Named("label"), textField = Named("textfield"),
-			textArea = Named("textarea"), toggle = Named("toggle"), window = Named("window"), horizontalSlider = Named("horizontalslider"),
-			horizontalSliderThumb = Named("horizontalsliderthumb"), verticalScrollbar = Named("verticalscrollbar"), scrollView = Named("scrollview");
-		public GUIStyle[] customStyles = new GUIStyle[0];
-		public Font font;
-		readonly Dictionary<string, GUIStyle> made = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
-		static GUIStyle Named(string n) { GUIStyle s = new GUIStyle(); s.name = n; return s; }
-		public GUIStyle FindStyle(string styleName)
-		{
-			foreach (GUIStyle s in new GUIStyle[] { box, button, label, textField, textArea, toggle, window, horizontalSlider, horizontalSliderThumb, verticalScrollbar, scrollView })
-				if (string.Equals(s.name, styleName, StringComparison.OrdinalIgnoreCase)) return s;
-			foreach (GUIStyle s in customStyles) if (s != null && string.Equals(s.name, styleName, StringComparison.OrdinalIgnoreCase)) return s;
-			return null;
-		}
-		// Unknown names get a blank style of that name (Unity would log an error and use GUIStyle.none).
+		readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
+		public GUIStyle label { get { return GetStyle("label"); } }
+		public GUIStyle button { get { return GetStyle("button"); } }
 		public GUIStyle GetStyle(string styleName)
 		{
-			GUIStyle s = FindStyle(styleName);
-			if (s != null) return s;
-			if (!made.TryGetValue(styleName, out s)) { s = Named(styleName); made[styleName] = s; }
+			GUIStyle s;
+			if (!styles.TryGetValue(styleName, out s)) { s = new GUIStyle(); s.name = styleName.ToLowerInvariant(); styles[styleName] = s; }
 			return s;
 		}
 	}
@@ -174,11 +127,7 @@ namespace UnityEngine
 	{
 		internal static int nextId, idBase;
 		public static int hotControl;
-		public static int keyboardControl;
-		public static int GetControlID(FocusType focus) { return idBase + ++nextId; }
 		public static int GetControlID(int hint, FocusType focus) { return idBase + ++nextId; }
-		public static int GetControlID(int hint, FocusType focus, Rect position) { return idBase + ++nextId; }
-		public static int GetControlID(GUIContent contents, FocusType focus) { return idBase + ++nextId; }
 		// Screen point (top-left origin) to the GUI space of the current group, and back.
 		public static Vector2 ScreenToGUIPoint(Vector2 screenPoint)
 		{
@@ -201,17 +150,11 @@ namespace UnityEngine
 		static List<DrawRecord> drawing = new List<DrawRecord>();
 		internal static List<DrawRecord> lastDrawn = new List<DrawRecord>();
 		static GUISkin defaultSkin;
-		static GUISkin currentSkin;
 
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
-		public static bool enabled = true, changed;
+		public static Color color = Color.white;
+		public static bool enabled = true;
 		public static int depth;
-		public static string tooltip = "";
-		public static GUISkin skin
-		{
-			get { if (currentSkin == null) { if (defaultSkin == null) defaultSkin = new GUISkin(); currentSkin = defaultSkin; } return currentSkin; }
-			set { currentSkin = value; }
-		}
+		public static GUISkin skin { get { if (defaultSkin == null) defaultSkin = new GUISkin(); return defaultSkin; } }
 		internal static Matrix4x4 inverse { get { return mInv; } }
 		// Unity ignores a matrix that cannot be inverted.
 		public static Matrix4x4 matrix
@@ -227,8 +170,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			lastDrawn = new List<DrawRecord>(); drawing = new List<DrawRecord>();
-			GUIUtility.hotControl = 0; GUIUtility.keyboardControl = 0;
-			currentSkin = null; defaultSkin = null;
+			GUIUtility.hotControl = 0;
+			defaultSkin = null;
 			Event.current = null;
 			GUILayout.Reset();
 		}
@@ -286,18 +229,18 @@ namespace UnityEngine
 		static Event NewEvent(EventType t, int button)
 		{
 			Event e = new Event();
-			e.type = t; e.button = button; e.clickCount = 1;
+			e.type = t; e.button = button;
 			e.screenMouse = Input.GuiPointer;
 			return e;
 		}
 		static void BeginOnGUI(MonoBehaviour b)
 		{
 			matrix = Matrix4x4.identity;
-			color = backgroundColor = contentColor = Color.white;
-			enabled = true; changed = false;
+			color = Color.white;
+			enabled = true;
 			depth = b.guiDepth;
 			groups.Clear(); groupOffset = Vector2.zero;
-			GUIUtility.nextId = 0; GUIUtility.idBase = b.GetInstanceID() * 10000;
+			GUIUtility.nextId = 0; GUIUtility.idBase = (b.GetInstanceID() % 200000) * 10000;
 			GUILayout.Reset();
 		}
 		static void EndOnGUI()
@@ -316,14 +259,8 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style) { Check(style); Record("Label", position, text, style); }
 		public static void Label(Rect position, Texture image) { Label(position, image, skin.label); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Check(style); Record("Texture", position, image == null ? "" : image.name, style); }
-		public static void Label(Rect position, GUIContent content) { Label(position, content, skin.label); }
 		public static void Label(Rect position, GUIContent content, GUIStyle style) { Check(style); Record("Label", position, content.text, style); }
-		public static void Box(Rect position, string text) { Box(position, text, skin.box); }
-		public static void Box(Rect position, string text, GUIStyle style) { Check(style); Record("Box", position, text, style); }
-		public static void Box(Rect position, GUIContent content, GUIStyle style) { Check(style); Record("Box", position, content.text, style); }
-		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
+		public static void DrawTexture(Rect position, Texture image)
 		{
 			if (image == null) { Debug.LogError("DrawTexture: texture is null"); return; }
 			Record("Texture", position, image.name, null);
@@ -331,13 +268,12 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text) { return Button(position, new GUIContent(text), skin.button); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, new GUIContent(text), style); }
-		public static bool Button(Rect position, Texture image) { return Button(position, new GUIContent(image), skin.button); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, new GUIContent(image), style); }
 		// True on the MouseUp inside the rect after a MouseDown inside it.
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
 			Check(style);
-			int id = GUIUtility.GetControlID(FocusType.Native);
+			int id = GUIUtility.GetControlID(0, FocusType.Native);
 			Event e = Event.current;
 			switch (e.type)
 			{
@@ -349,7 +285,7 @@ namespace UnityEngine
 					{
 						GUIUtility.hotControl = 0;
 						e.Use();
-						if (position.Contains(e.mousePosition)) { changed = true; return true; }
+						if (position.Contains(e.mousePosition)) return true;
 					}
 					break;
 				case EventType.Repaint:
@@ -359,12 +295,8 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static void BeginGroup(Rect position) { BeginGroup(position, GUIContent.none, GUIStyle.none); }
-		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position, GUIContent.none, style); }
-		public static void BeginGroup(Rect position, string text, GUIStyle style) { BeginGroup(position, new GUIContent(text), style); }
-		public static void BeginGroup(Rect position, GUIContent content, GUIStyle style)
+		public static void BeginGroup(Rect position)
 		{
-			if (content.text != "" || style.normal.background != null) Record("Box", position, content.text, style);
 			groups.Push(groupOffset);
 			groupOffset += new Vector2(position.x, position.y);
 		}
@@ -373,11 +305,6 @@ namespace UnityEngine
 			if (groups.Count == 0) { Debug.LogError("EndGroup: You are popping more GUIClips than you are pushing. Make sure they are balanced."); return; }
 			groupOffset = groups.Pop();
 		}
-	}
-
-	public sealed class GUILayoutOption
-	{
-		internal float width = -1, height = -1;
 	}
 
 	// A plain top-to-bottom layout inside areas and scroll views.
@@ -396,36 +323,22 @@ namespace UnityEngine
 			}
 		}
 
-		public static GUILayoutOption Width(float w) { GUILayoutOption o = new GUILayoutOption(); o.width = w; return o; }
-		public static GUILayoutOption Height(float h) { GUILayoutOption o = new GUILayoutOption(); o.height = h; return o; }
-
-		static Rect Next(GUIContent content, GUIStyle style, GUILayoutOption[] options)
+		static Rect Next(GUIContent content, GUIStyle style)
 		{
 			Area a = Current;
-			float w = a.width, h = -1;
-			foreach (GUILayoutOption o in options) { if (o.width >= 0) w = o.width; if (o.height >= 0) h = o.height; }
-			if (h < 0) h = style.CalcHeight(content, w);
+			float w = a.width, h = style.CalcHeight(content, w);
 			Rect r = new Rect(a.x + style.margin.left, a.y + style.margin.top, w - style.margin.horizontal, h);
 			a.y += h + style.margin.vertical;
 			return r;
 		}
 
-		public static void Label(string text, params GUILayoutOption[] options) { Label(text, GUI.skin.label, options); }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
+		public static void Label(string text)
 		{
 			GUIContent c = new GUIContent(text);
-			GUI.Label(Next(c, style, options), c, style);
+			GUI.Label(Next(c, GUI.skin.label), c, GUI.skin.label);
 		}
-		public static bool Button(string text, params GUILayoutOption[] options)
-		{
-			GUIContent c = new GUIContent(text);
-			return GUI.Button(Next(c, GUI.skin.button, options), c, GUI.skin.button);
-		}
-		public static void Space(float pixels) { Current.y += pixels; }
 
-		public static void BeginArea(Rect screenRect) { BeginArea(screenRect, GUIContent.none, GUIStyle.none); }
-		public static void BeginArea(Rect screenRect, GUIStyle style) { BeginArea(screenRect, GUIContent.none, style); }
-		public static void BeginArea(Rect screenRect, string text) { BeginArea(screenRect, new GUIContent(text), GUIStyle.none); }
+		public static void BeginArea(Rect screenRect, GUIStyle style) { BeginArea(screenRect, new GUIContent(""), style); }
 		public static void BeginArea(Rect screenRect, string text, GUIStyle style) { BeginArea(screenRect, new GUIContent(text), style); }
 		public static void BeginArea(Rect screenRect, GUIContent content, GUIStyle style)
 		{
@@ -443,7 +356,7 @@ namespace UnityEngine
 			GUI.EndGroup();
 		}
 
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
+		public static Vector2 BeginScrollView(Vector2 scrollPosition)
 		{
 			Area a = Current;
 			scrolls.Push(scrollPosition.y);

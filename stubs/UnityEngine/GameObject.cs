@@ -49,15 +49,12 @@ namespace UnityEngine
 				if (!value) World.StopCoroutines(this);
 			}
 		}
-		public bool activeSelf { get { return isActive; } }
-		public bool activeInHierarchy { get { return isActive; } }
 		public void SetActive(bool value) { active = value; }
 		public void SetActiveRecursively(bool state)
 		{
-			foreach (Transform c in tr.ChildList()) c.gameObject.SetActiveRecursively(state);
 			active = state;
+			foreach (Transform c in tr.ChildList()) c.gameObject.SetActiveRecursively(state);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -133,12 +130,6 @@ namespace UnityEngine
 			if (!World.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-		public void BroadcastMessage(string methodName, object value)
-		{
-			if (isActive) World.SendMessage(this, methodName, value);
-			foreach (Transform c in tr.ChildList()) c.gameObject.BroadcastMessage(methodName, value);
-		}
 
 		// "name" finds any active object of that name; "a/b/c" a path below an object named a; "/a/b" a path from a root.
 		public static GameObject Find(string name)
@@ -157,27 +148,13 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject g in World.Objects()) if (g.isActive && g.tag == tag) return g;
-			return null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject g in World.Objects()) if (g.isActive && g.tag == tag) l.Add(g);
-			return l.ToArray();
-		}
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			GameObject g = new GameObject(type.ToString());
-			g.AddComponent<MeshFilter>();
 			g.AddComponent<MeshRenderer>();
 			switch (type)
 			{
 				case PrimitiveType.Sphere: g.AddComponent<SphereCollider>(); break;
-				case PrimitiveType.Capsule: g.AddComponent<CapsuleCollider>(); break;
 				case PrimitiveType.Plane: g.AddComponent<MeshCollider>(); break;
 				default: g.AddComponent<BoxCollider>(); break;
 			}

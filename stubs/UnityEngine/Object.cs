@@ -33,10 +33,8 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, null); }
 		public static void Destroy(Object obj) { World.Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { World.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { World.DontDestroyOnLoad(target); }
 		public static Object[] FindObjectsOfType(Type type) { return World.FindObjectsOfType(type); }
-		public static Object FindObjectOfType(Type type) { Object[] all = World.FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 
 		// Copies this object's own state into a clone made by Instantiate (assets: a plain memberwise copy).
 		internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); o.instanceId = nextId++; o.destroyed = false; return o; }
@@ -49,7 +47,6 @@ namespace UnityEngine
 		public Transform transform { get { return go == null ? null : go.transform; } }
 		public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Camera camera { get { return go.camera; } }
@@ -63,8 +60,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
@@ -73,9 +68,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
 
 		// Called by the engine once when the component is awoken (built-in components: e.g. AudioSource.playOnAwake).
 		internal virtual void EngineAwake() { }
@@ -100,13 +92,11 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public bool useGUILayout = true;
 		internal int guiDepth;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { World.StopCoroutines(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -117,8 +107,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -131,11 +119,4 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal virtual Bounds LocalBox() { return new Bounds(Vector3.zero, Vector3.one); }
 		// The world AABB of the local box under the object's transform.
 		public Bounds bounds { get { Bounds b = LocalBox(); return Physics.WorldBox(transform, b.center, b.size); } }
-		public Rigidbody attachedRigidbody { get { return gameObject.rigidbody; } }
 		// A ray against this collider alone.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
@@ -39,33 +38,7 @@ namespace UnityEngine
 		internal override Bounds LocalBox() { return new Bounds(center, Vector3.one * (radius * 2)); }
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2;
-		public int direction = 1;
-		internal override Bounds LocalBox()
-		{
-			Vector3 s = Vector3.one * (radius * 2);
-			s[direction] = Math.Max(height, radius * 2);
-			return new Bounds(center, s);
-		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex;
-	}
-
-	public class CharacterController : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2;
-		internal override Bounds LocalBox() { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); }
-	}
+	public class MeshCollider : Collider { }
 
 	public class ControllerColliderHit
 	{
@@ -75,23 +48,17 @@ namespace UnityEngine
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool useGravity = true;
+				public bool useGravity = true;
 		public bool isKinematic;
 		public bool freezeRotation;
 		// Forces are summed for a simulation the stand-in does not run.
 		internal Vector3 force;
 		public void AddForce(Vector3 f) { force += f; }
-		public void AddForce(Vector3 f, ForceMode mode) { force += f; }
 		public void AddForce(float x, float y, float z) { force += new Vector3(x, y, z); }
-		public void AddRelativeForce(Vector3 f) { force += transform.TransformDirection(f); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 	}
 
 	public struct RaycastHit
@@ -102,7 +69,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider { get { return hitCollider; } }
 		public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
-		public Rigidbody rigidbody { get { return hitCollider == null ? null : hitCollider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -174,8 +140,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return Raycast(new Ray(origin, direction), distance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(new Ray(origin, direction), distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Cast(ray, distance, layerMask).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray, Mathf.Infinity, DefaultRaycastLayers).ToArray(); }
 
 		// Remembered for the collision simulation the stand-in does not run.
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }

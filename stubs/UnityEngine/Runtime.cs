@@ -13,9 +13,7 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get { return Step * scale; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get { return Step * scale; } set { } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
 		internal static float levelLoadTime;
@@ -28,7 +26,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, WiiPlayer }
 
 	public static class Application
 	{
@@ -36,8 +33,6 @@ namespace UnityEngine
 		internal static readonly List<string> unloadedBundles = new List<string>();
 		public static string loadedLevelName { get { return levelName; } }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.WiiPlayer; } }
-		public static string dataPath { get { return StandIn.AssetsRoot; } }
 		// Unity loads a level at the end of the current frame.
 		public static void LoadLevel(string name) { World.RequestLoad(name, false); }
 		public static void LoadLevelAdditive(string name) { World.RequestLoad(name, true); }
@@ -51,7 +46,6 @@ namespace UnityEngine
 		public static int width { get { return 640; } }
 		public static int height { get { return 480; } }
 		public static bool showCursor { get; set; }
-		public static bool lockCursor { get; set; }
 	}
 
 	public static class Debug
@@ -181,7 +175,5 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return keysNow.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysNow.Contains(key) && !keysBefore.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !keysNow.Contains(key) && keysBefore.Contains(key); }
-		public static bool anyKey { get { return keysNow.Count > 0 || mouseNow.Count > 0; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in keysNow) if (!keysBefore.Contains(k)) return true; foreach (int b in MouseDownNow()) return true; return false; } }
 	}
 }

@@ -14,7 +14,7 @@
 //     TextAsset: "@Data/texts.xml" (a file below src/Assets);
 //     GameObject or a component type: "#Name" or "#Name/Child/..." (the object, or its component of the field's type),
 //       or an OBJECT with "components": a prefab, an inactive template that is not part of the scene (for Instantiate);
-//     Texture, Material, Font, Shader, AudioClip, AnimationClip: "name" for a blank asset of that name,
+//     Texture, Material, Shader, AudioClip, AnimationClip: "name" for a blank asset of that name,
 //       or {"name": "walk", "length": 2.0} to set its fields (clips last 1 s unless given).
 //   Animation components take their clips as "clips": {"walk": 2.0, "idle": 1.0} (name: length in seconds) or
 //   "clips": ["walk", "idle"] (1 s each); "clip": "walk" names the default clip, played on awake if "playAutomatically".
@@ -31,7 +31,7 @@ namespace UnityEngine
 	internal static class SceneLoader
 	{
 		class Pending { public Component comp; public JsonElement json; }
-		static List<GameObject> sceneObjects;
+		static List<GameObject> sceneObjects, templates;
 		static List<Pending> pending;
 
 		internal static bool Load(string sceneName)
@@ -49,6 +49,7 @@ namespace UnityEngine
 
 			List<GameObject> roots = new List<GameObject>();
 			sceneObjects = new List<GameObject>();
+			templates = new List<GameObject>();
 			pending = new List<Pending>();
 			World.loadDepth++;
 			try
@@ -69,7 +70,7 @@ namespace UnityEngine
 		{
 			string name = Str(o, "name", "GameObject");
 			GameObject g = new GameObject(name, template);
-			if (!template) sceneObjects.Add(g);
+			if (!template) sceneObjects.Add(g); else if (parent == null) templates.Add(g);
 			g.transform.SetParentRaw(parent);
 			JsonElement v;
 			if (o.TryGetProperty("active", out v)) g.isActive = v.GetBoolean();
@@ -242,12 +243,13 @@ namespace UnityEngine
 			return o;
 		}
 
-		// "Name" or "Name/Child/...": the scene being loaded first, then the rest of the world (inactive objects too).
+		// "Name" or "Name/Child/...": the scene being loaded first, then its prefabs, then the rest of the world (inactive objects too).
 		static GameObject FindRef(string path)
 		{
 			int slash = path.IndexOf('/');
 			string first = slash < 0 ? path : path.Substring(0, slash);
 			List<GameObject> candidates = new List<GameObject>(sceneObjects);
+			candidates.AddRange(templates);
 			candidates.AddRange(World.Objects());
 			foreach (GameObject g in candidates)
 			{

@@ -32,6 +32,7 @@ namespace UnityEngine
 		public static void Start(string firstScene = "01_start")
 		{
 			World.Reset();
+			ResetGameStatics();
 			Time.Reset();
 			Input.Reset();
 			Random.Reset(12345);
@@ -43,6 +44,26 @@ namespace UnityEngine
 			Physics.gravity = new Vector3(0, -9.81f, 0);
 			quitRequested = false;
 			World.LoadLevelNow(firstScene, false);
+		}
+
+		// A new start is a new process for the game: the static fields of the game's scripts (the assemblies that hold
+		// MonoBehaviours) get their initial values again.
+		static void ResetGameStatics()
+		{
+			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (asm == typeof(StandIn).Assembly || asm.IsDynamic) continue;
+				Type[] types;
+				try { types = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = Array.FindAll(e.Types, t => t != null); }
+				if (!Array.Exists(types, t => t.IsSubclassOf(typeof(MonoBehaviour)))) continue;
+				foreach (Type t in types)
+				{
+					if (t.ContainsGenericParameters) continue;
+					foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				}
+			}
 		}
 
 		public static void Frames(int n) { for (int i = 0; i < n; i++) World.Frame(); }
@@ -101,11 +122,10 @@ namespace UnityEngine
 		// True after WiiOS.Restart/ReturnToMenu/ShutdownSystem or Application.Quit.
 		public static bool QuitRequested { get { return quitRequested; } }
 
-		// SendMessage to the named GameObject (a name or path; inactive objects too); false if not found.
+		// SendMessage to the named active GameObject (a name or path, as GameObject.Find); false if not found.
 		public static bool Send(string objectName, string message)
 		{
 			GameObject g = GameObject.Find(objectName);
-			if (g == null) foreach (GameObject o in World.Objects()) if (o.name == objectName) { g = o; break; }
 			if (g == null) return false;
 			g.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
 			return true;

@@ -71,10 +71,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 		public Transform root { get { Transform t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public void DetachChildren() { foreach (Transform c in ChildList()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return ChildList().GetEnumerator(); }
 
 		// A path of child names below this transform, e.g. "arm/hand".
@@ -91,7 +87,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -108,8 +103,6 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }

@@ -91,7 +91,13 @@ namespace UnityEngine
 		internal static void ReportException(Exception e, string where)
 		{
 			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-			string msg = e.GetType().Name + ": " + e.Message + " (in " + where + ")\n" + e.StackTrace;
+			string trace = "";
+			foreach (string line in (e.StackTrace ?? "").Split('\n'))
+			{
+				if (line.Contains(" System.Reflection.") || line.Contains("InvokeStub_")) break;
+				trace += "\n" + line.TrimEnd('\r');
+			}
+			string msg = e.GetType().Name + ": " + e.Message + " (in " + where + ")" + trace;
 			errors.Add(msg);
 			Console.Error.WriteLine(msg);
 		}
@@ -111,9 +117,11 @@ namespace UnityEngine
 			catch (Exception e) { ReportException(e, b.GetType().Name + "." + name); return null; }
 		}
 
+		// Like Unity, messages go to every behaviour (enabled or not) of an active object only.
 		internal static bool SendMessage(GameObject g, string name, object value)
 		{
 			bool any = false;
+			if (!g.isActive) return false;
 			foreach (Component c in g.components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
@@ -276,7 +284,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.done) continue;
-				if (c.owner == null || c.owner.go == null || !c.owner.go.isActive) { c.done = true; continue; }
+				if (c.owner == null || c.owner.destroyed || c.owner.go == null || !c.owner.go.isActive) { c.done = true; continue; }
 				if (c.yieldedFrame >= Time.frameCount) continue;
 				if (c.waitUntil >= 0 && Time.time < c.waitUntil) continue;
 				if (c.waitFor != null && !c.waitFor.done) continue;
