@@ -23,6 +23,23 @@ public class WbChooseProfileScreen : WbMainMenuScreen
 	
 	public WbChooseProfileScreen (){}
 	
+	// Vier Profil-Slots auf der rosa Karte, darunter der Loeschen-Button
+	public override void Awake ()
+	{
+		base.Awake();
+		profileDescsName = new string[4];
+		profileDescsDate = new string[4];
+		profileDescsClinicname = new string[4];
+		profilesNextScreen = new WbMainMenu.screens[4];
+		
+		rosaCardRect = new Rect(290, 80, 700, 460);
+		profileButton1Rect = new Rect(330, 110, 300, 150);
+		profileButton2Rect = new Rect(650, 110, 300, 150);
+		profileButton3Rect = new Rect(330, 280, 300, 150);
+		profileButton4Rect = new Rect(650, 280, 300, 150);
+		eraseProfilButtonRect = new Rect(490, 460, 300, 60);
+	}
+	
 	// Update is called once per frame
 	public override void wbUpdate () 
 	{

@@ -6,6 +6,7 @@
 //              "position": [x,y,z], "rotation": [x,y,z] (Euler degrees), "scale": [x,y,z]   (local to the parent),
 //              "components": [ COMPONENT, ... ], "children": [ OBJECT, ... ] }
 //   COMPONENT = { "type": "WbGameManager" (a class name from any loaded assembly), "enabled": true, "<field>": VALUE, ... }
+//     (a field that is itself called "type" is given as "_type")
 //   VALUE, by the type of the field (or settable property) it goes to:
 //     number / bool / string; an enum by name ("Loop") or number; null;
 //     Vector2/3/4, Color, Rect, Quaternion: [numbers] (Rect [x,y,w,h]; Quaternion [x,y,z] Euler or [x,y,z,w]) or {"x":..};
@@ -107,7 +108,7 @@ namespace UnityEngine
 				if (p.Name == "type") continue;
 				if (p.Name == "enabled" && comp is Behaviour) { ((Behaviour)comp).enabled = p.Value.GetBoolean(); continue; }
 				if (comp is Animation && (p.Name == "clips" || p.Name == "clip")) { SetClips((Animation)comp, p.Name, p.Value); continue; }
-				SetMember(comp, p.Name, p.Value, comp.name + "." + comp.GetType().Name);
+				SetMember(comp, p.Name == "_type" ? "type" : p.Name, p.Value, comp.name + "." + comp.GetType().Name);
 			}
 		}
 

@@ -61,7 +61,13 @@ namespace UnityEngine
 					if (t.ContainsGenericParameters) continue;
 					foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
 						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+					if (t.TypeInitializer == null) continue;
+					// TypeInitializer.Invoke does not run a static constructor a second time: call it from a dynamic method.
+					System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+					System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+					il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+					il.Emit(System.Reflection.Emit.OpCodes.Ret);
+					((Action)rerun.CreateDelegate(typeof(Action)))();
 				}
 			}
 		}

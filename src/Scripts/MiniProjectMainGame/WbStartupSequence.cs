@@ -44,6 +44,24 @@ public class WbStartupSequence : WbGuiStateBase
         WbStartupSequence.instance = this;
     }
 
+    public override void Start()
+    {
+        this.inputProvider = WbInputProvider.currentProvider;
+        this.sequenceToUse = WbTextProvider.getLanguage() == WbLanguage.Dutch ? this.dutchSequence : this.normalSequence;
+        this.numberOfLogos = this.sequenceToUse.Length;
+        Vector2 guiSize = WbGuiManager.getInstance().aspectRatio;
+        this.startUpRects = new Rect[7];
+        for (int i = 0; i < this.startUpRects.Length; ++i)
+            this.startUpRects[i] = new Rect((guiSize.x - 800f) / 2f, (guiSize.y - 450f) / 2f, 800f, 450f);
+        this.titleScreenGroup = new Rect(0.0f, 0.0f, guiSize.x, guiSize.y);
+        this.titleScreenLeftRect = new Rect(0.0f, 0.0f, 320f, guiSize.y);
+        this.titleScreenMiddleRect = new Rect(320f, 0.0f, guiSize.x - 640f, guiSize.y);
+        this.titleScreenRightRect = new Rect(guiSize.x - 320f, 0.0f, 320f, guiSize.y);
+        this.LogoRect = new Rect((guiSize.x - 640f) / 2f, 80f, 640f, 360f);
+        this.pressKeyTextRect = new Rect(0.0f, guiSize.y - 160f, guiSize.x, 60f);
+        base.Start();
+    }
+
     public override void wbUpdate()
     {
         this.textAlpha = Mathf.PingPong(Time.time, 1f);

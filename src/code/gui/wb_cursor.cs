@@ -31,6 +31,12 @@ private float  actSize;
 		DontDestroyOnLoad (this);
 	}
 
+	// Startet mit dem Standard-Mauszeiger, der dem Zeiger folgt
+	public void Start ()
+	{
+		resetCursor ();
+	}
+
 	public static WbCursor getInstance ()
 	{
 		if (instance == null) {

@@ -151,6 +151,28 @@ public class WbMainMenu : WbGuiStateBase
 
 	private float[] yBigButtonVelocity = new float[3];
 
+	public override void Start()
+	{
+		this.state = WbMainMenu.states.IN;
+		this.szenarioButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_SZENARIO");
+		this.freiesSpielButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_FREEGAME");
+		this.spielLadenButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_LOADGAME");
+		this.profileButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_PROFILE");
+		this.tutorialButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_TUTORIAL");
+		this.settingsButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_SETTINGS");
+		float width = this.groupRect.width;
+		this.buttonSzenarioRect.x = 40f;
+		this.buttonFreiesSpielRect.x = (width - this.buttonFreiesSpielRect.width) / 2f;
+		this.buttonSpielLadenRect.x = width - 40f - this.buttonSpielLadenRect.width;
+		this.dogRect.x = this.buttonSzenarioRect.x + (this.buttonSzenarioRect.width - this.dogRect.width) / 2f;
+		this.pigRect.x = this.buttonFreiesSpielRect.x + (this.buttonFreiesSpielRect.width - this.pigRect.width) / 2f;
+		this.rabbitRect.x = this.buttonSpielLadenRect.x + (this.buttonSpielLadenRect.width - this.rabbitRect.width) / 2f;
+		this.buttonTutorialRect.x = (width - this.buttonTutorialRect.width) / 2f;
+		this.buttonProfilRect.x = this.buttonTutorialRect.x - 24f - this.buttonProfilRect.width;
+		this.buttonSettingsRect.x = this.buttonTutorialRect.x + this.buttonTutorialRect.width + 24f;
+		base.Start();
+	}
+
 	public override void wbUpdate()
 	{
 		if (this.state == WbMainMenu.states.IN)

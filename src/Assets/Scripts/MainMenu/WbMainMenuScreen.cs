@@ -38,6 +38,12 @@ public class WbMainMenuScreen : WbBaseBehaviour
 
 	private bool justShownUp = true;
 
+	public virtual void Awake()
+	{
+		this.state = WbMainMenuScreen.states.OFF;
+		this.guiStyleProvider = base.GetComponent<WbMainMenuGUIStyleProvider>();
+	}
+
 	public virtual void onShowUp()
 	{
 	}

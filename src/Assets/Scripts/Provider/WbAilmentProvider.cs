@@ -243,7 +243,7 @@ public class WbAilmentProvider : WbBaseBehaviour {
 		int value;
 		try {
 			value = WbAilmentProvider.instrument[ailmentID].getContent(InstrumentID);
-		} catch (ArgumentException) {
+		} catch (KeyNotFoundException) {
 			WbMessageConsole.printMessage("Krankheit: "+ailmentID+ " befindet sich nicht in der Instrumenten Abhaengigkeitsliste.", WbMessageType.Error);
 			//Error Value
 			value = 0;

@@ -71,6 +71,24 @@ public partial class WbMcHuepf : WbBaseBehaviour {
 
 
 	/// <summary>
+	/// Legt die Slots der Nachrichten an: alle aus und über dem Bildschirm, das Handy selbst ist ausgeblendet.
+	/// </summary>
+	public void Awake() {
+		groupRect = new Rect(0.0f, -300.0f, 320.0f, 140.0f);
+		buttonRects = new Rect[3];
+		messageStates = new MessageState[3];
+		positions = new int[3];
+		actTimes = new float[3];
+		xVelocity = new float[3];
+		speedMulitiplier = new float[] {1.5f, 2.0f, 3.0f, 1.0f, 2.0f};
+		for (int i = 0 ; i < messageStates.Length ; i ++ ) {
+			messageStates[i] = MessageState.OFF;
+			setBack(i);
+		}
+		state = states.OFF;
+	}
+
+	/// <summary>
 	/// Dieses ganze Script ist wie ein Tisch mit zwei Beinen. 
 	/// Das eine Bein ist die Glocken-Nachricht (Index 0), das andere die Nachricht für abgeschlossene Aufgaben (Index 1).
 	/// 

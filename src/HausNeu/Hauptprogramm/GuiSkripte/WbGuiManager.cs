@@ -96,6 +96,24 @@ public class WbGuiManager : WbBaseBehaviour
 	public  static  bool 	buchhaltungDirektZuTasks					= false;
 	public  static	int		buchhaltungDirektZuPreis					= -1;
 
+	// Singleton, Eingabe und die GUI-Matrix: die GUI wird in der Aufloesung aspectRatio gezeichnet und auf den Bildschirm gestreckt
+	public void Awake()
+	{
+		instance					= this;
+		DontDestroyOnLoad(this);
+		
+		inputProvider				= WbInputProvider.currentProvider;
+		aspectRatioStretchFactor	= Screen.width / aspectRatio.x;
+		guiMatrix					= Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(aspectRatioStretchFactor, Screen.height / aspectRatio.y, 1));
+		completeScreenRect			= new Rect(0, 0, aspectRatio.x, aspectRatio.y);
+		ladeLogoRect				= new Rect(aspectRatio.x - 200, aspectRatio.y - 200, 160, 160);
+	}
+	
+	public void Start()
+	{
+		WbGameManager.getInstance().mainGuiWasLoaded();
+	}
+
 	public override void wbUpdate()
 	{
 		if (WbInputProvider.currentProvider == null) return;

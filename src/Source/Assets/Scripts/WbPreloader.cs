@@ -36,6 +36,24 @@ public class WbPreloader : WbGuiStateBase{
 		DontDestroyOnLoad(this);
 	}
 	
+	public override void Start(){
+		Vector2 guiSize = WbGuiManager.getInstance().aspectRatio;
+		backgroundGroup = new Rect(0,-560,guiSize.x,560);
+		backgroundLeftRect = new Rect(0,0,160,560);
+		backgroundMiddleRect = new Rect(160,0,guiSize.x-320,560);
+		backgroundRightRect = new Rect(guiSize.x-160,0,160,560);
+		LogoRect = new Rect((guiSize.x-400)/2,100,400,200);
+		preloaderBackRect = new Rect((guiSize.x-257)/2,380,257,40);
+		preloaderRect = new Rect((guiSize.x-237)/2,390,type == types.STATIC ? 237 : 0,20);
+		ZipfelRects = new Rect[8];
+		for(int i = 0; i<ZipfelRects.Length;i++){
+			ZipfelRects[i] = new Rect(i*guiSize.x/ZipfelRects.Length,520,guiSize.x/ZipfelRects.Length,40);
+		}
+		debugTextRect = new Rect(20,470,guiSize.x-40,30);
+		debugText = "";
+		base.Start();
+	}
+	
 	public override void wbUpdate(){
 		if(state == states.IN){
 			if(fading==0.0f)GetComponent<WbGuiStateSounds>().play((int)WbGuiStateSounds.soundTypes.prefade);

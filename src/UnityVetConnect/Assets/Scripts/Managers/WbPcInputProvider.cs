@@ -9,6 +9,10 @@ public class WbPcInputProvider : WbInputProvider
 		base.Awake();
         WbInputProvider.currentProvider = this;
     }
+
+	public void Start(){
+		WbGameManager.getInstance().inputProviderWasLoaded();
+	}
 	
 	//STATE
 	public override short getCurrentState()

@@ -59,6 +59,7 @@ public class WbWiiInputProvider : WbInputProvider
 			WiiInput.SetBtnRepeat(0, 0.25f, 0.75f);
 			WiiInput.SetObjInterval(0.2f);
 			
+			rumbleDefinitions = new byte[10][];
 			rumbleDefinitions[0] = new byte[] {255,255,0,255};
 			rumbleDefinitions[1] = new byte[] {255,0,255,0,255,0,255,0,255,0,255,0,255,0,255};
 			rumbleDefinitions[2] = new byte[] {255,255,0,255,0,0,0,0,255,255,0,255};

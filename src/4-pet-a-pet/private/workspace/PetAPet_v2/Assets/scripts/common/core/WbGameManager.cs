@@ -100,6 +100,7 @@ public class WbGameManager : WbBaseBehaviour
 	{
 		WbSceneLoader.loadScene(inputProviderSceneName);
 		errorManager = new WbErrorManager();
+		errorManager.enableDisabledHomeIcon();
 	}
 	
 	public void OnGUI()
