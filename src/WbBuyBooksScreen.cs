@@ -77,6 +77,43 @@ public class WbBuyBooksScreen : WbHaendlerMenueScreen {
 	}
 	
 	
+	// Six animal groups of five books in a row, the price tag below each
+	public override void Awake(){
+		base.Awake();
+		
+		catPosition=new Vector2(62, 100);
+		foalPosition=new Vector2(220, 100);
+		rabbitPosition=new Vector2(378, 100);
+		dogPosition=new Vector2(536, 100);
+		pigPosition=new Vector2(694, 100);
+		horsePosition=new Vector2(852, 100);
+		
+		catPrizeBackRect=new Rect(catPosition.x-10, catPosition.y+190, 118, 45);
+		foalPrizeBackRect=new Rect(foalPosition.x-10, foalPosition.y+190, 118, 45);
+		rabbitPrizeBackRect=new Rect(rabbitPosition.x-10, rabbitPosition.y+190, 118, 45);
+		dogPrizeBackRect=new Rect(dogPosition.x-10, dogPosition.y+190, 118, 45);
+		pigPrizeBackRect=new Rect(pigPosition.x-10, pigPosition.y+190, 118, 45);
+		horsePrizeBackRect=new Rect(horsePosition.x-10, horsePosition.y+190, 118, 45);
+		
+		catPrizeRect=new Rect(catPosition.x, catPosition.y+197, 98, 30);
+		foalPrizeRect=new Rect(foalPosition.x, foalPosition.y+197, 98, 30);
+		rabbitPrizeRect=new Rect(rabbitPosition.x, rabbitPosition.y+197, 98, 30);
+		dogPrizeRect=new Rect(dogPosition.x, dogPosition.y+197, 98, 30);
+		pigPrizeRect=new Rect(pigPosition.x, pigPosition.y+197, 98, 30);
+		horsePrizeRect=new Rect(horsePosition.x, horsePosition.y+197, 98, 30);
+		
+		GUIStyle[] books=new GUIStyle[]{book1Style, book2Style, book3Style, book4Style, book5Style};
+		catGroup=new WbHaendlerButtonGroup(true, catPosition, catStyle, catStyleFocused, catStyle, books, hakenStyle, kreuzStyle);
+		foalGroup=new WbHaendlerButtonGroup(true, foalPosition, foalStyle, foalStyleFocused, foalStyle, books, hakenStyle, kreuzStyle);
+		rabbitGroup=new WbHaendlerButtonGroup(true, rabbitPosition, rabbitStyle, rabbitStyleFocused, rabbitStyle, books, hakenStyle, kreuzStyle);
+		dogGroup=new WbHaendlerButtonGroup(true, dogPosition, dogStyle, dogStyleFocused, dogStyle, books, hakenStyle, kreuzStyle);
+		pigGroup=new WbHaendlerButtonGroup(true, pigPosition, pigStyle, pigStyleFocused, pigStyle, books, hakenStyle, kreuzStyle);
+		horseGroup=new WbHaendlerButtonGroup(true, horsePosition, horseStyle, horseStyleFocused, horseStyle, books, hakenStyle, kreuzStyle);
+		
+		actSmallButtonState=new WbContentAvailability[5];
+	}
+	
+	
 	public override void wbUpdate(){
 		if(state!=states.OFF){
 			catGroup.update(state==states.GO, false, false);

@@ -69,6 +69,37 @@ public class WbBuyFoodScreen : WbHaendlerMenueScreen {
 	private bool buyAll;
 	
 
+	// Regal mit vier Tueten links, Einkaufswagen rechts (Oberkante 163), Lageranzeige dazwischen
+	public override void Awake(){
+		base.Awake();
+		lichtRect=new Rect(40, 0, 300, 60);
+		regalRect=new Rect(40, 40, 300, 320);
+		animaliconRect=new Rect(60, 50, 60, 60);
+		regalStarsRect=new Rect(140, 55, 120, 40);
+		regalFuttertuetenRects=new Rect[4];
+		regalFuttertuetenRectsToUse=new Rect[4];
+		for(i=0; i<regalFuttertuetenRects.Length; i++){
+			regalFuttertuetenRects[i]=new Rect(70+(i%2)*130, 120+(i/2)*110, 100, 100);
+			regalFuttertuetenRectsToUse[i]=regalFuttertuetenRects[i];
+			}
+		getFoodArea=new Rect(60, 110, 260, 230);
+		
+		lageranzeigeRect=new Rect(380, 40, 150, 110);
+		lagerGruenTextRect=new Rect(390, 50, 130, 30);
+		lagerAnzahlTextRect=new Rect(390, 85, 130, 40);
+		
+		wagen_hinten_Rect=new Rect(560, 140, 260, 190);
+		wagen_front_Rect=new Rect(560, 163, 260, 170);
+		releaseFoodArea=new Rect(540, 0, 300, 340);
+		SummeTextRect=new Rect(560, 90, 300, 30);
+		anzahlTextRect=new Rect(640, 250, 100, 40);
+		kaufenButtonRect=new Rect(640, 335, 150, 45);
+		hakenRect=new Rect(280, 60, 41, 39);
+		
+		dragRect=new Rect(0, 0, 930, 380);
+		futtertuetenRect=new Rect(0, 0, 100, 100);
+		futtertuetenGroupRect=new Rect(0, 0, 100, 100);
+		}
 	
 	public override void wbUpdate(){
 		

@@ -41,6 +41,28 @@ public class WbCreateProfileScreen : WbMainMenuScreen
     {
         
     }
+
+    // Name, birthday and clinic name, each with a change button, and the OK button below
+    public override void Awake()
+    {
+        base.Awake();
+        headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_CREATEPROFILE");
+        fieldNameString = WbTextProvider.getText("01_MAINMENUE_LABEL_NAME");
+        fieldBirthdayString = WbTextProvider.getText("01_MAINMENUE_LABEL_BIRTHDAY");
+        fieldClinicString = WbTextProvider.getText("01_MAINMENUE_LABEL_CLINICNAME");
+        changeButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_CHANGE");
+        okButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_OK");
+
+        rosaCardRect = new Rect(290, 80, 700, 460);
+        nameFieldRect = new Rect(330, 120, 400, 60);
+        nameButtonRect = new Rect(750, 120, 200, 60);
+        dateFieldRect = new Rect(330, 220, 400, 60);
+        dateButtonRect = new Rect(750, 220, 200, 60);
+        clinicFieldRect = new Rect(330, 320, 400, 60);
+        clinicButtonRect = new Rect(750, 320, 200, 60);
+        agreeButtonRect = new Rect(490, 460, 300, 60);
+        resetProfileData();
+    }
 	
     public override void wbUpdate()
     {

@@ -39,6 +39,24 @@ public class WbEraseProfileScreen : WbMainMenuScreen
         
     }
 
+    // The used profiles on the rosa card, at the places of the choose screen
+    public override void Awake()
+    {
+        base.Awake();
+        headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_DELETEPROFILE");
+        profileDescsName = new string[4];
+        profileDescsDate = new string[4];
+        profileDescsClinicname = new string[4];
+        profilesNextScreen = new WbMainMenu.screens[4];
+        profileInUse = new bool[4];
+
+        rosaCardRect = new Rect(290, 80, 700, 460);
+        profileButton1Rect = new Rect(330, 110, 300, 150);
+        profileButton2Rect = new Rect(650, 110, 300, 150);
+        profileButton3Rect = new Rect(330, 280, 300, 150);
+        profileButton4Rect = new Rect(650, 280, 300, 150);
+    }
+
     public override void wbUpdate()
     {
         base.wbUpdate();

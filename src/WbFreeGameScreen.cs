@@ -47,6 +47,31 @@ public class WbFreeGameScreen : WbMainMenuScreen {
 
     }
 
+    // Six pets, each a button group whose three stars are the difficulties
+    public override void Awake()
+    {
+        base.Awake();
+        headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_FREEGAME");
+        infoTextString = WbTextProvider.getText("01_MAINMENUE_FREEGAME_INFOTEXT");
+        rosaCardRect = new Rect(290, 80, 700, 460);
+        textRect = new Rect(330, 90, 620, 40);
+
+        catPosition = new Vector2(420, 130);
+        foalPosition = new Vector2(620, 130);
+        rabbitPosition = new Vector2(820, 130);
+        dogPosition = new Vector2(420, 340);
+        pigPosition = new Vector2(620, 340);
+        horsePosition = new Vector2(820, 340);
+
+        GUIStyle[] stars = new GUIStyle[] { star1Style, star2Style, star3Style };
+        catGroup = new WbHaendlerButtonGroup(true, catPosition, catStyle, catStyleFocused, catStyle, stars);
+        foalGroup = new WbHaendlerButtonGroup(true, foalPosition, foalStyle, foalStyleFocused, foalStyle, stars);
+        rabbitGroup = new WbHaendlerButtonGroup(true, rabbitPosition, rabbitStyle, rabbitStyleFocused, rabbitStyle, stars);
+        dogGroup = new WbHaendlerButtonGroup(true, dogPosition, dogStyle, dogStyleFocused, dogStyle, stars);
+        pigGroup = new WbHaendlerButtonGroup(true, pigPosition, pigStyle, pigStyleFocused, pigStyle, stars);
+        horseGroup = new WbHaendlerButtonGroup(true, horsePosition, horseStyle, horseStyleFocused, horseStyle, stars);
+    }
+
     public override void wbUpdate()
     {
         base.wbUpdate();

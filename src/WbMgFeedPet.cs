@@ -114,6 +114,41 @@ public class WbMgFeedPet : WbMgPetMaster
 		gui.setPoints((int)mgPoints);
 	}
 
+	/** \brief Scene setup: uses up one feed of the stock (the best there is), shows bowl, bag and crossline. */
+	protected override void sceneSetup()
+	{
+		base.sceneSetup();
+		
+		WbPetType feedPetType = ((WbPet)sourceGameObject).pet;
+		WbFeedType foodType = WbFeedType.Normal;
+		// Futter Premium = 0.85, Medium = 0.75, Normal = 0.65
+		increaseAttributeValue = 0.65f;
+		if(WbPen.getNrOfFeed(feedPetType, WbFeedType.Premium) > 0)
+		{
+			foodType = WbFeedType.Premium;
+			increaseAttributeValue = 0.85f;
+		}
+		else if(WbPen.getNrOfFeed(feedPetType, WbFeedType.Medium) > 0)
+		{
+			foodType = WbFeedType.Medium;
+			increaseAttributeValue = 0.75f;
+		}
+		WbPen.setNrOfFeed(feedPetType, foodType, WbPen.getNrOfFeed(feedPetType, foodType) - 1);
+		
+		foodbowl.SetActiveRecursively(true);
+		foodbox.SetActiveRecursively(true);
+		crossline.SetActiveRecursively(true);
+		theEmitter = foodParticle.particleEmitter;
+		pathLayer = 1 << raycastPlane.layer;
+		foodMesh = foodbowl.transform.Find("food").gameObject;
+		((WbMgOver)foodbox.GetComponentInChildren(typeof(WbMgOver))).SetParentObject(this);
+		foodbox.transform.localPosition = foodboxPosition;
+		foodbox.transform.eulerAngles = new Vector3(0,180.0f,0);
+		foodbowl.transform.localPosition = new Vector3(Random.Range(dishPositionBorderRect.x,dishPositionBorderRect.width),0.5f,Random.Range(dishPositionBorderRect.y,dishPositionBorderRect.height));
+		foodbowl.transform.localEulerAngles = new Vector3(0,271.1224f,0);
+		crossline.transform.position = new Vector3(foodbox.transform.position.x,-50,foodbox.transform.position.z);
+	}
+	
 	protected override void sceneRestore()
 	{
 		

@@ -69,6 +69,47 @@ public class WbBuyToysScreen : WbHaendlerMenueScreen
 	{
 		
 	}
+	
+	//Positionen der sechs Spielsachen nebeneinander, Preise aus den Contentdaten
+	public override void Awake ()
+	{
+		base.Awake ();
+		
+		catRect = new Rect (15, 40, 140, 160);
+		foalRect = new Rect (167, 40, 140, 160);
+		rabbitRect = new Rect (319, 40, 140, 160);
+		dogRect = new Rect (471, 40, 140, 160);
+		pigRect = new Rect (623, 40, 140, 160);
+		horseRect = new Rect (775, 40, 140, 160);
+		
+		catPrizeBackRect = new Rect (catRect.x, 215, 140, 45);
+		foalPrizeBackRect = new Rect (foalRect.x, 215, 140, 45);
+		rabbitPrizeBackRect = new Rect (rabbitRect.x, 215, 140, 45);
+		dogPrizeBackRect = new Rect (dogRect.x, 215, 140, 45);
+		pigPrizeBackRect = new Rect (pigRect.x, 215, 140, 45);
+		horsePrizeBackRect = new Rect (horseRect.x, 215, 140, 45);
+		
+		catPrizeRect = new Rect (catRect.x + 10, 222, 120, 30);
+		foalPrizeRect = new Rect (foalRect.x + 10, 222, 120, 30);
+		rabbitPrizeRect = new Rect (rabbitRect.x + 10, 222, 120, 30);
+		dogPrizeRect = new Rect (dogRect.x + 10, 222, 120, 30);
+		pigPrizeRect = new Rect (pigRect.x + 10, 222, 120, 30);
+		horsePrizeRect = new Rect (horseRect.x + 10, 222, 120, 30);
+		
+		catHakenRect = new Rect (catRect.x + 99, 45, 41, 39);
+		foalHakenRect = new Rect (foalRect.x + 99, 45, 41, 39);
+		rabbitHakenRect = new Rect (rabbitRect.x + 99, 45, 41, 39);
+		dogHakenRect = new Rect (dogRect.x + 99, 45, 41, 39);
+		pigHakenRect = new Rect (pigRect.x + 99, 45, 41, 39);
+		horseHakenRect = new Rect (horseRect.x + 99, 45, 41, 39);
+		
+		catMoneyString = WbHuDButtonRad.getMoneyString (WbContentProvider.getContentData ("pen_cat/Obj_Cat_Toy_Ballofwool").price);
+		foalMoneyString = WbHuDButtonRad.getMoneyString (WbContentProvider.getContentData ("pen_foal/Obj_Foal_Toy_Obstacle").price);
+		rabbitMoneyString = WbHuDButtonRad.getMoneyString (WbContentProvider.getContentData ("pen_rabbit/Obj_Rabbit_Toy_Carrot").price);
+		dogMoneyString = WbHuDButtonRad.getMoneyString (WbContentProvider.getContentData ("pen_dog/Obj_Dog_Toy_Ball").price);
+		pigMoneyString = WbHuDButtonRad.getMoneyString (WbContentProvider.getContentData ("pen_pig/Obj_Pig_Toy_Acorn").price);
+		horseMoneyString = WbHuDButtonRad.getMoneyString (WbContentProvider.getContentData ("pen_foal/Obj_Horse_Toy_Whip").price);
+	}
 
 	public override void wbUpdate ()
 	{

@@ -27,6 +27,7 @@ public class WbChooseProfileScreen : WbMainMenuScreen
 	public override void Awake ()
 	{
 		base.Awake();
+		headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_PROFILE");
 		profileDescsName = new string[4];
 		profileDescsDate = new string[4];
 		profileDescsClinicname = new string[4];

@@ -25,6 +25,21 @@ public class WbDiplomeScreen : WbBuchhaltungScreen {
 	string diplomText;	
 	string noDiplomText;
 	
+	// Diplom mit Tier-Blaettern; das erste Tier wird beim ersten Zeigen gelesen
+	public override void Start () {
+		base.Start();
+		type = screenTypes.ANIMAL_PAGER_FULL;
+		shownAnimal = WbPetType.INVALID;
+		
+		innerContentRect = new Rect(-500,0,582,460);
+		diplomBackRect = new Rect(40,20,502,420);
+		schlaufeRect = new Rect(60,300,110,130);
+		kronenRect = new Rect(241,30,100,60);
+		animalIconRect = new Rect(420,320,100,95);
+		headerTextRect = new Rect(80,100,422,50);
+		textRect = new Rect(80,160,422,130);
+	}
+	
 	public override void wbUpdate () {
 		base.wbUpdate();
 		

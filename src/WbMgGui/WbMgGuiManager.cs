@@ -90,6 +90,49 @@ public class WbMgGuiMaster : WbGuiStateBase
 	private bool beep3Played;
 	private bool beepGoPlayed;
 
+    // The minigame GUI is handed to the WbGuiManager by its logic (setMiniGameGui), so it does not register itself.
+    public override void Start()
+    {
+        guiManager = WbGuiManager.getInstance();
+        guiStyleProvider = (WbMgGuiStyleProvider)guiStyleProviderGameObject.GetComponent(typeof(WbMgGuiStyleProvider));
+        logicInstance = (WbMgMaster)transform.root.GetComponentInChildren(typeof(WbMgMaster));
+        arcardePointList = new List<WbMgArcardePoints>();
+
+        float width = guiManager.aspectRatio.x;
+        float height = guiManager.aspectRatio.y;
+        topGroupRect = new Rect(0, 0, width, height);
+        bottomGroupRect = new Rect(0, 0, width, height);
+        leftGroupRect = new Rect(0, 0, width / 2, height);
+        rightGroupRect = new Rect(width / 2, 0, width / 2, height);
+
+        displayBgRect = new Rect(width - 300, 20, 280, 100);
+        pointRect = new Rect(fixedTimeX, timeY + timeHeight + 8, 252, 24);
+
+        // time display "00:00:00": digits and colons side by side
+        mgTime = WbMgMaster.ConvertTimeToString(0);
+        timeX = new float[mgTime.Length];
+        float x = fixedTimeX;
+        for (int i = 0; i < mgTime.Length; i++)
+        {
+            timeX[i] = x;
+            x += mgTime[i] == ':' ? 6 : timeWidth;
+        }
+
+        countdownBgRect = new Rect(width / 2 - 150, height / 2 - 150, 300, 300);
+        count1Rect = new Rect(width / 2 - 100, height / 2 - 100, 200, 200);
+        count2Rect = count1Rect;
+        count3Rect = count1Rect;
+        resetCountdown();
+        resetGuiFading();
+
+        mgName = WbTextProvider.getText(mgNameGetString);
+        startScreen.setMgName(mgName);
+        endScreen.setMgName(mgName);
+        startScreen.setVetMinigame(vetMinigame);
+        endScreen.setVetMinigame(vetMinigame);
+        guiState = WbMgGuiState.GAMESTART;
+    }
+
     public override void wbUpdate()
     {
         switch (guiState)

@@ -133,6 +133,9 @@ public class WbWeatherSystem : WbTimeObject, WbPersistanceable, WbStateable
 		this.transform.position = Vector3.zero;
 		this.transform.eulerAngles = new Vector3(0f,45f,0f);
 		this.directionalLight.transform.position = new Vector3(0f,0f,sunZDistance); 
+		directionalLightPosition = directionalLight.transform.position;
+		contraDirectionalLightPosition = contraDirectionalLight.transform.position;
+		lensflareObjectPosition = lensFlareObject.transform.position;
 		
 		// Radius of the circle the sun moves on
 		sunRadius = sunZDistance / Mathf.Tan( sunAngle ); 

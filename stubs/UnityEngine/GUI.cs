@@ -14,7 +14,7 @@ namespace UnityEngine
 		public string Style;
 		public override string ToString()
 		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1:0.#} {2:0.#} {3:0.#} {4:0.#} {5}", Kind, Rect.x, Rect.y, Rect.width, Rect.height, Text);
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1:0.#} {2:0.#} {3:0.#} {4:0.#} {5}", Kind, Rect.x, Rect.y, Rect.width, Rect.height, Text) + (string.IsNullOrEmpty(Style) ? "" : " [" + Style + "]");
 		}
 	}
 

@@ -132,6 +132,7 @@ namespace UnityEngine
 		}
 
 		// "name" finds any active object of that name; "a/b/c" a path below an object named a; "/a/b" a path from a root.
+		// Of several objects with that name, the one created last is found (as Unity finds a just loaded scene's object first).
 		public static GameObject Find(string name)
 		{
 			if (name == null) throw new NullReferenceException("GameObject.Find: name is null");
@@ -139,7 +140,9 @@ namespace UnityEngine
 			string path = fromRoot ? name.Substring(1) : name;
 			int slash = path.IndexOf('/');
 			string first = slash < 0 ? path : path.Substring(0, slash);
-			foreach (GameObject g in World.Objects())
+			List<GameObject> all = World.Objects();
+			all.Reverse();
+			foreach (GameObject g in all)
 			{
 				if (g.name != first || (fromRoot && g.tr.parent != null)) continue;
 				if (slash < 0) { if (g.isActive) return g; continue; }

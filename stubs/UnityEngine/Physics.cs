@@ -1,5 +1,7 @@
 // Stand-in of Unity's physics: colliders with world boxes (AABB) and Physics.Raycast against them.
-// Leaves out the simulation: rigidbodies keep their values but do not move, and no collision or trigger is detected.
+// Rigidbodies move only once set going (a force or a velocity): gravity and forces change the velocity, and the body stops
+// dead where its collider runs into another one. Leaves out resting bodies falling, bounce, friction, joints, and collision
+// and trigger messages (none is detected).
 using System;
 using System.Collections.Generic;
 
@@ -55,7 +57,8 @@ namespace UnityEngine
 				public bool useGravity = true;
 		public bool isKinematic;
 		public bool freezeRotation;
-		// Forces are summed for a simulation the stand-in does not run.
+		public float mass = 1;
+		// Forces are summed until the next physics step.
 		internal Vector3 force;
 		public void AddForce(Vector3 f) { force += f; }
 		public void AddForce(float x, float y, float z) { force += new Vector3(x, y, z); }
@@ -140,6 +143,47 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return Raycast(new Ray(origin, direction), distance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(new Ray(origin, direction), distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
+
+		// One physics step after FixedUpdate: a non-kinematic body that has a force or a velocity moves; a collider it was not
+		// touching before the step stops it at the point of contact.
+		internal static void Step(float dt)
+		{
+			foreach (Object o in World.FindObjectsOfType(typeof(Rigidbody)))
+			{
+				Rigidbody r = (Rigidbody)o;
+				if (r.isKinematic) { r.force = Vector3.zero; continue; }
+				if (r.force == Vector3.zero && r.velocity == Vector3.zero) continue;
+				r.velocity += (r.force / r.mass + (r.useGravity ? gravity : Vector3.zero)) * dt;
+				r.force = Vector3.zero;
+				Collider own = r.GetComponent<Collider>();
+				List<Collider> touching = own == null ? null : Touching(own, null);
+				Vector3 from = r.transform.position, to = from + r.velocity * dt;
+				r.transform.position = to;
+				if (own == null || Touching(own, touching).Count == 0) continue;
+				float lo = 0, hi = 1;
+				for (int i = 0; i < 12; i++)
+				{
+					float mid = (lo + hi) / 2;
+					r.transform.position = Vector3.Lerp(from, to, mid);
+					if (Touching(own, touching).Count > 0) hi = mid; else lo = mid;
+				}
+				r.transform.position = Vector3.Lerp(from, to, lo);
+				r.velocity = Vector3.zero;
+			}
+		}
+		// The solid colliders whose boxes meet this one's, leaving out those in except.
+		static List<Collider> Touching(Collider own, List<Collider> except)
+		{
+			List<Collider> l = new List<Collider>();
+			Bounds b = own.bounds;
+			foreach (Object o in World.FindObjectsOfType(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (c == own || !c.enabled || c.isTrigger || (except != null && except.Contains(c))) continue;
+				if (c.bounds.Intersects(b)) l.Add(c);
+			}
+			return l;
+		}
 
 		// Remembered for the collision simulation the stand-in does not run.
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }

@@ -119,7 +119,10 @@ namespace UnityEngine
 		}
 
 		public static void Stick(float x, float y) { WiiInput.stick = new Vector2(x, y); }
-		public static void Accel(float x, float y, float z) { WiiInput.accelHeld = new Vector3(x, y, z); }
+		// Remote acceleration; the nunchuk moves along with it.
+		public static void Accel(float x, float y, float z) { WiiInput.accelHeld = WiiInput.nunchukAccelHeld = new Vector3(x, y, z); }
+		// The nunchuk's own acceleration (after Accel, e.g. to swing only one of the two).
+		public static void NunchukAccel(float x, float y, float z) { WiiInput.nunchukAccelHeld = new Vector3(x, y, z); }
 
 		// What the last Repaint pass drew.
 		public static List<DrawRecord> Drawn { get { return GUI.lastDrawn; } }

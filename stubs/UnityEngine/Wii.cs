@@ -1,4 +1,5 @@
 // Stand-in of Unity's Wii API: one Wii remote with a nunchuk, always connected, driven by the host (StandIn).
+// The host's remote acceleration moves the nunchuk too (both held still or swung together) unless it sets the nunchuk's own.
 // Leaves out rumble and speaker output, IR roll and distance (level, 1.0), NAND, and the real HOME menu (Show answers CANCEL).
 using System;
 using System.Collections.Generic;
@@ -42,9 +43,9 @@ namespace UnityEngine
 
 	public struct WiiNunchuk
 	{
-		public Vector3 acceleration { get { return WiiInput.accel; } }
-		public float accelerationValue { get { return WiiInput.accel.magnitude; } }
-		public float accelerationSpeed { get { return WiiInput.accelSpeed; } }
+		public Vector3 acceleration { get { return WiiInput.nunchukAccel; } }
+		public float accelerationValue { get { return WiiInput.nunchukAccel.magnitude; } }
+		public float accelerationSpeed { get { return WiiInput.nunchukAccelSpeed; } }
 		public Vector2 stick { get { return WiiInput.stick; } }
 	}
 
@@ -84,6 +85,8 @@ namespace UnityEngine
 		internal static readonly Dictionary<int, WiiButton> mouseMapping = new Dictionary<int, WiiButton>();
 		internal static Vector3 accelHeld, accel, accelBefore;
 		internal static float accelSpeed;
+		internal static Vector3 nunchukAccelHeld, nunchukAccel, nunchukAccelBefore;
+		internal static float nunchukAccelSpeed;
 		internal static Vector2 stick, pointerDiff;
 		static Vector2 lastPointer;
 		static bool motorOn;
@@ -93,6 +96,7 @@ namespace UnityEngine
 			held.Clear(); now = new HashSet<WiiButton>(); before = new HashSet<WiiButton>();
 			mouseMapping.Clear(); mouseMapping[0] = WiiButton.A;
 			accelHeld = accel = accelBefore = Vector3.zero; accelSpeed = 0;
+			nunchukAccelHeld = nunchukAccel = nunchukAccelBefore = Vector3.zero; nunchukAccelSpeed = 0;
 			stick = pointerDiff = Vector2.zero; lastPointer = Input.pointer; motorOn = false;
 		}
 
@@ -100,6 +104,7 @@ namespace UnityEngine
 		{
 			before = now; now = new HashSet<WiiButton>(held);
 			accelBefore = accel; accel = accelHeld; accelSpeed = (accel - accelBefore).magnitude;
+			nunchukAccelBefore = nunchukAccel; nunchukAccel = nunchukAccelHeld; nunchukAccelSpeed = (nunchukAccel - nunchukAccelBefore).magnitude;
 			Vector2 p = Input.GuiPointer;
 			pointerDiff = Dpd(p) - Dpd(lastPointer);
 			lastPointer = p;

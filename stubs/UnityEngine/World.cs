@@ -1,5 +1,5 @@
-// Stand-in of Unity's player loop: the object registry, the life cycle (Awake, Start, FixedUpdate, Update, coroutines,
-// LateUpdate, OnMouse*, OnGUI), deferred Destroy and level loads. Leaves out OnEnable/OnDisable/OnDestroy, Invoke and physics steps.
+// Stand-in of Unity's player loop: the object registry, the life cycle (Awake, Start, FixedUpdate, one physics step, Update,
+// coroutines, LateUpdate, OnMouse*, OnGUI), deferred Destroy and level loads. Leaves out OnEnable/OnDisable/OnDestroy and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -185,6 +185,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in list)
 				if (Runs(b) && !b.started) { b.started = true; Call(b, "Start", null, false); }
 			CallAll(list, "FixedUpdate");
+			Physics.Step(Time.deltaTime);
 			MouseMessages();
 			CallAll(list, "Update");
 			RunCoroutines();
@@ -314,15 +315,24 @@ namespace UnityEngine
 			c.done = true;
 		}
 
-		// ---- OnMouse messages: the collider under the pointer, as seen by the main camera ----
+		// ---- OnMouse messages: the collider under the pointer; each enabled camera picks in its culling mask, and as in Unity
+		// the hit of the camera drawn last (highest depth) wins ----
 		static GameObject mouseOver, mouseDownOn;
 		static void MouseMessages()
 		{
-			Camera cam = Camera.main;
 			GameObject hitGo = null;
+			float hitDepth = float.NegativeInfinity;
 			RaycastHit hit;
-			if (cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, Physics.DefaultRaycastLayers))
-				hitGo = hit.collider.gameObject;
+			foreach (Object o in FindObjectsOfType(typeof(Camera)))
+			{
+				Camera cam = (Camera)o;
+				if (!cam.enabled || cam.depth < hitDepth) continue;
+				if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, cam.cullingMask & Physics.DefaultRaycastLayers))
+				{
+					hitGo = hit.collider.gameObject;
+					hitDepth = cam.depth;
+				}
+			}
 			if (mouseOver != null && (mouseOver != hitGo || mouseOver.destroyed))
 			{
 				if (!mouseOver.destroyed && mouseOver.isActive) SendMessage(mouseOver, "OnMouseExit", null);

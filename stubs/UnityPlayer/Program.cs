@@ -6,12 +6,13 @@ using UnityEngine;
 
 static class Program
 {
-	const string Usage = "commands: frames N | move X Y | click X Y | press K | release K | tap K | stick X Y | accel X Y Z | show | objects | send NAME MESSAGE | quit";
+	const string Usage = "commands: frames N | move X Y | click X Y | press K | release K | tap K | stick X Y | accel X Y Z | naccel X Y Z | show | objects | send NAME MESSAGE | quit";
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	static int Main(string[] args)
 	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Assembly.Load("WbGame");
 		StandIn.Start(args.Length > 0 ? args[0] : "01_start");
 		string line;
@@ -45,6 +46,7 @@ static class Program
 			case "tap": StandIn.Press(w[1]); StandIn.Frames(1); StandIn.Release(w[1]); StandIn.Frames(1); return true;
 			case "stick": StandIn.Stick(F(w[1]), F(w[2])); return true;
 			case "accel": StandIn.Accel(F(w[1]), F(w[2]), F(w[3])); return true;
+			case "naccel": StandIn.NunchukAccel(F(w[1]), F(w[2]), F(w[3])); return true;
 			case "show":
 				foreach (DrawRecord d in StandIn.Drawn) Console.WriteLine(d.ToString().Replace("\r", "").Replace("\n", "\\n"));
 				return true;

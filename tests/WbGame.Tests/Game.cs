@@ -20,10 +20,36 @@ public static class Game
 	public static void StartToMainMenu()
 	{
 		Start();
+		ToMainMenu();
+	}
+
+	// Runs a program just started (by Start, or by StandIn.Start, which keeps the save folder) to the main menu.
+	public static void ToMainMenu()
+	{
 		StandIn.Frames(400);
 		StandIn.Press("B"); StandIn.Frames(1); StandIn.Release("B");
 		StandIn.Frames(200);
 		Assert.Equal(WbGuiManager.guiStates.MAIN_MENU, WbGuiManager.getInstance().getGuiState());
+	}
+
+	// From the main menu into a free game with this pet and difficulty, until the in-game HUD (GAME_MENU) is up.
+	public static void StartFreeGame(WbPetType pet, WbServerity serverity)
+	{
+		StartToMainMenu();
+		WbGameManager.getInstance().loadSandboxGame(pet, serverity);
+		for (int i = 0; i < 600 && WbGuiManager.getInstance().getGuiState() != WbGuiManager.guiStates.GAME_MENU; i++) StandIn.Frames(1);
+		Assert.Equal(WbGuiManager.guiStates.GAME_MENU, WbGuiManager.getInstance().getGuiState());
+	}
+
+	// A pet of this type left in its pen, by the steps of the game's WbActPetInPen, with one frame for the new pet's Start.
+	public static WbPet PetInPen(WbPetType type)
+	{
+		WbPet pet = ((WbPetLoader)WbGameObjectManager.activateGameObject(WbGameLogicManager.getInstance().petPath[(int)type])).getCreatedPet();
+		StandIn.Frames(1);
+		pet.initPet();
+		pet.setPetState(WbPetState.Idle);
+		StandIn.Frames(1);
+		return pet;
 	}
 
 	public static DrawRecord Drawn(string text)

@@ -21,6 +21,12 @@ public partial class WbAufgabenScreen : WbBuchhaltungScreen {
 	public GUIStyle hakenStyle;
 	public GUIStyle szenarioHeaderStyle;
 	
+	// Karte ohne Blaettern; die Zeilen legt calcNewRects beim Einblenden an
+	public override void Start() {
+		base.Start();
+		type = screenTypes.NO_PAGER;
+	}
+	
 	public override void wbUpdate() {
 		base.wbUpdate();
         

@@ -37,6 +37,33 @@ public class WbBehandelteTiereScreen : WbBuchhaltungScreen {
 	public GUIStyle pigLowStyle;
 	public GUIStyle foalLowStyle;
 	
+	// Zwei Reihen mit je drei Tieren; die Zahlen der geheilten Tiere kommen aus WbPetCounter
+	public override void Start() {
+		base.Start();
+		type = screenTypes.NO_PAGER;
+		innerContentRect = new Rect(-500, 0, 582, 480);
+		
+		catRect = new Rect(60, 60, 120, 110);
+		dogRect = new Rect(231, 60, 120, 110);
+		foalRect = new Rect(402, 60, 120, 110);
+		horseRect = new Rect(60, 260, 120, 110);
+		pigRect = new Rect(231, 260, 120, 110);
+		rabbitRect = new Rect(402, 260, 120, 110);
+		catBackRect = new Rect(80, 175, 80, 40);
+		dogBackRect = new Rect(251, 175, 80, 40);
+		foalBackRect = new Rect(422, 175, 80, 40);
+		horseBackRect = new Rect(80, 375, 80, 40);
+		pigBackRect = new Rect(251, 375, 80, 40);
+		rabbitBackRect = new Rect(422, 375, 80, 40);
+		
+		healedCats = WbPetCounter.getCounter(WbPetType.Cat);
+		healedDogs = WbPetCounter.getCounter(WbPetType.Dog);
+		healedFoals = WbPetCounter.getCounter(WbPetType.Foal);
+		healedHorses = WbPetCounter.getCounter(WbPetType.Horse);
+		healedPigs = WbPetCounter.getCounter(WbPetType.Pig);
+		healedRabbits = WbPetCounter.getCounter(WbPetType.Rabbit);
+	}
+	
 	public override void wbUpdate() {
 		base.wbUpdate();
         

@@ -58,6 +58,32 @@ public partial class WbHaendlerMenue : WbGuiStateBase {
 	private int money;
 	
 	
+	// Window layout (GUI space 1280x720); the menu opens with the start page
+	public override void Start() {
+		base.Start();
+		
+		mainRect = new Rect(150, 30, 980, 650);
+		contentRect = new Rect(25, 190, 930, 380);
+		haendlerRect = new Rect(20, 10, 150, 164);
+		bubbleRect = new Rect(180, 10, 640, 155);
+		headerRect = new Rect(215, 20, 560, 30);
+		textBoxRect = new Rect(215, 55, 590, 100);
+		backButtonRect = new Rect(860, 20, 100, 60);
+		breakButtonRect = new Rect(860, 95, 100, 60);
+		moneyRect = new Rect(25, 0, 500, 30);
+		
+		actMainRect = new Rect(Screen.width / WbGuiManager.getInstance().aspectRatioStretchFactor, mainRect.y, mainRect.width, 227);
+		actContentRect = new Rect(contentRect.x, contentRect.y, contentRect.width, 0);
+		moneyRect.y = actMainRect.height - 43;
+		resetValues();
+		
+		money = WbVet.getInstance().getMoney();
+		moneyString = WbHuDButtonRad.getMoneyString(money);
+		
+		switchToScreen(screens.START, directions.DEEPER);
+	}
+	
+	
 	public override void wbUpdate() {
 		
 		// Start Animation

@@ -13,6 +13,10 @@ public class WbHaendlerMenueScreen : WbBaseBehaviour {
 
 	protected states state;
 
+	// Screens wait OFF until the menu switches to them
+	public virtual void Awake() {
+		state = states.OFF;
+	}
 	
 	public virtual void renderMe() {
 		

@@ -22,6 +22,19 @@ public class WbHireKeeperScreen : WbHaendlerMenueScreen {
 	public GUIStyle kreuzStyle;
 	
 	
+	// Keeper card in the middle of the content; the salary label shows the daily wage (the keeper's content price)
+	public override void Awake() {
+		base.Awake();
+		backRect = new Rect(250, 20, 430, 330);
+		starRect = new Rect(270, 30, 120, 30);
+		kepRect = new Rect(280, 70, 180, 240);
+		gehaltRect = new Rect(480, 120, 180, 40);
+		kaufenRect = new Rect(480, 260, 150, 45);
+		hakenRect = new Rect(640, 255, 41, 39);
+		moneyString = WbHuDButtonRad.getMoneyString(WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").price);
+	}
+	
+	
 	public override void wbUpdate() {
 		if(hire && !WbGuiManager.getInstance().isPopUpShown()) {
 			if(WbGuiManager.getInstance().getPopUpValue())

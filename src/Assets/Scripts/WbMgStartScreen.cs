@@ -135,6 +135,58 @@ public partial class WbMgStartScreen:WbBaseBehaviour
 
 	public WbTextScrollBox textScrollBox;
 	
+	// Texte, Seiten und die Rechtecke des Startbildschirms (GUI-Raum des WbGuiManager); Logo und Knoepfe beginnen ausgeblendet
+	public void Start()
+	{
+		guiManager=WbGuiManager.getInstance();
+		guiStyleProvider=(WbMgGuiStyleProvider)guiStyleProviderGameObject.GetComponent(typeof(WbMgGuiStyleProvider));
+		
+		descriptions=new string[descriptionGetStrings.Length];
+		headlines=new string[headlineGetStrings.Length];
+		for(int i=0; i<descriptionGetStrings.Length; i++)
+		{
+			descriptions[i]=WbTextProvider.getText(descriptionGetStrings[i]);
+			headlines[i]=WbTextProvider.getText(headlineGetStrings[i]);
+		}
+		nrOfPages=descriptions.Length;
+		
+		mainRect=new Rect(0, 0, Screen.width/guiManager.aspectRatioStretchFactor, guiManager.aspectRatio.y);
+		actMainRect=new Rect(mainRect.x, -500, mainRect.width, mainRect.height);
+		actLogoTopRect=new Rect(114, 48, 350, 73);
+		logoTitleRect=new Rect(13, 13, 320, 41);
+		logoBgVisibleRect=new Rect(103, 121, 594, 200);
+		logoBackgroundRect=new Rect(0, 0, 594, 200);
+		logoOverlayRect=new Rect(0, 0, 594, 200);
+		logoHighscoreRect=new Rect(20, 150, 554, 40);
+		actLogoBackgroundRect=new Rect(logoBackgroundRect.x, logoBackgroundRect.y-200, logoBackgroundRect.width, logoBackgroundRect.height);
+		actLogoOverlayRect=new Rect(logoOverlayRect.x, logoOverlayRect.y-200, logoOverlayRect.width, logoOverlayRect.height);
+		actLogoHighscoreRect=new Rect(logoHighscoreRect.x, logoHighscoreRect.y-200, logoHighscoreRect.width, logoHighscoreRect.height);
+		
+		instructionBtnRect=new Rect(103, 330, 230, 56);
+		cancelBtnRect=new Rect(103, 396, 230, 56);
+		acceptBtnRect=new Rect(343, 330, 354, 122);
+		actInstructionBtnRect=new Rect(instructionBtnRect.x+instructionBtnRect.width/2, instructionBtnRect.y+instructionBtnRect.height/2, 0, 0);
+		actCancelBtnRect=new Rect(cancelBtnRect.x+cancelBtnRect.width/2, cancelBtnRect.y+cancelBtnRect.height/2, 0, 0);
+		actAcceptBtnRect=new Rect(acceptBtnRect.x+acceptBtnRect.width/2, acceptBtnRect.y+acceptBtnRect.height/2, 0, 0);
+		
+		iluRect=new Rect(0, 0, mainRect.width, mainRect.height);
+		actIluRect=new Rect(iluRect.x+iluRect.width, iluRect.y, iluRect.width, iluRect.height);
+		iluBGRect=new Rect(103, 121, 594, 340);
+		visibleProfRect=new Rect(113, 251, 200, 200);
+		bubbleRect=new Rect(420, 131, 267, 250);
+		headerRect=new Rect(435, 141, 237, 30);
+		visibleTextRect=new Rect(435, 176, 237, 195);
+		illustrationBGRect=new Rect(133, 131, 270, 180);
+		illustrationRect=new Rect(143, 141, 250, 160);
+		previousPageBtnRect=new Rect(113, 391, 60, 56);
+		exitPageBtnRect=new Rect(183, 391, 60, 56);
+		iluBtnRect=new Rect(420, 391, 267, 56);
+		scrollKreuzRect=new Rect(640, 250, 46, 47);
+		resetAnimationStates();
+		
+		state=states.DARKEN_BACKGROUND;
+	}
+	
 	public override void wbUpdate()
 	{
 		if(guiManager.getGuiState() == WbGuiManager.guiStates.MINIGAME)
@@ -368,6 +420,7 @@ public partial class WbMgStartScreen:WbBaseBehaviour
 					
 					if(fading == 1)
 					{
+						bubbleHeader=headlines[actPage];
 						textScrollBox.setData(visibleTextRect, descriptions[actPage]);
 						fading=0;
 						state = states.BUTTONS;
@@ -706,12 +759,16 @@ public partial class WbMgStartScreen:WbBaseBehaviour
 	public void nextPage()
 	{
 		actPage++;
+		bubbleHeader=headlines[actPage];
+		actBubbleHeader="";
 		textScrollBox.setData(visibleTextRect, descriptions[actPage]);
 	}
 	
 	public void previousPage()
 	{
 		actPage--;
+		bubbleHeader=headlines[actPage];
+		actBubbleHeader="";
 		textScrollBox.setData(visibleTextRect, descriptions[actPage]);
 	}
 	

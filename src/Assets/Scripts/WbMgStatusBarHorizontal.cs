@@ -29,9 +29,22 @@ public class WbMgStatusBarHorizontal : WbBaseBehaviour
 	
 	private bool hookActive=false;
 
+	// Balken innerhalb des Hintergrunds: Anzeige links, Prozent-Text (oder Haken) rechts
+	public void Start()
+	{
+		bgOverlayRect = bgRect;
+		indicatorBgRect = new Rect(bgRect.x + 50, bgRect.y + (bgRect.height - 16) / 2, bgRect.width - 120, 16);
+		indicatorGroupRect = indicatorBgRect;
+		statusBarTextRect = new Rect(indicatorBgRect.xMax + 10, bgRect.y, 60, bgRect.height);
+		successRect = statusBarTextRect;
+		actSuccessRect = successRect;
+		setStatus(currentProcent);
+	}
+
 	public void setStatus(float statusValue)
 	{
 		currentProcent = statusValue;
+		statusWidthInPixel = indicatorGroupRect.width * currentProcent / 100;
 	}
 	
 	public void renderMe()

@@ -16,6 +16,17 @@ public class WbStartScreen : WbHaendlerMenueScreen {
 	public GUIStyle instrumentStyle;
 	public GUIStyle bookStyle;
 	
+	
+	// Five department buttons side by side in the content area
+	public override void Awake() {
+		base.Awake();
+		kepRect = new Rect(15, 50, 160, 250);
+		toyRect = new Rect(200, 50, 160, 250);
+		foodRect = new Rect(385, 50, 160, 250);
+		instrumentRect = new Rect(570, 50, 160, 250);
+		bookRect = new Rect(755, 50, 160, 250);
+	}
+	
 
 	public override void wbUpdate() {
 		

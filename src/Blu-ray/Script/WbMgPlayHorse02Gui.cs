@@ -32,6 +32,18 @@ public class WbMgPlayHorse02Gui : WbMgGuiMaster
 	private Rect currentActionRect;
 	private bool noActionInList = true;
 
+	public override void Start()
+	{
+		base.Start();
+		rectList = new List<Rect>();
+		actions = new Dictionary<int, Texture>();
+		actions.Add(1, aufbaeumen);
+		actions.Add(2, kompliment);
+		actions.Add(3, piaffe);
+		actions.Add(4, pirouette);
+		actions.Add(5, spanisch);
+	}
+
 	public override void wbUpdate () 
 	{
 		base.wbUpdate();

@@ -94,6 +94,70 @@ public class WbMgCleanBig : WbMgPetMaster
 
     private Vector3 oldBoxSize;
 
+    protected override void sceneSetup()
+    {
+        base.sceneSetup();
+
+        // the dirt faces <prefix>_dirt1..7 are hung on these bones: head, neck, back, belly, rump, thigh, calf
+        switch (petType)
+        {
+            case WbMgCleanBigPetType.Foal:
+                dirtFacesPrefix = "foal";
+                dirtParentBip = new String[] {
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis/Bip_foal_Spine/Bip_foal_Spine1/Bip_foal_Spine2/Bip_foal_Spine3/Bip_foal_Neck/Bip_foal_Neck1/Bip_foal_Neck2/Bip_foal_Neck3/Bip_foal_Neck4/Bip_foal_Head",
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis/Bip_foal_Spine/Bip_foal_Spine1/Bip_foal_Spine2/Bip_foal_Spine3/Bip_foal_Neck",
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis/Bip_foal_Spine/Bip_foal_Spine1/Bip_foal_Spine2",
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis/Bip_foal_Spine",
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis",
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis/Bip_foal_Spine/Bip_foal_L_Thigh",
+                    "Mg_Pet/Bip_foal/Bip_foal_Pelvis/Bip_foal_Spine/Bip_foal_L_Thigh/Bip_foal_L_Calf" };
+                break;
+            case WbMgCleanBigPetType.Horse:
+                dirtFacesPrefix = "horse";
+                dirtParentBip = new String[] {
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_Spine1/Bip_horse_Spine2/Bip_horse_Spine3/Bip_horse_Neck/Bip_horse_Neck1/Bip_horse_Neck2/Bip_horse_Neck3/Bip_horse_Neck4/Bip_horse_Head",
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_Spine1/Bip_horse_Spine2/Bip_horse_Spine3/Bip_horse_Neck",
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_Spine1/Bip_horse_Spine2",
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine",
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis",
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_L_Thigh",
+                    "Mg_Pet/Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_L_Thigh/Bip_horse_L_Calf" };
+                break;
+            case WbMgCleanBigPetType.Dog:
+                dirtFacesPrefix = "dog";
+                dirtParentBip = new String[] {
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine/bip_dog1_Spine1/bip_dog1_Spine2/bip_dog1_Spine3/bip_dog1_Neck/bip_dog1_Neck1/bip_dog1_Neck2/bip_dog1_Head",
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine/bip_dog1_Spine1/bip_dog1_Spine2/bip_dog1_Spine3/bip_dog1_Neck",
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine/bip_dog1_Spine1/bip_dog1_Spine2",
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine",
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis",
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine/bip_dog1_L_Thigh",
+                    "Mg_Pet/bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine/bip_dog1_L_Thigh/bip_dog1_L_Calf" };
+                break;
+        }
+
+        dirtFaces = new WbMgDirtFaces[7];
+        statusBarHorizontal = new WbMgStatusBarLogic();
+        statusBarVertical = new WbMgStatusBarLogic();
+        emitter = goParticleWater.particleEmitter;
+        maxEmission = 1;
+        dirtyFaces = 7;
+        isRunning = true;
+
+        // the pet's box would catch pointer and water before the dirt faces do
+        BoxCollider boxCol = (BoxCollider)this.selectedAnimal.gameObject.collider;
+        oldBoxSize = boxCol.size;
+        boxCol.size = new Vector3(0.0001f, 0.0001f, 0.0001f);
+
+        // the dirt lies over the pet
+        dirtPosition = destGamePosition;
+        mgPrefabComponent.Add("dirt", (GameObject)GameObject.Instantiate(goDirtFace));
+        mgPrefabComponent["dirt"].name = "Mg_MgCleanBig_dirt";
+        mgPrefabComponent["dirt"].transform.localPosition = dirtPosition;
+        mgPrefabComponent["dirt"].transform.localEulerAngles = new Vector3(0f, 170.0f, 0f);
+        mgPrefabComponent["dirt"].transform.localScale = new Vector3(1, 1, 1);
+    }
+
     protected override void sceneRestore()
     {
         BoxCollider boxCol = (BoxCollider)this.selectedAnimal.gameObject.collider;
@@ -257,6 +321,7 @@ public class WbMgCleanBig : WbMgPetMaster
             for (int i = 0; i <= 6; i++)
             {
                 dirtFaces[i] = (WbMgDirtFaces)mgPrefabComponent[dirtFacesPrefix + "_dirt" + (i + 1)].GetComponent("WbMgDirtFaces");
+                dirtFaces[i].setBubblesMaxEmission(maxEmission);
             }
         }
 
@@ -595,6 +660,7 @@ public class WbMgCleanBig : WbMgPetMaster
     public void addMeshCollider(string dirtCollider, string parentPet)
     {
         //ADD MESH COLLIDER 
+        if (mgPrefabComponent.ContainsKey(dirtCollider)) return;
         mgPrefabComponent.Add(dirtCollider, GameObject.Find(dirtCollider));
         mgPrefabComponent[dirtCollider].layer = 1;
         mgPrefabComponent[dirtCollider].transform.parent = GameObject.Find(parentPet).transform;

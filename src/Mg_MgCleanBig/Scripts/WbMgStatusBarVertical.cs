@@ -20,9 +20,19 @@ public class WbMgStatusBarVertical : WbBaseBehaviour
 
     public Rect statusBorderRect;
 
+    // The indicator fills offsetRect (relative to the background) from below; the scala lies over the border
+    public void Start()
+    {
+        statusIndicatorGroupRect = new Rect(statusBgRect.x + offsetRect.x, statusBgRect.y + offsetRect.y, offsetRect.width, offsetRect.height);
+        statusScalaRect = statusBorderRect;
+        setStatus(currentProcent);
+    }
+
     public void setStatus(float statusValue)
     {
         currentProcent = statusValue;
+        value = statusIndicatorGroupRect.height * currentProcent / 100;
+        statusIndicatorRect = new Rect(0, statusIndicatorGroupRect.height - value, statusIndicatorGroupRect.width, value);
     }
 
     public void renderMe()

@@ -56,6 +56,33 @@ public class WbBuchhaltung : WbGuiStateBase {
 	float yVelocity = 0.0f;
 	float widthVelocity = 0.0f;
 	float heightVelocity = 0.0f;
+	
+	// Rahmen, Karte, Sprechblase und Buttons anlegen; das Buch faehrt von links herein
+	public override void Start () {
+		Vector2 aspectRatio = WbGuiManager.getInstance().aspectRatio;
+		fullScreenRect = new Rect(0,0,aspectRatio.x,aspectRatio.y);
+		mainGroupRect = new Rect((aspectRatio.x-900)/2,96,900,620);
+		actMainGroupRect = new Rect(-mainGroupRect.width,mainGroupRect.y,mainGroupRect.width,mainGroupRect.height);
+		
+		back_blau_obenRect = new Rect(0,0,900,40);
+		actBack_blau_obenRect = new Rect(0,back_blau_obenRect.height,900,40);
+		back_rosaRect = new Rect(0,40,900,534);
+		contentRect = back_rosaRect;
+		back_blau_untenRect = new Rect(0,574,900,40);
+		actBack_blau_untenRect = new Rect(0,back_blau_untenRect.y-back_blau_untenRect.height,900,40);
+		actShadowRect = new Rect(10,actBack_blau_obenRect.y+2,900,0);
+		
+		headerBubbleRect = new Rect((aspectRatio.x-500)/2,8,500,80);
+		actHeaderBubbleRect = new Rect(headerBubbleRect.x,-headerBubbleRect.height,headerBubbleRect.width,headerBubbleRect.height);
+		
+		backButtonRect = new Rect(20,560,110,56);
+		breakButtonRect = new Rect(770,560,110,56);
+		actBackButtonRect = new Rect(backButtonRect.x+backButtonRect.width/2,backButtonRect.y+backButtonRect.height/2,0,0);
+		actBreakButtonRect = new Rect(breakButtonRect.x+breakButtonRect.width/2,breakButtonRect.y+breakButtonRect.height/2,0,0);
+		
+		state = states.IN;
+		base.Start();
+	}
 			
 	public override void wbUpdate () {
 		// IN

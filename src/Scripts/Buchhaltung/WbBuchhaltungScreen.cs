@@ -47,6 +47,38 @@ public class WbBuchhaltungScreen : WbBaseBehaviour {
 	string itemString;
 	
 	protected float fading = 0.0f;
+	
+	// Styles des Buchs uebernehmen, Karte und Blaettern anlegen; die Tiere in der Reihenfolge von WbPetType
+	public virtual void Start () {
+		WbBuchhaltung buchhaltung = GetComponent<WbBuchhaltung>();
+		pinkCard = buchhaltung.pinkCard;
+		pagerButtonLinks = buchhaltung.pagerButtonLinks;
+		pagerButtonRechts = buchhaltung.pagerButtonRechts;
+		pagerBack = buchhaltung.pagerBack;
+		pagerBoempelUnten = buchhaltung.pagerBoempelUnten;
+		animalIcons = buchhaltung.animalIcons;
+		lowAnimalIcons = buchhaltung.lowAnimalIcons;
+		pagerAnimalBackLinks = buchhaltung.pagerAnimalBackLinks;
+		pagerAnimalBackRechts = buchhaltung.pagerAnimalBackRechts;
+		pagerAnimalBackMitte = buchhaltung.pagerAnimalBackMitte;
+		
+		pinkCardRect = new Rect(0,0,582,480);
+		actPinkCardRect = new Rect(pinkCardRect.x,pinkCardRect.y+pinkCardRect.height/2-20,pinkCardRect.width,40);
+		pagerBoempelUntenRect = new Rect(242,460,98,0);
+		pagerButtonLinksRect = new Rect(264,482,54,46);
+		pagerButtonRechtsRect = new Rect(264,482,54,46);
+		pagerBackRect = new Rect(291,482,0,46);
+		pagerAnimalBackLinksRect = new Rect(108,476,64,56);
+		pagerAnimalBackRechtsRect = new Rect(410,476,64,56);
+		pagerAnimalBackMitteRect = new Rect(241,0,100,56);
+		pagerAnimalIconLinksRect = new Rect(112,480,56,48);
+		pagerAnimalIconRechtsRect = new Rect(414,480,56,48);
+		pagerAnimalIconMitteRect = new Rect(255,2,72,52);
+		
+		enValues = System.Enum.GetValues(typeof(WbPetType));
+		nextAnimal = (WbPetType)enValues.GetValue((((int)actAnimal)+1)%6);
+		lastAnimal = (WbPetType)enValues.GetValue((((int)actAnimal)+5)%6);
+	}
 			
 	public override void wbUpdate () {
 		if (state != states.OFF) {

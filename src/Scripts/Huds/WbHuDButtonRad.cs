@@ -130,6 +130,46 @@ public class WbHuDButtonRad: WbBaseBehaviour
 	
 	private bool fireKeeperPopupIsShown;
 	
+	// Layout of the wheel: the hub (money, clock, stars, health) sits bottom left at (136,273) of the group,
+	// the four buttons move out of it along their paths; the wheel starts OFF and is faded in by the HUD
+	public void Start ()
+	{
+		timeSystem = WbTimeSystem.getInstance();
+		characterToShow = WbHuman.getCurrentHumanType();
+		
+		groupRect = new Rect(0, 380, 330, 340);
+		actGroupRect = new Rect(-330, groupRect.y, groupRect.width, groupRect.height);
+		mainRect = new Rect(61, 198, 150, 150);
+		backRect = new Rect(0, 40, 330, 300);
+		actBackRect = new Rect(136, 273, 0, 0);
+		lifeGroupRect = new Rect(96, 310, 81, 14);
+		lifeRect = new Rect(0, 0, 81, 14);
+		hotRectSmall = mainRect;
+		hotRectBig = backRect;
+		timeRect = new Rect(86, 240, 100, 24);
+		moneyRect = new Rect(86, 266, 100, 24);
+		
+		starRects = new Rect[5];
+		for (int i=0; i<starRects.Length; i++) {
+			starRects[i] = new Rect(86 + i*20, 214, 18, 18);
+		}
+		
+		paths = new WbPath[4];
+		paths[0] = new WbPath(new int[] {136, 110, 80, 60}, new int[] {273, 230, 185, 150}, Vector2.zero, new Vector2(64, 64));
+		paths[1] = new WbPath(new int[] {136, 135, 138, 140}, new int[] {273, 210, 150, 100}, Vector2.zero, new Vector2(64, 64));
+		paths[2] = new WbPath(new int[] {136, 170, 200, 225}, new int[] {273, 220, 165, 125}, Vector2.zero, new Vector2(64, 64));
+		paths[3] = new WbPath(new int[] {136, 190, 240, 265}, new int[] {273, 255, 225, 200}, Vector2.zero, new Vector2(64, 64));
+		
+		actButtonRects = new Rect[paths.Length];
+		buttonToolTipPositions = new Vector2[paths.Length];
+		for (int i=0; i<paths.Length; i++) {
+			actButtonRects[i] = paths[i].getRect(0, actButtonRects[i]);
+			buttonToolTipPositions[i] = new Vector2(groupRect.x + paths[i].xValues[3], groupRect.y + paths[i].yValues[3] - 40);
+		}
+		healthTooltipPosition = new Vector2(groupRect.x + lifeGroupRect.x + 40, groupRect.y + lifeGroupRect.y - 10);
+		reputationTooltipPosition = new Vector2(groupRect.x + starRects[2].x + 9, groupRect.y + starRects[2].y - 10);
+		timeOut = 15;
+	}
 
 	public override void wbUpdate ()
 	{

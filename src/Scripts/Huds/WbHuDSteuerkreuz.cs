@@ -47,6 +47,25 @@ public class WbHuDSteuerkreuz: WbBaseBehaviour
 	private float fading;
 
 
+	// Panels on this GameObject; the cross sits bottom right and slides in from the right edge
+	public void Start ()
+	{
+		kepRequirementScreen = (Wb_hud_steuerkreuz_kep_requirements) GetComponent(typeof(Wb_hud_steuerkreuz_kep_requirements));
+		kepAttributeScreen = (Wb_hud_steuerkreuz_kep_attributes) GetComponent(typeof(Wb_hud_steuerkreuz_kep_attributes));
+		vetRequirementScreen = (Wb_hud_steuerkreuz_vet_requirements) GetComponent(typeof(Wb_hud_steuerkreuz_vet_requirements));
+		vetAttributeScreen = (Wb_hud_steuerkreuz_vet_attributes) GetComponent(typeof(Wb_hud_steuerkreuz_vet_attributes));
+		minimapScreen = (WbMinimap) GetComponent(typeof(WbMinimap));
+		
+		groupRect = new Rect(1120, 550, 130, 130);
+		actGroupRect = new Rect(Screen.width/WbGuiManager.getInstance().aspectRatioStretchFactor, groupRect.y, groupRect.width, groupRect.height);
+		kreuzRect = new Rect(0, 0, 130, 130);
+		upRect = new Rect(45, 0, 40, 45);
+		downRect = new Rect(45, 85, 40, 45);
+		leftRect = new Rect(0, 45, 45, 40);
+		rightRect = new Rect(85, 45, 45, 40);
+		characterToShow = WbHuman.getCurrentHumanType();
+	}
+
 	public override void wbUpdate ()
 	{	
 		showHelp = WbGuiManager.getInstance().tooltips;

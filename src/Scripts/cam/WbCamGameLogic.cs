@@ -8,7 +8,7 @@ using UnityEngine;
  * Die Kamera nimmt immer das Kameraziel ins Visier.
  */
 public class WbCamGameLogic : WbCamLogic {
-	private float dampingValue;
+	private float dampingValue = 5f;
 	/// @brief Speichert das Kameraziel, dem die Kamera folgt.
 	private WbCamTarget camHelperTransform;
 	private float lastFrameDelta;

@@ -27,6 +27,8 @@ public class WbCamHouseTrigger : WbBaseBehaviour{
 	public void Start(){
 		boundBoxMax = gameObject.renderer.bounds.max;
 		boundBoxMin = gameObject.renderer.bounds.min;
+		safetyMargin = 100f;
+		offsetMulti = 1f;
 	}
 	
 	/**

@@ -68,6 +68,33 @@ public class WbDiagEndScreen : WbBaseBehaviour {
 	// textscrollbox for bubble text
 	public WbTextScrollBox textScrollBox;
 	
+	/// <summary>
+	/// layout of the end screen in gui pixels, like the instruction pages of the start screen, the text in the bubble; animated parts start closed
+	/// </summary>
+	public void Start() {
+		guiManager = WbGuiManager.getInstance();
+		float x = guiManager.aspectRatio.x / 800.0f;
+		float y = guiManager.aspectRatio.y / 480.0f;
+		
+		iluRect = new Rect(0, 0, guiManager.aspectRatio.x, guiManager.aspectRatio.y);
+		actIluRect = new Rect(guiManager.aspectRatio.x, 0, iluRect.width, iluRect.height);
+		iluBGRect = new Rect(100 * x, 40 * y, 600 * x, 380 * y);
+		iluPanelRect = new Rect(180 * x, 50 * y, 440 * x, 340 * y);
+		visibleProfRect = new Rect(180 * x, 50 * y, 50 * x, 50 * y);
+		actProfRect = new Rect(0, 300, visibleProfRect.width, visibleProfRect.height);
+		bubbleRect = new Rect(260 * x, 50 * y, 360 * x, 70 * y);
+		actBubbleRect = new Rect(bubbleRect.x, bubbleRect.y + bubbleRect.height / 2, bubbleRect.width, 0);
+		illustrationBGRect = new Rect(200 * x, 140 * y, 400 * x, 250 * y);
+		illustrationRect = new Rect(215 * x, 150 * y, 370 * x, 230 * y);
+		actIllustrationBGRect = new Rect(illustrationBGRect.x + illustrationBGRect.width / 2, illustrationBGRect.y + illustrationBGRect.height / 2, 0, 0);
+		actIllustrationRect = new Rect(illustrationRect.x + illustrationRect.width / 2, illustrationRect.y + illustrationRect.height / 2, 0, 0);
+		actIllustrationHeadlineBG = new Rect(illustrationHeadlineBG.x, -100, illustrationHeadlineBG.width, illustrationHeadlineBG.height);
+		actIllustrationHeadline = new Rect(illustrationHeadline.x, -100, illustrationHeadline.width, illustrationHeadline.height);
+		visibleTextRect = new Rect(270 * x, 55 * y, 340 * x, 60 * y);
+		iluBtnRect = new Rect(410 * x, 393 * y, 280 * x, 56 * y);
+		actIluBtnRect = new Rect(iluBtnRect.x + iluBtnRect.width / 2, iluBtnRect.y + iluBtnRect.height / 2, 0, 0);
+	}
+	
 	public override void wbUpdate() {
 		if (resultVisible) {
 			switch (state) {

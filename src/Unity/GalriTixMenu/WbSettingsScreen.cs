@@ -58,6 +58,38 @@ public class WbSettingsScreen : WbMainMenuScreen {
     private float musicVelocity;
 
     /// <summary>
+    /// Sets up the music and sound rows (minus, bar, plus) and the credits button.
+    /// </summary>
+    public override void Awake() {
+        base.Awake();
+        this.headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_SETTINGS");
+        this.musicString = WbTextProvider.getText("01_MAINMENUE_LABEL_MUSIC");
+        this.soundString = WbTextProvider.getText("01_MAINMENUE_LABEL_SOUND");
+        this.creditsButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_CREDITS");
+        this.rosaCardRect = new Rect(290, 80, 700, 460);
+        this.musicHeaderRect = new Rect(340, 110, 600, 50);
+        this.musicGroupRect = new Rect(510, 170, 260, 70);
+        this.soundHeaderRect = new Rect(340, 260, 600, 50);
+        this.soundGroupRect = new Rect(510, 320, 260, 70);
+        this.optionBackRect = new Rect(0, 0, 260, 70);
+        this.minusRect = new Rect(10, 5, 60, 60);
+        this.anzeigeRect = new Rect(85, 20, 90, 30);
+        this.musicBalkenGroupRect = new Rect(87, 22, 0, 26);
+        this.soundBalkenGroupRect = new Rect(87, 22, 0, 26);
+        this.balkenRect = new Rect(0, 0, 86, 26);
+        this.plusRect = new Rect(190, 5, 60, 60);
+        this.creditsButtonRect = new Rect(490, 460, 300, 60);
+    }
+
+    /// <summary>
+    /// The bars start from the volumes the audio provider has now.
+    /// </summary>
+    public override void onShowUp() {
+        this.musicValue = WbAudioProvider.getInstance().getMasterMusicVolume();
+        this.sfxValue = WbAudioProvider.getInstance().getMasterFxVolume();
+    }
+
+    /// <summary>
     /// Calls wbUpdate from parent and then
     /// sets values for music and sound volume.
     /// If screen is shown, it calls slider-updates.

@@ -64,6 +64,30 @@ public class WbSzenarioScreen : WbMainMenuScreen {
 	private string text;
 
     /// <summary>
+    /// Sets up the pager over the scenarios (three a page) and the first page's button groups.
+    /// </summary>
+    public override void Awake() {
+        base.Awake();
+        this.headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_SZENARIO");
+        this.numberOfSzenarios = 9;
+        this.numberOfPages = (this.numberOfSzenarios + 2) / 3;
+        this.pageNumber = 0;
+        this.itemString = (this.pageNumber + 1) + " / " + this.numberOfPages;
+        this.szenarioToShow = -1;
+        this.rosaCardRect = new Rect(290, 80, 700, 460);
+        this.szenarioPosition1 = new Vector2(420, 110);
+        this.szenarioPosition2 = new Vector2(620, 110);
+        this.szenarioPosition3 = new Vector2(820, 110);
+        this.textGroupRect = new Rect(330, 300, 620, 160);
+        this.pagerLeftRect = new Rect(420, 475, 60, 50);
+        this.pagerMainRect = new Rect(500, 475, 280, 50);
+        this.pagerRightRect = new Rect(800, 475, 60, 50);
+        this.szenarioPosition1Group = new WbHaendlerButtonGroup(true, this.szenarioPosition1, this.szenarioActiveStyle[0], this.szenarioFocusedStyle[0], this.szenarioDisabledStyle[0], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
+        this.szenarioPosition2Group = new WbHaendlerButtonGroup(true, this.szenarioPosition2, this.szenarioActiveStyle[1], this.szenarioFocusedStyle[1], this.szenarioDisabledStyle[1], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
+        this.szenarioPosition3Group = new WbHaendlerButtonGroup(true, this.szenarioPosition3, this.szenarioActiveStyle[2], this.szenarioFocusedStyle[2], this.szenarioDisabledStyle[2], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
+    }
+
+    /// <summary>
     /// Calls wbUpdate from parent and then
     /// sets page for scenarios. Shows scenario-description
     /// if scenario-button is pressed.
@@ -88,6 +112,7 @@ public class WbSzenarioScreen : WbMainMenuScreen {
                     this.goBack = false;
                     this.szenarioToShow = -1;
                     this.pageNumber = 0;
+                    this.itemString = (this.pageNumber + 1) + " / " + this.numberOfPages;
                     ((WbMainMenu) this.GetComponent(typeof(WbMainMenu))).switchToScreen(this.nextScreen, this.goBack);
                     this.szenarioPosition1Group = new WbHaendlerButtonGroup(true, this.szenarioPosition1, this.szenarioActiveStyle[0], this.szenarioFocusedStyle[0], this.szenarioDisabledStyle[0], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
                     this.szenarioPosition2Group = new WbHaendlerButtonGroup(true, this.szenarioPosition2, this.szenarioActiveStyle[1], this.szenarioFocusedStyle[1], this.szenarioDisabledStyle[1], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});

@@ -74,6 +74,53 @@ public class WbTastaturScreen : WbMainMenuScreen {
 	private bool inputComplete;
 
     /// <summary>
+    /// Sets up the keys: 0-9 digits "1".."9","0", 10 erase, 34 space, 38 shift, the others letters.
+    /// </summary>
+    public override void Awake() {
+        base.Awake();
+        this.headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_CREATEPROFILE");
+        this.fieldNameString = WbTextProvider.getText("01_MAINMENUE_LABEL_NAME");
+        this.fieldClinicString = WbTextProvider.getText("01_MAINMENUE_LABEL_CLINICNAME");
+        this.fieldBirthdayString = WbTextProvider.getText("01_MAINMENUE_LABEL_BIRTHDAY");
+        this.okButtonString = WbTextProvider.getText("01_MAINMENUE_BUTTON_OK");
+        this.upperKeys = new string[] {"1", "2", "3", "4", "5", "6", "7", "8", "9", "0", "",
+            "Q", "W", "E", "R", "T", "Y", "U", "I", "O", "P",
+            "A", "S", "D", "F", "G", "H", "J", "K", "L",
+            "Z", "X", "C", "V", " ", "B", "N", "M", ""};
+        this.lowerKeys = new string[this.upperKeys.Length];
+        for(int i = 0; i < this.upperKeys.Length; i++) {
+            this.lowerKeys[i] = this.upperKeys[i].ToLower();
+        }
+        this.keysToUse = this.upperKeys;
+        this.inputString = "";
+
+        this.rosaCardRect = new Rect(140, 20, 1000, 540);
+        this.inputBackRosaRect = new Rect(190, 40, 900, 50);
+        this.inputBackWhiteRect = new Rect(190, 95, 900, 60);
+        this.stringRect = new Rect(210, 100, 860, 50);
+        this.dayRect = new Rect(210, 100, 80, 50);
+        this.monthRect = new Rect(300, 100, 80, 50);
+        this.yearRect = new Rect(390, 100, 160, 50);
+        this.tastaturBackRect = new Rect(190, 170, 900, 370);
+        this.buttonRects = new Rect[this.upperKeys.Length];
+        for(int i = 0; i <= 10; i++) {
+            this.buttonRects[i] = new Rect(215 + 78 * i, 185, 70, 60);
+        }
+        for(int i = 11; i <= 20; i++) {
+            this.buttonRects[i] = new Rect(254 + 78 * (i - 11), 255, 70, 60);
+        }
+        for(int i = 21; i <= 29; i++) {
+            this.buttonRects[i] = new Rect(273 + 78 * (i - 21), 325, 70, 60);
+        }
+        for(int i = 30; i <= 37; i++) {
+            this.buttonRects[i] = new Rect(293 + 78 * (i < 34 ? i - 30 : i - 31), 395, 70, 60);
+        }
+        this.buttonRects[34] = new Rect(410, 465, 460, 60);
+        this.buttonRects[38] = new Rect(215, 395, 70, 60);
+        this.agreeButtonRect = new Rect(900, 465, 170, 60);
+    }
+
+    /// <summary>
     /// Calls wbUpdate from parent and then termines next screen
     /// depending on determination of screen.
     /// Manages fading. Resett fading if state = out.

@@ -102,6 +102,34 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
 
     private Rect actSeperatorRect;
 
+    // Six pen rows (cat, dog, horse, foal, rabbit, pig) of four task icons; starts OFF, parked above the screen
+    public void Start()
+    {
+        this.state = Wb_hud_steuerkreuz_kep_attributes.states.OFF;
+        this.timeSystem = WbTimeSystem.getInstance();
+        this.groupRect = new Rect(10f, 20f, 270f, 420f);
+        this.actGroupRect = new Rect(10f, -420f, 270f, 420f);
+        this.contentRect = new Rect(0f, 27f, 240f, 360f);
+        this.dateRect = new Rect(5f, 0f, 53f, 36f);
+        this.seperatorRect = new Rect(0f, 84f, 240f, 4f);
+        this.actSeperatorRect = this.seperatorRect;
+        this.cleaningRect = new Rect(55f, 38f, 40f, 40f);
+        this.playingRect = new Rect(100f, 38f, 40f, 40f);
+        this.palmingRect = new Rect(145f, 38f, 40f, 40f);
+        this.feedingRect = new Rect(190f, 38f, 40f, 40f);
+        this.actCleaningRect = this.cleaningRect;
+        this.actPlayingRect = this.playingRect;
+        this.actPalmingRect = this.palmingRect;
+        this.actFeedingRect = this.feedingRect;
+        this.catRect = new Rect(6f, 28f, 41f, 50f);
+        this.dogRect = new Rect(6f, 28f + this.offset, 41f, 50f);
+        this.horseRect = new Rect(6f, 28f + 2 * this.offset, 41f, 50f);
+        this.foalRect = new Rect(6f, 28f + 3 * this.offset, 41f, 50f);
+        this.rabbitRect = new Rect(6f, 28f + 4 * this.offset, 41f, 50f);
+        this.pigRect = new Rect(6f, 28f + 5 * this.offset, 41f, 50f);
+        this.tooltip = new Vector2(245f, 32f);
+    }
+
     public override void wbUpdate()
     {
         if (this.state != Wb_hud_steuerkreuz_kep_attributes.states.OFF)

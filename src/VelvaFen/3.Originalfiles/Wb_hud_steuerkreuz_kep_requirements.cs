@@ -124,6 +124,45 @@ public class Wb_hud_steuerkreuz_kep_requirements : WbBaseBehaviour
 
     private WbTimeSystem timeSystem = null;
 
+    // Same card as the vet's requirements; starts OFF, parked above the screen
+    public void Start()
+    {
+        this.state = Wb_hud_steuerkreuz_kep_requirements.states.OFF;
+        this.timeSystem = WbTimeSystem.getInstance();
+        this.groupRect = new Rect(10f, 20f, 270f, 420f);
+        this.actGroupRect = new Rect(10f, -420f, 270f, 420f);
+        this.contentRect = new Rect(0f, 84f, 64f, 310f);
+        this.dateRect = new Rect(5f, 0f, 53f, 36f);
+        this.energyIndicatorGroupRect = new Rect(6f, 12f, 9f, 69f);
+        this.energyIndicatorRect = new Rect(0f, 0f, 9f, 69f);
+        this.energyIndicatorBackRect = new Rect(6f, 12f, 9f, 69f);
+        this.energyBackRect = new Rect(0f, 12f, 44f, 44f);
+        this.energyIconRect = new Rect(11f, 17f, 35f, 35f);
+        this.fitnessIndicatorGroupRect = new Rect(6f, 97f, 9f, 69f);
+        this.fitnessIndicatorRect = new Rect(0f, 0f, 9f, 69f);
+        this.fitnessIndicatorBackRect = new Rect(6f, 96f, 9f, 69f);
+        this.fitnessBackRect = new Rect(0f, 97f, 44f, 44f);
+        this.fitnessIconRect = new Rect(11f, 102f, 35f, 35f);
+        this.sportIndicatorGroupRect = new Rect(6f, 181f, 9f, 69f);
+        this.sportIndicatorRect = new Rect(0f, 0f, 9f, 69f);
+        this.sportIndicatorBackRect = new Rect(6f, 180f, 9f, 69f);
+        this.sportBackRect = new Rect(0f, 181f, 44f, 44f);
+        this.sportIconRect = new Rect(11f, 186f, 35f, 35f);
+        this.relaxIndicatorGroupRect = new Rect(6f, 265f, 9f, 69f);
+        this.relaxIndicatorRect = new Rect(0f, 0f, 9f, 69f);
+        this.relaxIndicatorBackRect = new Rect(6f, 264f, 9f, 69f);
+        this.relaxBackRect = new Rect(0f, 265f, 44f, 44f);
+        this.relaxIconRect = new Rect(11f, 270f, 35f, 35f);
+        this.actEnergyIndicatorGroupRect = this.energyIndicatorGroupRect;
+        this.actFitnessIndicatorGroupRect = this.fitnessIndicatorGroupRect;
+        this.actSportIndicatorGroupRect = this.sportIndicatorGroupRect;
+        this.actRelaxIndicatorGroupRect = this.relaxIndicatorGroupRect;
+        this.energyTooltip = new Vector2(55f, 85f);
+        this.fitnessTooltip = new Vector2(55f, 85f);
+        this.sportTooltip = new Vector2(55f, 85f);
+        this.relaxTooltip = new Vector2(55f, 85f);
+    }
+
     public override void wbUpdate()
     {
         if (this.state != Wb_hud_steuerkreuz_kep_requirements.states.OFF)

@@ -228,6 +228,78 @@ public partial class WbDiagnoseGui:WbGuiStateBase{
       return instance;
     }
 	
+	//singleton, the hotspot provider of the pet registers with it
+	public void Awake()
+	{
+		instance = this;
+	}
+	
+	//layout of the game gui; the diagnose logic hands the gui to the gui manager (setDiagnoseGui), so it does not register itself
+	public override void Start()
+	{
+		guiManager = WbGuiManager.getInstance();
+		cursor = WbCursor.getInstance();
+		float w = guiManager.aspectRatio.x;
+		float h = guiManager.aspectRatio.y;
+		
+		//text panel with bubble at the bottom, the professor beside it, minimap top right
+		textPanelRect = new Rect(visibleProfRect.x + visibleProfRect.width, h - 170, 700, 160);
+		textPanelRectAct = new Rect(textPanelRect.x, h + 100, textPanelRect.width, textPanelRect.height);
+		textPanelElementRect = new Rect(0, 0, textPanelRect.width, textPanelRect.height);
+		bubbleRect = new Rect(0, 0, textPanelRect.width, textPanelRect.height);
+		actBubbleRect = new Rect(bubbleRect.x, bubbleRect.y + bubbleRect.height/2, bubbleRect.width, 0);
+		actProfRect = new Rect(0, 300, visibleProfRect.width, visibleProfRect.height);
+		miniMapHotspotRect = new Rect(w - 220, 20, 200, 150);
+		actMiniMapHotspotRect = new Rect(miniMapHotspotRect.x, -150, miniMapHotspotRect.width, miniMapHotspotRect.height);
+		heartRect = new Rect(0, 0, 108, 64);
+		
+		//instrument ring: small at the left edge, big in the middle while choosing
+		ringCenterSmall = new Vector2(90, h/2);
+		ringCenterBig = new Vector2(w/2, h/2);
+		ringCenterCurrent = ringCenterSmall;
+		radiusSmall = 50;
+		radiusBig = 200;
+		radius = radiusSmall;
+		
+		//overview panel with the six ailment bars top left, big in the middle while the pointer rests on it
+		shapePetRectSmall = new Rect(20, 10, 220, 40);
+		shapePetRectBig = new Rect(w/2 - 260, 40, 520, 50);
+		shapeOverviewRectSmall = new Rect(20, 50, 220, 140);
+		shapeOverviewRectBig = new Rect(w/2 - 260, 90, 520, 420);
+		shapePetRectAct = shapePetRectSmall;
+		shapeOverviewRectAct = shapeOverviewRectSmall;
+		
+		ailmentValue = new float[6];
+		ailmentBGRectSmall = new Rect[6];
+		ailmentBGRectBig = new Rect[6];
+		ailmentBGRectAct = new Rect[6];
+		ailmentGroupRectSmall = new Rect[6];
+		ailmentGroupRectBig = new Rect[6];
+		ailmentGroupRectAct = new Rect[6];
+		ailmentTextRect = new Rect[6];
+		ailmentRolloverRect = new Rect[6];
+		ailmentHoverRect = new Rect[6];
+		for (int i = 0; i < 6; i++)
+		{
+			ailmentBGRectSmall[i] = new Rect(30, 60 + i*20, 200, 14);
+			ailmentBGRectBig[i] = new Rect(w/2 - 240, 110 + i*65, 260, 40);
+			ailmentBGRectAct[i] = ailmentBGRectSmall[i];
+			ailmentGroupRectSmall[i] = ailmentBGRectSmall[i];
+			ailmentGroupRectBig[i] = ailmentBGRectBig[i];
+			ailmentGroupRectAct[i] = ailmentBGRectAct[i];
+			ailmentTextRect[i] = new Rect(w/2 + 30, 110 + i*65, 210, 40);
+			ailmentRolloverRect[i] = new Rect(w/2 - 250, 105 + i*65, 500, 50);
+			ailmentHoverRect[i] = ailmentRolloverRect[i];
+			setAilmentValue(i, 0.5f);
+		}
+		
+		//thermometer and scale display below the minimap
+		showElementRect = new Rect(w - 220, 190, 200, 60);
+		actShowElementRect = new Rect(showElementRect.x, -50, showElementRect.width, showElementRect.height);
+		elementRect = new Rect(0, 0, 200, 60);
+		hoverRect = new Rect(80, 0, 20, 60);
+	}
+	
 	// Update is called once per frame
 	public override void wbUpdate () {
 		

@@ -41,6 +41,15 @@ public class WbPreiseScreen : WbBuchhaltungScreen
 
 	private int shownItem;
 
+	// 11 Seiten: 0-5 die Tiere, 6-10 die Minispiel-Kategorien; Seite 0 wird beim ersten Zeigen gelesen
+	public override void Start()
+	{
+		base.Start();
+		this.type = WbBuchhaltungScreen.screenTypes.PAGER;
+		this.setNumberOfItems(11);
+		this.shownItem = -1;
+	}
+
 	public override void wbUpdate()
 	{
 		base.wbUpdate();

@@ -76,6 +76,40 @@ public class WbFoodScreen : WbHaendlerMenueScreen {
 	public WbFoodScreen() {
 	}
 
+	// layout: six animal groups in a row, the price tag below each
+	public override void Awake() {
+		base.Awake();
+
+		catPosition = new Vector2(62, 100);
+		foalPosition = new Vector2(220, 100);
+		rabbitPosition = new Vector2(378, 100);
+		dogPosition = new Vector2(536, 100);
+		pigPosition = new Vector2(694, 100);
+		horsePosition = new Vector2(852, 100);
+
+		catPrizeBackRect = new Rect(catPosition.x - 10, catPosition.y + 190, 118, 45);
+		foalPrizeBackRect = new Rect(foalPosition.x - 10, foalPosition.y + 190, 118, 45);
+		rabbitPrizeBackRect = new Rect(rabbitPosition.x - 10, rabbitPosition.y + 190, 118, 45);
+		dogPrizeBackRect = new Rect(dogPosition.x - 10, dogPosition.y + 190, 118, 45);
+		pigPrizeBackRect = new Rect(pigPosition.x - 10, pigPosition.y + 190, 118, 45);
+		horsePrizeBackRect = new Rect(horsePosition.x - 10, horsePosition.y + 190, 118, 45);
+
+		catPrizeRect = new Rect(catPosition.x, catPosition.y + 197, 98, 30);
+		foalPrizeRect = new Rect(foalPosition.x, foalPosition.y + 197, 98, 30);
+		rabbitPrizeRect = new Rect(rabbitPosition.x, rabbitPosition.y + 197, 98, 30);
+		dogPrizeRect = new Rect(dogPosition.x, dogPosition.y + 197, 98, 30);
+		pigPrizeRect = new Rect(pigPosition.x, pigPosition.y + 197, 98, 30);
+		horsePrizeRect = new Rect(horsePosition.x, horsePosition.y + 197, 98, 30);
+
+		GUIStyle[] stars = new GUIStyle[] {star1Style, star2Style, star3Style};
+		catGroup = new WbHaendlerButtonGroup(false, catPosition, catStyle, catStyleFocused, catStyleDisabled, stars);
+		foalGroup = new WbHaendlerButtonGroup(false, foalPosition, foalStyle, foalStyleFocused, foalStyleDisabled, stars);
+		rabbitGroup = new WbHaendlerButtonGroup(false, rabbitPosition, rabbitStyle, rabbitStyleFocused, rabbitStyleDisabled, stars);
+		dogGroup = new WbHaendlerButtonGroup(false, dogPosition, dogStyle, dogStyleFocused, dogStyleDisabled, stars);
+		pigGroup = new WbHaendlerButtonGroup(false, pigPosition, pigStyle, pigStyleFocused, pigStyleDisabled, stars);
+		horseGroup = new WbHaendlerButtonGroup(false, horsePosition, horseStyle, horseStyleFocused, horseStyleDisabled, stars);
+	}
+
 	// calculations
 	public override void wbUpdate() {
 

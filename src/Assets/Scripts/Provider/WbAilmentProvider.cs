@@ -210,6 +210,9 @@ public class WbAilmentProvider : WbBaseBehaviour {
 		int i = 0;
 		String tempLoad = "";
 		int reservedId = UnityEngine.Random.Range(0, count);
+		//so viele verschiedene andere Krankheiten gibt es hoechstens; danach duerfen sie sich wiederholen
+		int others = WbAilmentProvider.krankheit[(int)animal].getAilmentCount() - 1;
+		int decoys = 0;
 		
 		while (i != count) {
 			if (i == reservedId) {
@@ -217,9 +220,10 @@ public class WbAilmentProvider : WbBaseBehaviour {
 				++i;
 			} else {
 				tempLoad = WbAilmentProvider.krankheit[(int)animal].getRandomAilmentID(true, true);
-				if (tempLoad != reservedAilmentId && Array.IndexOf(diagnosis, tempLoad) < 0) {
+				if ((tempLoad != reservedAilmentId || others < 1) && (Array.IndexOf(diagnosis, tempLoad) < 0 || decoys >= others)) {
 					diagnosis[i] = tempLoad;
 					++i;
+					++decoys;
 				}
 			}
 		}

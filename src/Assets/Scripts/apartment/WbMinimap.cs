@@ -143,6 +143,167 @@ public class WbMinimap : WbBaseBehaviour {
 		this.globalOffset = (int) globalOffset;
 	}
 
+	/// <summary>
+	/// Die Karte wartet über dem Bildschirm (OFF); Pfeilsäule links, Infokarte rechts daneben, bis zu vier Nebenlieger-Schlitze.
+	/// </summary>
+	public void Start() {
+		state = states.OFF;
+		groupRect = new Rect(10, 20, 300, 420);
+		actGroupRect = new Rect(groupRect.x, -420, groupRect.width, groupRect.height);
+		minimapBackTopRect = new Rect(0, 0, 300, 60);
+		minimapBackMiddleRect = new Rect(0, 60, 300, 300);
+		minimapBackBottomRect = new Rect(0, 360, 300, 60);
+		blumenRect = new Rect(200, 330, 80, 60);
+		wolkeLinksRect = new Rect(-200, 60, 120, 70);
+		wolkeRechtsObenRect = new Rect(-200, 30, 120, 70);
+		wolkeRechtsUntenRect = new Rect(-200, 340, 120, 70);
+
+		dogPenRect = new Rect(118, 80, 64, 64);
+		catPenRect = new Rect(40, 170, 64, 64);
+		rabbitPenRect = new Rect(40, 270, 64, 64);
+		horseFoalPenRect = new Rect(196, 170, 64, 64);
+		pigPenRect = new Rect(196, 270, 64, 64);
+		dogIconRect = new Rect(126, 88, 48, 48);
+		catIconRect = new Rect(48, 178, 48, 48);
+		rabbitIconRect = new Rect(48, 278, 48, 48);
+		foalIconRect = new Rect(200, 176, 30, 30);
+		horseIconRect = new Rect(226, 198, 30, 30);
+		pigIconRect = new Rect(204, 278, 48, 48);
+
+		dogInfoCardPosition = new Vector2(330, 40);
+		catInfoCardPosition = new Vector2(330, 120);
+		rabbitInfoCardPosition = new Vector2(330, 200);
+		horsFoalInfoCardPosition = new Vector2(330, 120);
+		pigInfoCardPosition = new Vector2(330, 200);
+		offInfoCardPosition = new Vector2(-400, 120);
+		actCardPosition = offInfoCardPosition;
+		dogArrowX = 140;
+		catArrowX = 20;
+		rabbitArrowX = 20;
+		horsFoalArrowX = 260;
+		pigArrowX = 260;
+		actArrowX = dogArrowX;
+		actArrowStyle = straightArrowStyle;
+
+		infoCardGroupRect = new Rect(offInfoCardPosition.x, offInfoCardPosition.y, 300, 330);
+		infoCardBackRect = new Rect(0, 0, 300, 330);
+		actArrowRect = new Rect(actArrowX, 0, 32, 32);
+		headerRect = new Rect(offInfoCardPosition.x, offInfoCardPosition.y - 40, 300, 36);
+		animalCardIconRect = new Rect(10, 10, 50, 50);
+		horseCardIconRect = new Rect(10, 10, 40, 40);
+		foalCardIconRect = new Rect(50, 20, 40, 40);
+
+		slotGroupRects = new Rect[4];
+		for (int i = 0; i < slotGroupRects.Length; i++) {
+			slotGroupRects[i] = new Rect(10, 70 + i * 62, 280, 58);
+		}
+		slotBackRect = new Rect(0, 0, 280, 58);
+		petGroupRect = new Rect(120, 10, 36, 40);
+		cleanGroupRect = new Rect(160, 10, 36, 40);
+		playGroupRect = new Rect(200, 10, 36, 40);
+		feedGroupRect = new Rect(240, 10, 36, 40);
+		valueBackRect = new Rect(0, 0, 36, 36);
+		valueIconRect = new Rect(4, 4, 28, 28);
+		dotRect = new Rect(24, 24, 12, 12);
+
+		names = new string[4];
+		petValues = new int[4];
+		cleanValues = new int[4];
+		feedValues = new int[4];
+		playValues = new int[4];
+		penTypeShown = WbPenType.INVALID;
+		lastPenTypeShown = WbPenType.INVALID;
+		headerText = "";
+	}
+
+	/// <summary>
+	/// Ein-/Ausfahren der Karte, Ablauf der Infokarte, Kopfzeile des gezeigten Geheges und die Werte seiner Tiere.
+	/// </summary>
+	public override void wbUpdate() {
+		if (state == states.IN) {
+			fading += Time.deltaTime * 3;
+			if (fading > 1) {
+				fading = 1;
+			}
+			actGroupRect.y = WbGuiComponents.brrr(-420, groupRect.y, fading);
+			if (fading == 1) {
+				state = states.GO;
+				fading = 0;
+			}
+		}
+		else if (state == states.GO) {
+			timeOut -= Time.deltaTime;
+		}
+		else if (state == states.OUT) {
+			fading += Time.deltaTime * 3;
+			if (fading > 1) {
+				fading = 1;
+			}
+			actGroupRect.y = Mathf.SmoothStep(groupRect.y, -420, fading);
+			actCardPosition = offInfoCardPosition;
+			if (fading == 1) {
+				state = states.OFF;
+				fading = 0;
+				penTypeShown = WbPenType.INVALID;
+			}
+		}
+
+		if (state == states.IN || state == states.OUT) {
+			if (Mathf.Abs(groupRect.y - actGroupRect.y) < 20) {
+				bouncingOffset = (int) (20 - Mathf.Abs(groupRect.y - actGroupRect.y));
+			}
+			else {
+				bouncingOffset = 0;
+			}
+		}
+
+		if (timeOut <= 0.0f) {
+			actCardPosition = offInfoCardPosition;
+		}
+
+		if (penTypeShown != lastPenTypeShown) {
+			lastPenTypeShown = penTypeShown;
+			switch (penTypeShown) {
+			case WbPenType.CatPen:
+				headerText = WbTextProvider.getText("04_01_BUILD_HEADER_PEN_CAT");
+				break;
+			case WbPenType.DogPen:
+				headerText = WbTextProvider.getText("04_01_BUILD_HEADER_PEN_DOG");
+				break;
+			case WbPenType.HorsePen:
+				headerText = WbTextProvider.getText("04_01_BUILD_HEADER_PEN_FOALHORSE");
+				break;
+			case WbPenType.PigPen:
+				headerText = WbTextProvider.getText("04_01_BUILD_HEADER_PEN_PIG");
+				break;
+			case WbPenType.RabbitPen:
+				headerText = WbTextProvider.getText("04_01_BUILD_HEADER_PEN_RABBIT");
+				break;
+			default:
+				headerText = "";
+				break;
+			}
+		}
+
+		if (penTypeShown != WbPenType.INVALID) {
+			getValues();
+		}
+
+		infoCardGroupRect.x = Mathf.SmoothDamp(infoCardGroupRect.x, actCardPosition.x, ref infoCardXVelocity, 0.2f);
+		infoCardGroupRect.y = Mathf.SmoothDamp(infoCardGroupRect.y, actCardPosition.y, ref infoCardYVelocity, 0.2f);
+		headerRect.x = infoCardGroupRect.x;
+		headerRect.y = infoCardGroupRect.y - 40;
+		actArrowRect.x = Mathf.SmoothDamp(actArrowRect.x, actArrowX, ref arrowVelocity, 0.2f);
+
+		actGroupRect.x = groupRect.x + globalOffset;
+		wolkeLinksRect.x = Mathf.SmoothDamp(wolkeLinksRect.x, state == states.OUT ? -200 : actGroupRect.x - 60, ref wolkeLinksVelocity, 0.3f);
+		wolkeRechtsObenRect.x = Mathf.SmoothDamp(wolkeRechtsObenRect.x, state == states.OUT ? -200 : actGroupRect.x + 240, ref wolkeRechtsObenVelocity, 0.3f);
+		wolkeRechtsUntenRect.x = Mathf.SmoothDamp(wolkeRechtsUntenRect.x, state == states.OUT ? -200 : actGroupRect.x + 240, ref wolkeRechtsUntenVelocity, 0.3f);
+		wolkeLinksRect.y = actGroupRect.y + 60;
+		wolkeRechtsObenRect.y = actGroupRect.y + 10;
+		wolkeRechtsUntenRect.y = actGroupRect.y + 340;
+	}
+
 
 
 

@@ -27,6 +27,19 @@ public class WbMgPlayInstructionsGui : WbMgGuiMaster {
 	Rect currentActionRect;
 	bool noActionInList = true;
 
+	// icons of the trick ids as WbMgPlayInstructions numbers them
+	public override void Start () {
+		base.Start ();
+		rectList = new List<Rect>();
+		actions = new Dictionary<int,Texture>();
+		actions.Add(1, sitz);
+		actions.Add(2, platz);
+		actions.Add(3, rolle_links);
+		actions.Add(4, rolle_rechts);
+		actions.Add(5, maennchen);
+		actions.Add(6, pfote);
+	}
+
 	public override void wbUpdate () {
 		base.wbUpdate ();
 		if (guiState == WbMgGuiMaster.WbMgGuiState.GAME) {

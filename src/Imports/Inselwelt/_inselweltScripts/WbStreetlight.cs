@@ -28,6 +28,14 @@ public class WbStreetlight : WbContent, WbPersistanceable, WbStateable {
 		
 		camTransform = WbCamMain.getInstance().transform;
 		
+		// Farben der Materialien ganz an (Alpha 1) und ganz aus (Alpha 0)
+		onColor = new Color(lightMaterial.color.r, lightMaterial.color.g, lightMaterial.color.b, 1);
+		offColor = new Color(lightMaterial.color.r, lightMaterial.color.g, lightMaterial.color.b, 0);
+		onLensFlareColor = new Color(lensFlarePlaneMaterial.color.r, lensFlarePlaneMaterial.color.g, lensFlarePlaneMaterial.color.b, 1);
+		offLensFlareColor = new Color(lensFlarePlaneMaterial.color.r, lensFlarePlaneMaterial.color.g, lensFlarePlaneMaterial.color.b, 0);
+		onBulbColor = new Color(lightBulb.color.r, lightBulb.color.g, lightBulb.color.b, 1);
+		offBulbColor = new Color(lightBulb.color.r, lightBulb.color.g, lightBulb.color.b, 0);
+		
 		foreach (Vector3 position in streetLightPositions) {
 			
 			WbContent.checkCollisionWithVet(position - new Vector3(200, 200, 200), position + new Vector3(200, 200, 200));

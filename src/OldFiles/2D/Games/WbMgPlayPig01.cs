@@ -34,7 +34,7 @@ public class WbMgPlayPig01: WbMgPetMaster
 	private float 			destAngleValue;
 	private float 			targetAngle = 0.0f;
 	private GameObject 		basisJoint;
-	private bool			isRunning;
+	private bool			isRunning = true;
 	private int 			numberOfShakes;
 	private int				currentAcorn;
 	private int				oaksEaten;
@@ -49,14 +49,14 @@ public class WbMgPlayPig01: WbMgPetMaster
 	private bool			newTarget;
 	private bool			search_acorn;
 	private bool			acornAtBottom;
-	private bool			shakeTree;
+	private bool			shakeTree = true;
 	private bool			shakedTree;
 	private bool			left;
 	private float			timeToIdle;
 	private float			timeToLeft;
 	private float			timeToEatAcorn;
 	private bool			pigIsEating;
-	private bool			hasEatenAcorn;
+	private bool			hasEatenAcorn = true;
 	private bool			pickAcorn;
 	private bool			pauseClicked;
 

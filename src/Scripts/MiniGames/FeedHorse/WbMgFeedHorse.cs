@@ -78,6 +78,7 @@ public class WbMgFeedHorse : WbMgPetMaster
         raycastPlane.transform.localPosition = new Vector3((float)-1383.66, -11, -3075);
         raycastPlane.transform.localScale = new Vector3(918.5f, 1130, 1850);
         raycastPlane.transform.gameObject.layer = 13;
+        pathLayer = 1 << raycastPlane.layer;
 
         crossline.name = "Mg_MgFeedPet_Crossline";
         crossline.SetActiveRecursively(true);
@@ -86,6 +87,11 @@ public class WbMgFeedHorse : WbMgPetMaster
         crossline.transform.localScale = new Vector3(10, 10, 10);
 
         theEmitter = foodParticle.particleEmitter;
+
+        // fork must be this near the bale to stab it, turns to this angle to pour, stabs on this upward flick
+        maxDistanceToStig = 60;
+        rotationToShake = 200;
+        velToStig = 1.5f;
     }
 
     protected override void gameLogicReset() { 

@@ -10,10 +10,9 @@ public abstract class WbGameObject: WbBaseBehaviour {
 		WbGameObjectManager.registerGameObject(this);
 		DontDestroyOnLoad(this);
 		gameObject.SetActiveRecursively(false);
+		wbAwake();
 		if(activateOnRegister)
 			WbGameObjectManager.activateGameObject(fullObjectName);
-				
-		wbAwake();
 	}
 	
 	

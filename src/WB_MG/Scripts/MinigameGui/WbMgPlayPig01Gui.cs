@@ -11,8 +11,13 @@ public class WbMgPlayPig01Gui : WbMgGuiMaster {
   private int oaksEaten;
 
   private Rect oakRect;
-  private int nrOfOaks = 3; 
+  private int nrOfOaks = 2; 
   public float distanceBetweenOaks = 55f;
+
+  public override void Start() {
+    base.Start();
+    oakRect = new Rect(0, 50, 50, 50);
+  }
 
   public override void renderMe() {
     base.renderMe();

@@ -1054,7 +1054,7 @@ public partial class WbPet : WbClickableGameObject, WbPersistanceable, WbStateab
     {
         RaycastHit hit;
         Vector3 position = transform.position;
-        if (groundCollider.Raycast(new Ray(new Vector3(position.x, position.y + 1000.0f, position.z), Vector3.down), out hit, 2000.0f))
+        if (groundCollider != null && groundCollider.Raycast(new Ray(new Vector3(position.x, position.y + 1000.0f, position.z), Vector3.down), out hit, 2000.0f))
             transform.position = new Vector3(position.x, hit.point.y, position.z);
     }
 }

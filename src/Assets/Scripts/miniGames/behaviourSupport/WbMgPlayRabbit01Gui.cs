@@ -22,6 +22,15 @@ public class WbMgPlayRabbit01Gui : WbMgGuiMaster
 
     private int currentSpeedProcent = 0;
 
+    public override void Start()
+    {
+        base.Start();
+        speedBarRect = new Rect(900, 40, 320, 40);
+        speedIndicatorBgRect = new Rect(10, 10, 300, 20);
+        speedIndicatorGroupRect = new Rect(10, 10, 0, 20);
+        speedIndicatorRect = new Rect(0, 0, 300, 20);
+    }
+
     public override void renderMe()
     {
 
@@ -71,6 +80,9 @@ public class WbMgPlayRabbit01Gui : WbMgGuiMaster
         {
             currentSpeedProcent = 0;
         }
+
+        //the indicator group shows the part of the bar that belongs to the speed
+        speedIndicatorGroupRect.width = speedIndicatorRect.width * currentSpeedProcent / 100;
     }
 
     public void renderSpeedStatus()

@@ -86,6 +86,57 @@ public partial class WbDiagStartScreen : WbBaseBehaviour
 
 	private bool cancelAllowed = true;
 
+	// Texte der Anleitungsseiten; die Rechtecke sind Anteile des Bildschirms und werden in GUI-Pixel umgerechnet; der Startbildschirm blendet sich gleich ein
+	public void Start()
+	{
+	guiManager = WbGuiManager.getInstance();
+	descriptions = new string[descriptionGetStrings.Length];
+	headlines = new string[headlineGetStrings.Length];
+	for(int i = 0; i < descriptions.Length; i++)
+		{
+		descriptions[i] = WbTextProvider.getText(descriptionGetStrings[i]);
+		headlines[i] = WbTextProvider.getText(headlineGetStrings[i]);
+		}
+	nrOfPages = descriptions.Length;
+
+	mainRect = new Rect(0, 0, guiManager.aspectRatio.x, guiManager.aspectRatio.y);
+	actMainRect = mainRect;
+	iluRect = mainRect;
+	actIluRect = mainRect;
+	animalNameTextRect = toGuiRect(animalNameTextRect);
+	animalDiagTextRect = toGuiRect(animalDiagTextRect);
+	animalDiag2TextRect = toGuiRect(animalDiag2TextRect);
+	actLogoRect = toGuiRect(actLogoRect);
+	cancelBtnRect = toGuiRect(cancelBtnRect);
+	actCancelBtnRect = toGuiRect(actCancelBtnRect);
+	instructionBtnRect = toGuiRect(instructionBtnRect);
+	actInstructionBtnRect = toGuiRect(actInstructionBtnRect);
+	acceptBtnRect = toGuiRect(acceptBtnRect);
+	actAcceptBtnRect = toGuiRect(actAcceptBtnRect);
+	animalHeadRect = toGuiRect(animalHeadRect);
+	iluBGRect = toGuiRect(iluBGRect);
+	iluBtnRect = toGuiRect(iluBtnRect);
+	iluPanelRect = toGuiRect(iluPanelRect);
+	visibleProfRect = toGuiRect(visibleProfRect);
+	actProfRect = toGuiRect(actProfRect);
+	bubbleRect = toGuiRect(bubbleRect);
+	actBubbleRect = new Rect(bubbleRect.x, bubbleRect.y, bubbleRect.width, 0);
+	illustrationBGRect = toGuiRect(illustrationBGRect);
+	illustrationRect = toGuiRect(illustrationRect);
+	previousPageBtnRect = toGuiRect(previousPageBtnRect);
+	exitPageBtnRect = toGuiRect(exitPageBtnRect);
+	headerRect = toGuiRect(headerRect);
+	visibleTextRect = toGuiRect(visibleTextRect);
+	resetAnimationStates();
+
+	state = states.DARKEN_BACKGROUND;
+	}
+
+	private Rect toGuiRect(Rect rect)
+	{
+	return new Rect(rect.x*mainRect.width, rect.y*mainRect.height, rect.width*mainRect.width, rect.height*mainRect.height);
+	}
+
 	public override void wbUpdate()
 	{
 		if(state == states.OFF) return;

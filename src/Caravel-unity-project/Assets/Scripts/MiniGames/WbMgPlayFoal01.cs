@@ -46,7 +46,7 @@ public class WbMgPlayFoal01 : WbMgPetMaster
     private float dampedAngle;
     private string playStringTime;
 
-    private bool isRunning;
+    private bool isRunning = true;
     private bool isTimeOn;
     private int round;
 
@@ -173,6 +173,9 @@ public class WbMgPlayFoal01 : WbMgPetMaster
     protected override void gameLogicInitializing()
     {
         hit = new RaycastHit();
+        // Raycast-Masken: die Layer des Weges und der Wiese
+        pathLayer = 1 << path[0].layer;
+        groundplaneLayer = 1 << groundplane.layer;
     }
 
     private void newRound()

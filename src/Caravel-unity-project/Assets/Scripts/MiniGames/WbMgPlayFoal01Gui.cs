@@ -25,6 +25,14 @@ public class WbMgPlayFoal01Gui : WbMgGuiMaster
     {
     }
 
+    public override void Start()
+    {
+        base.Start();
+        // Rundenanzeige in der Bildmitte, zu Beginn oberhalb des Bildes
+        roundRect = new Rect(Screen.width / 2f - 112, Screen.height / 2f - 112, 224, 224);
+        actRoundRect = new Rect(roundRect.x, -300, roundRect.width, roundRect.height);
+    }
+
     public override void wbUpdate()
     {
         base.wbUpdate();

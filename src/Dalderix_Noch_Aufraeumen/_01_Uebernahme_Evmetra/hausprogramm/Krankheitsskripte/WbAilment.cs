@@ -83,6 +83,11 @@ public class WbAilment
 		return allDiagnoses[AilmentID].getStringContent(instrument, name);
 	}
 	
+	public int getAilmentCount()
+	{
+		return allCount;
+	}
+	
 	public string getRandomAilmentID(bool stationary, bool ambulant)
 	{
 		int index = 0;

@@ -20,6 +20,19 @@ public class WbFutterbestandScreen : WbBuchhaltungScreen {
 	private int[] foodValue = new int[3];
 	private WbPetType shownAnimal;
 	
+	// Drei Saecke nebeneinander mit Tier-Blaettern; der Bestand des ersten Tiers wird beim ersten Zeigen gelesen
+	public override void Start () {
+		base.Start();
+		type = screenTypes.ANIMAL_PAGER_PART;
+		shownAnimal = WbPetType.INVALID;
+		normalFoodRect.x = 70;		normalFoodRect.y = 160;
+		mediumFoodRect.x = 241;		mediumFoodRect.y = 160;
+		premiumFoodRect.x = 412;	premiumFoodRect.y = 160;
+		normalFoodBackRect.x = 90;	normalFoodBackRect.y = 270;
+		mediumFoodBackRect.x = 261;	mediumFoodBackRect.y = 270;
+		premiumFoodBackRect.x = 432;	premiumFoodBackRect.y = 270;
+	}
+	
 	public override void wbUpdate () {
 		base.wbUpdate();
 		if(state!=states.OFF){

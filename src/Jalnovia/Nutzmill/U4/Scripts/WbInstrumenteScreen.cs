@@ -30,7 +30,13 @@ public class WbInstrumenteScreen : WbBuchhaltungScreen {
 									new Rect(560,65,70,70)
 									};
 	
-	private Rect innerContentRect = new Rect(0,0,800,400);
+	private Rect innerContentRect = new Rect(0,0,800,534);
+	
+	// Karte ohne Blaettern
+	public override void Start () {
+		base.Start();
+		type = screenTypes.NO_PAGER;
+	}
 	
 	public override void wbUpdate () {
 		base.wbUpdate();

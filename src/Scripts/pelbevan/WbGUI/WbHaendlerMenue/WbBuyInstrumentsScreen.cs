@@ -68,6 +68,21 @@ public class WbBuyInstrumentsScreen : WbHaendlerMenueScreen {
 	public WbBuyInstrumentsScreen () : base () {
 	}
 	
+	//Schiene so, dass das erste Instrument (Lupe) im Fokus steht (Fokus = firstInstrumentsOnSchiene+3)
+	public override void Awake () {
+		base.Awake();
+		enValues				= System.Enum.GetValues(typeof(WbInstruments));
+		for (int i = 0; i < instrumentRects.Length; i++) {
+			actInstrumentRects[i] = instrumentRects[i];
+		}
+		firstInstrumentsOnSchiene = 12;
+		actInstrumentToRender 	= (firstInstrumentsOnSchiene+3)%15;
+		actInstrumentToBuy 		= (WbInstruments)enValues.GetValue(actInstrumentToRender);
+		premiumMoneyString 		= WbHuDButtonRad.getMoneyString(WbContentProvider.getContentData(getInstrumentContentString(actInstrumentToBuy, WbInstrumentTypes.PREMIUM)).price);
+		basicMoneyString 		= WbHuDButtonRad.getMoneyString(WbContentProvider.getContentData(getInstrumentContentString(actInstrumentToBuy, WbInstrumentTypes.BASIC)).price);
+		text					= getInstrumentInfoString(actInstrumentToBuy);
+	}
+	
 	public override void wbUpdate () {
 		//User klickt auf kaufen
 		if (buyPremium || buyBasic) {

@@ -36,6 +36,18 @@ public class WbMgDanceVetGui : WbMgGuiMaster {
 		float timeToShowHit;
 		public GUIStyle hitAreaRectTest;
 
+		// Leiste links: Nunchuk-Spalte um x 31, Remote-Spalte um x 90; das Trefferfeld kommt aus dem Inspector
+		public override void Start() {
+			base.Start();
+			backgroundRect = new Rect(20, 120, 122, 480);
+			separationLineRect = new Rect(60, 0, 2, 480);
+			hitAreaNunchukRect = new Rect(3, hitAreaRect.y, 56, hitAreaRect.height);
+			hitAreaRemoteRect = new Rect(62, hitAreaRect.y, 56, hitAreaRect.height);
+			nunchukSize = new Vector2(56, 80);
+			remoteSize = new Vector2(56, 80);
+			timeToShowHit = 0.5f;
+		}
+
 	    public override void wbUpdate() {
 			
 			base.wbUpdate();

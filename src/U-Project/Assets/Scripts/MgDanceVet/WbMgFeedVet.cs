@@ -270,7 +270,7 @@ public partial class WbMgFeedVet : WbMgVetMaster {
 	private void createChoppingSequenze(int count) {
 		choppingVegetables = new GameObject[count];
 		for(int i=0; i < count; i++) {
-			choppingVegetables[i] = createVegetable(Random.Range(0,6));
+			choppingVegetables[i] = createVegetable(Random.Range(0,7));
 		}
 	}
 	private GameObject createVegetable(int selection) { 

@@ -133,6 +133,13 @@ public class WbDiagnoseLogic : WbAction
 	
 		private static float targetDistance = 130f;
 		
+	// Instrumentennamen der Abhaengigkeitsliste (Index wie instrumentsAvailable) und der Text, bevor ein Instrument gewaehlt ist
+	public void Awake()
+	{
+		instrumentenIDs = new string[] {"Glass", "Glove", "Stet", "Xray", "Thermo", "Scale", "Micro", "Oto", "Blood", "Petri", "Sonic", "IR", "Hoof", "Endo", "MOD"};
+		instrumentTextID = "Diag_Idle";
+	}
+	
 	// DIAG STUFF --------------------------------------------------------------------------
 
 	// Scene Setup-----------------------------------------------------------------------
@@ -1046,7 +1053,7 @@ public class WbDiagnoseLogic : WbAction
 		
 		foreach(WbContentData content in instruments)
 		{
-			if(content.getAvailability() == WbContentAvailability.Available)
+			if(content.getAvailability() == WbContentAvailability.Bought)
 			{
 				switch(content.name)
 				{

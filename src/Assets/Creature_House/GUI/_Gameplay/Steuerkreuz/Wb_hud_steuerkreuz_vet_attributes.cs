@@ -72,6 +72,17 @@ public class Wb_hud_steuerkreuz_vet_attributes : WbBaseBehaviour{
         
     }
 
+    // Card parked above the screen with its full size; row rects take their size from the first row
+    public void Start(){
+        timeSystem = WbTimeSystem.getInstance();
+        actGroupRect = new Rect(groupRect.x, -420, groupRect.width, groupRect.height);
+        actAttributeBackRect = attributeBackRect;
+        actAnimalRect = animalRect;
+        for(int i = 0; i < dotRects.Length; i++){
+            actDotRects[i] = dotRects[i];
+        }
+    }
+
     public override void wbUpdate(){
         
         if(state != states.OFF){

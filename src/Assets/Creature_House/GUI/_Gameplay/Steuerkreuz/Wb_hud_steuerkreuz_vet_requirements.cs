@@ -78,6 +78,16 @@ public class Wb_hud_steuerkreuz_vet_requirements : WbBaseBehaviour{
         
     }
 
+    // Card parked above the screen with its full size; the bars' groups start at their full height
+    public void Start(){
+        timeSystem = WbTimeSystem.getInstance();
+        actGroupRect = new Rect(groupRect.x, -420, groupRect.width, groupRect.height);
+        actEnergyIndicatorGroupRect  = energyIndicatorGroupRect;
+        actFitnessIndicatorGroupRect = fitnessIndicatorGroupRect;
+        actSportIndicatorGroupRect   = sportIndicatorGroupRect;
+        actRelaxIndicatorGroupRect   = relaxIndicatorGroupRect;
+    }
+
     public override void wbUpdate(){
         
         if(state != states.OFF){

@@ -32,6 +32,20 @@ public class WbHudTier : WbBaseBehaviour {
     private float fadeoutVelocity;
     private int distance = 1000;
 
+    // Big panel parked left of the screen, one bar per pet value; starts OFF with no small panels
+    public void Start() {
+        smallHuds = new List<WbSmallTierHud>();
+        state = states.OFF;
+        mainGroupRect = new Rect(-135f, 180f, 135f, 230f);
+        mainRect = new Rect(0f, 0f, 135f, 230f);
+        sympathyGroupRect = new Rect(45f, 90f, 0f, 12f);
+        hygieneGroupRect = new Rect(45f, 115f, 0f, 12f);
+        playGroupRect = new Rect(45f, 140f, 0f, 12f);
+        hungerGroupRect = new Rect(45f, 165f, 0f, 12f);
+        healthGroupRect = new Rect(45f, 190f, 0f, 12f);
+        indikatorRect = new Rect(0f, 0f, 73f, 12f);
+    }
+
     public override void wbUpdate() {
         if (smallHuds.Count != WbPet.petList.Count) {
             smallHuds = new List<WbSmallTierHud>();

@@ -129,12 +129,12 @@ public class WbRingmenu : WbBaseBehaviour {
                 }
             }
 
-            buttonWithFocus = 0;
-
-            if (WbInputProvider.currentProvider.getAcknowledgeButtonUp()) {
+            if (WbInputProvider.currentProvider.getAcknowledgeButtonUp() && buttonWithFocus == 0) {
                 state = states.CLOSING;
                 WbGlobalSounds.play(GlobalGuiSounds.ringMenueFadeOutDiscard);
             }
+
+            buttonWithFocus = 0;
         }
         else if (state == states.CLOSING) {
             if (fading == 1f) {

@@ -102,10 +102,10 @@ public abstract class WbMgPetMaster : WbMgMaster
 		WbPet wbPet = (WbPet)selectedAnimal.GetComponent(typeof(WbPet));
 		
 		switch(increasePetValueType) {
-			case WbPetValues.Hunger: { wbPet.setHunger(wbPet.getHunger()+increaseAttributeValue); break; }
-			case WbPetValues.Hygiene: { WbPen.getPen(wbPet.pen).setPenCleanness(WbPen.getPen(wbPet.pen).getPenCleanness()+increaseAttributeValue); break; }
-			case WbPetValues.Sympathy: { wbPet.setSympathy(wbPet.getSympathy()+increaseAttributeValue); break; }
-			case WbPetValues.PlayValue: { wbPet.setPlayValue(wbPet.getPlayValue()+increaseAttributeValue); break; }
+			case WbPetValues.Hunger: { wbPet.setHunger(Mathf.Clamp01(wbPet.getHunger()+increaseAttributeValue)); break; }
+			case WbPetValues.Hygiene: { WbPen.getPen(wbPet.pen).setPenCleanness(Mathf.Clamp01(WbPen.getPen(wbPet.pen).getPenCleanness()+increaseAttributeValue)); break; }
+			case WbPetValues.Sympathy: { wbPet.setSympathy(Mathf.Clamp01(wbPet.getSympathy()+increaseAttributeValue)); break; }
+			case WbPetValues.PlayValue: { wbPet.setPlayValue(Mathf.Clamp01(wbPet.getPlayValue()+increaseAttributeValue)); break; }
 		}
 	}
 

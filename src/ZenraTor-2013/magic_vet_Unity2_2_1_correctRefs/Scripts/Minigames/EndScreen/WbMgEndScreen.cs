@@ -58,6 +58,15 @@ public class WbMgEndScreen : WbBaseBehaviour
 	public WbMgEndScreen()
 	{
 	}
+	
+	// Inhalt unter dem Logo; der Bildschirm beginnt unsichtbar, bis showResultScreen() ihn einblendet
+	public void Start() {
+		guiManager=WbGuiManager.getInstance();
+		guiStyleProvider=(WbMgGuiStyleProvider)guiStyleProviderGameObject.GetComponent(typeof(WbMgGuiStyleProvider));
+		contentRect=new Rect(103,121,594,322);
+		actContentRect=new Rect(contentRect.x,Screen.height,contentRect.width,contentRect.height);
+		resetAnimationStates();
+	}
 
 	public override void wbUpdate() {
 		if (resultVisible) {

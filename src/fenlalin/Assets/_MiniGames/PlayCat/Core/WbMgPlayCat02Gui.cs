@@ -25,6 +25,12 @@ public class WbMgPlayCat02Gui : WbMgGuiMaster
 	
 	public WbMgStatusBarHorizontal statusBarHorizontal;
 
+	public override void Start()
+	{
+		base.Start();
+		woolRect = new Rect(0, yVal, 50, 50);
+	}
+
 	
 	public override void renderMe()
 	{

@@ -452,7 +452,7 @@ public class WbMgPlayRabbit01 : WbMgPetMaster {
 		 */
         if (mileage > distanceToRun)
         {
-            mgPoints = (int)(184000.0f / playTime);
+            mgPoints += (int)(184000.0f / playTime);
             selectedAnimal.animation.CrossFade("idle", 0.2f);
             isRunning = false;
             isTimeOn = false;
@@ -582,7 +582,7 @@ public class WbMgPlayRabbit01 : WbMgPetMaster {
         }
 
         selectedAnimal.transform.position = new Vector3(Mathf.SmoothDamp(selectedAnimal.transform.position.x, lanes[currLane, 0], ref velLeft, 0.1f / animSpeed), selectedAnimal.transform.position.y, selectedAnimal.transform.position.z);
-        sceneCam.transform.position = new Vector3(Mathf.SmoothDamp(selectedAnimal.transform.position.x, lanes[currLane, 0], ref velRight, 0.1f / animSpeed), sceneCam.transform.position.y, sceneCam.transform.position.z);
+        sceneCam.transform.position = new Vector3(Mathf.SmoothDamp(selectedAnimal.transform.position.x, lanes[currLane, 0], ref velLeft, 0.1f / animSpeed), sceneCam.transform.position.y, sceneCam.transform.position.z);
 
         if (Mathf.Abs(selectedAnimal.transform.position.x - lanes[currLane, 0]) < 1)
         {
@@ -602,7 +602,7 @@ public class WbMgPlayRabbit01 : WbMgPetMaster {
 
             if (inactiveObjects.Count != 0)
             {
-                int rndGameObjectNo = UnityEngine.Random.Range(0, inactiveObjects.Count - 1);
+                int rndGameObjectNo = UnityEngine.Random.Range(0, inactiveObjects.Count);
 
                 objects[inactiveObjects[rndGameObjectNo]].transform.position = new Vector3(lanes[randLane, 0], 64, selectedAnimal.transform.position.z - 3000);
                 objects[inactiveObjects[rndGameObjectNo]].transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -96,6 +96,60 @@ public class WbBaumenue : WbGuiStateBase
 
 	//--- die klasse
 
+	//--- anmelden, styles und karten holen, alles ausserhalb auslegen und den ausbau-bildschirm einblenden
+	public override void Start()
+	{
+		base.Start();
+		guiStyleProvider = (WbBaumenueGuiStyleProvider)GetComponent(typeof(WbBaumenueGuiStyleProvider));
+		getCards();
+		fullScreenRect = new Rect(0, 0, WbGuiManager.getInstance().aspectRatio.x, WbGuiManager.getInstance().aspectRatio.y);
+		//--- die mittlere kuppel, oben ausserhalb
+		mainScreenGroupRect = new Rect((fullScreenRect.width - 620) / 2, -500, 620, 680);
+		mainScreenRect = new Rect(0, 0, 620, 680);
+		hellgruenBackRect = new Rect(10, 90, 600, 480);
+		dunkelgruenBackRect = new Rect(10, 570, 600, 100);
+		contentRect = new Rect(10, 100, 600, 460);
+		backButtonRect = new Rect(20, 590, 64, 64);
+		breakButtonRect = new Rect(536, 590, 64, 64);
+		kontostandRect = new Rect(160, 600, 300, 40);
+		//--- header (bildschirm), unten ausserhalb
+		headerRect = new Rect((fullScreenRect.width - 400) / 2, 700, 400, 50);
+		headerIconBackRect = new Rect(headerRect.x - 90, headerRect.y - 38, 80, 80);
+		headerIconRect = new Rect(headerRect.x - 84, headerRect.y - 44, 68, 68);
+		gartenHeaderIconRect = new Rect(headerRect.x - 90, headerRect.y - 38, 80, 80);
+		//--- büsche in den ecken
+		buescheLinksObenRect = new Rect(0, 0, 80, 80);
+		buescheRechtsObenRect = new Rect(520, 0, 80, 80);
+		buescheLinksRect = new Rect(0, 190, 60, 80);
+		buescheRechtsRect = new Rect(540, 190, 60, 80);
+		buescheLinksUntenRect = new Rect(0, 380, 80, 80);
+		buescheRechtsUntenRect = new Rect(520, 380, 80, 80);
+		blumenRect = new Rect(0, 350, 600, 110);
+		//--- haus, garten und gehege kommen von links und unten rein
+		hausButtonRect = new Rect(-500, 10, 180, 130);
+		gartenButtonRect = new Rect(hausButtonRect.x - 167, 10, 150, 120);
+		tulpeRect = new Rect(hausButtonRect.x + 276, 40, 60, 90);
+		schmetterlingRect = new Rect(hausButtonRect.x - 19, 0, 40, 40);
+		rabbitButtonRect = new Rect(140, 550, 100, 100);
+		pigButtonRect = new Rect(30, rabbitButtonRect.y - 38, 100, 100);
+		catButtonRect = new Rect(360, rabbitButtonRect.y + 63, 100, 100);
+		dogButtonRect = new Rect(470, rabbitButtonRect.y + 63, 100, 100);
+		horse_foalButtonRect = new Rect(250, rabbitButtonRect.y + 19, 100, 100);
+		//--- gebäudeausbau: fahnen von rechts, raum-buttons darunter von unten
+		hausRect = new Rect(850, 40, 220, 60);
+		klinikRect = new Rect(hausRect.x - 232, 40, 220, 60);
+		rezeptionButtonRect = new Rect(37, 550, 220, 45);
+		kleintierklinikButtonRect = new Rect(37, rezeptionButtonRect.y + 50, 220, 45);
+		pferdeklinikButtonRect = new Rect(37, rezeptionButtonRect.y + 100, 220, 45);
+		wohnzimmerButtonRect = new Rect(269, rezeptionButtonRect.y, 220, 45);
+		kuecheButtonRect = new Rect(269, rezeptionButtonRect.y + 50, 220, 45);
+		schlafzimmerButtonRect = new Rect(269, rezeptionButtonRect.y + 100, 220, 45);
+		badButtonRect = new Rect(269, rezeptionButtonRect.y + 150, 220, 45);
+		screen = screens.AUSBAU;
+		card = cards.OFF;
+		state = states.IN;
+	}
+
 	public override void wbUpdate()
 	{
 		if(state == states.IN) 

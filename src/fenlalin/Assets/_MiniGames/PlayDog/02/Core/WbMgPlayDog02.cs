@@ -510,7 +510,7 @@ public partial class WbMgPlayDog02 : WbMgPetMaster {
 			stopBall = true;
 			selectedAnimal.animation.CrossFade("idle", 0.1f);
 
-			mgPoints = 140000f / petTime;
+			mgPoints += 140000f / petTime;
 			isRunning = false;
 		}
 

@@ -20,6 +20,12 @@ public class WbMgPlayDog02Gui : WbMgGuiMaster
 	//distance between balls listed on screen
 	public float		distanceBetweenBalls = 55;
 	
+	public override void Start()
+	{
+		base.Start();
+		ballRect = new Rect(0, 50, 50, 50);
+	}
+	
 	
     public override void renderMe ()
 	{

@@ -339,7 +339,7 @@ public class WbMgPlayCat01 : WbMgPetMaster
     {
         if (deactivatedBubbles.Count > 0)
         {
-            int index = Random.Range(0, deactivatedBubbles.Count - 1);
+            int index = Random.Range(0, deactivatedBubbles.Count);
             bubbles[(int)deactivatedBubbles[index]].setActive(true);
             deactivatedBubbles.RemoveAt(index);
             waitedTime = 0;
@@ -488,7 +488,7 @@ public class WbMgPlayCat01 : WbMgPetMaster
         {
             if (WbInputProvider.currentProvider.getControllerAcclerationVectorLength() > 2 &&
                 WbInputProvider.currentProvider.getNunchukAccelerationVectorLength() < 1.4f)
-                if (WbInputProvider.currentProvider.getControllerAcclearation().x >= Mathf.Abs(WbInputProvider.currentProvider.getControllerAcclearation().y))
+                if (Mathf.Abs(WbInputProvider.currentProvider.getControllerAcclearation().x) >= Mathf.Abs(WbInputProvider.currentProvider.getControllerAcclearation().y))
                     // Bewegung mit dem Controller entspricht der Bubble links-mittig
                     return 4;
                 else

@@ -350,6 +350,14 @@ public class WbMgCleanSmall : WbMgPetMaster
             goParticleWater.transform.localPosition.z + 0.0f 
         );
 
+        // Walking area of the pet and spawn area of the scats: the
+        // dirtier the pen, the more scats lie in it.
+        center = new Vector3((leftBorder + rightBorder) / 2, 5, (lowerBorder + upperBorder) / 2);
+        radiusx = (rightBorder - leftBorder) / 2;
+        radiusz = (upperBorder - lowerBorder) / 2;
+        numberOfScat = 1 + Mathf.RoundToInt((1 - WbPen.getPen(((WbPet)sourceGameObject).pen).getPenCleanness()) * 9);
+        scatList = new List<WbMgScat>();
+
         // Create the Scat GameObjects over the map - with the correct
         // settings.
         statusBarHorizontal = new WbMgStatusBarLogic();

@@ -82,6 +82,15 @@ public class WbMgDirtFaces : WbBaseBehaviour {
 	#endregion
 
 	#region non_functional_methods
+	/// <summary>
+	/// A face starts fully dirty: 150 water particles wash it clean.
+	/// </summary>
+	public void Awake()
+	{
+		dirtLifetime = 150;
+		alpha = 1.0f;
+	}
+
 	// Collider of particles
 	
 	/// <summary>
