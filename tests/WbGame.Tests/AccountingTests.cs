@@ -19,15 +19,19 @@ public class AccountingTests
 	{
 		try {
 		Game.StartFreeGame(WbPetType.Dog, WbServerity.Easy);
-		StandIn.Move(68, 440); StandIn.Frames(60);
-		StandIn.Click(70, 320); StandIn.Frames(150);
-		Dump("main");
-		foreach (string s in new[]{"treatedAnimals","feed","instruments","diplomas","prizes"}) {
-			ClickStyle(s); Dump(s);
-			ClickStyle("back");
-		}
-		ClickStyle("prizes"); ClickStyle("pagerRight"); ClickStyle("pagerLeft"); ClickStyle("pagerLeft"); Dump("prize 11");
-		ClickStyle("break", 100); Dump("break");
+		WbGamerProfile.getCurrentProfile().setHighscorePoints(WbMgType.PlayDog02, 12000);
+		WbContentProvider.buyContent("FeedPremium_Dog"); WbContentProvider.buyContent("FeedPremium_Dog"); WbContentProvider.buyContent("FeedNormal_Dog");
+		WbContentProvider.buyContent("clinic_tools/Obj_Scl_Tools_Stethoscope_Premium");
+		for (int i = 1; i < 5; i++) WbBookshelf.readBook(WbPetType.Dog, i);
+		WbPetCounter.increaseCounter(WbPetType.Pig);WbPetCounter.increaseCounter(WbPetType.Pig);
+		log.Add("feed " + WbPen.getNrOfFeed(WbPetType.Dog, WbFeedType.Premium) + " money " + WbVet.getInstance().getMoney()+ " play " + WbPokale.getPokal(6));
+		StandIn.Frames(60); Dump("popup");
+		Game.Click("Yes", 200); Dump("after yes");
+		ClickStyle("back"); ClickStyle("score"); ClickStyle("scorePlay"); ClickStyle("pagerRight"); Dump("play dog");
+		ClickStyle("back"); ClickStyle("back"); ClickStyle("feed"); ClickStyle("pagerRight"); Dump("feed dog"); ClickStyle("pagerLeft"); ClickStyle("pagerLeft"); Dump("feed rabbit");
+		ClickStyle("back"); ClickStyle("instruments"); Dump("instr");
+		ClickStyle("back"); ClickStyle("diplomas"); ClickStyle("pagerRight"); Dump("diploma dog");
+		ClickStyle("back"); ClickStyle("treatedAnimals"); Dump("treated");
 		} finally {
 		System.IO.File.WriteAllLines("/tmp/acc/out.txt", log);
 		}

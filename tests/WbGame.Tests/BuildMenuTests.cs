@@ -33,8 +33,9 @@ public class BuildMenuTests
 		StandIn.Move(68, 440); StandIn.Frames(60);
 		Dump();
 		L("--- build");
-		WbGuiManager.getInstance().setGuiState(WbGuiManager.guiStates.BAUMENUE);
-		StandIn.Frames(90);
+		var bb = StandIn.Drawn.Where(d => d.Kind == "Draw" && d.Rect.width == 32).ToArray();
+		StandIn.Click(bb[2].Rect.center.x, bb[2].Rect.center.y);
+		StandIn.Frames(100); L("state " + WbGuiManager.getInstance().getGuiState());
 		Dump();
 		L("--- cat");
 		ClickStyle("catButton"); StandIn.Frames(60);
@@ -46,9 +47,10 @@ public class BuildMenuTests
 		L("--- click A");
 		UnityEngine.Object.Destroy(WbGameObjectManager.getGameObject("pen_cat/Obj_Pen_Cat_B").GetComponent<MeshRenderer>());
 		WbVet.getInstance().transform.position = new Vector3(-1200, 0, 0);
+		StandIn.Frames(3); L("vet after set " + WbVet.getInstance().transform.position);
 		ClickStyle("Obj_Pen_Cat_B"); StandIn.Frames(40);
 		Dump();
-		Game.Click("Yes", 60);
+		Game.Click("Yes", 0); for (int i = 0; i < 60; i++) { StandIn.Frames(1); if (i % 5 != 0 && GameObject.Find("Obj_Pen_Cat_B_Object") == null) continue; var o = GameObject.Find("Obj_Pen_Cat_B_Object"); L("f" + i + " vet " + WbVet.getInstance().transform.position + " obj " + (o != null) + (o != null ? " " + o.GetComponent<Renderer>().bounds.min + o.GetComponent<Renderer>().bounds.max + " pcc " + (o.GetComponent<WbPenCollisionCheck>() != null) + " vetinst " + (WbVet.getInstance() == WbGameObjectManager.getGameObject("human_vet/Obj_Human_Vet")) : "")); }  
 		L("--- after yes money " + WbVet.getInstance().getMoney() + " B " + WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_B").getAvailability() + " Aactive " + WbGameObjectManager.getGameObject("pen_cat/Obj_Pen_Cat_A").gameObject.active+ " Bactive " + WbGameObjectManager.getGameObject("pen_cat/Obj_Pen_Cat_B").gameObject.active + " vet " + WbVet.getInstance().transform.position + " Aobj " + (GameObject.Find("Obj_Pen_Cat_A_Object")!=null) + " Bobj " + (GameObject.Find("Obj_Pen_Cat_B_Object")!=null));
 		Dump();
 		L("--- back");

@@ -52,6 +52,15 @@ public static class Game
 		return pet;
 	}
 
+	// In the game: rests the pointer on the HUD's button wheel until it is open, clicks its button i (0 shop, 1 accounts, 2 build), runs frames.
+	public static void Wheel(int i, int frames = 100)
+	{
+		StandIn.Move(68, 435); StandIn.Frames(60);
+		Rect b = StandIn.Drawn.Where(d => d.Kind == "Draw" && d.Rect.width == 32).ElementAt(i).Rect;
+		StandIn.Click(b.center.x, b.center.y);
+		StandIn.Frames(frames);
+	}
+
 	public static DrawRecord Drawn(string text)
 	{
 		return StandIn.Drawn.LastOrDefault(d => d.Text == text);

@@ -121,6 +121,7 @@ public class MainMenuTests
 		Click(Key(10), 0);	// erase
 		Click(Game.Drawn("OK"));
 		Assert.NotNull(Game.Drawn("AbC defghi"));
+		Game.NoErrors();
 	}
 
 	[Fact]
@@ -143,6 +144,7 @@ public class MainMenuTests
 		Type("1999");
 		Click(Game.Drawn("OK"));
 		Assert.NotNull(Game.Drawn("31-03-1999"));
+		Game.NoErrors();
 	}
 
 	[Fact]
@@ -222,6 +224,7 @@ public class MainMenuTests
 		Click(Game.Drawn("Scenario"));
 		Star(2, 3);
 		Assert.Equal(2, Field<int>(WbGameManager.getInstance(), "choosenScenarioNr"));
+		Game.NoErrors();
 	}
 
 	[Fact]
@@ -232,6 +235,7 @@ public class MainMenuTests
 		Assert.Equal(9, Field<int>(WbGameManager.getInstance(), "choosenScenarioNr"));
 		Assert.Equal(WbServerity.Easy, Field<WbServerity>(WbGameManager.getInstance(), "choosenServerity"));
 		AssertLoading(WbGameManagerState.Scenario);
+		Game.NoErrors();
 	}
 
 	[Fact]

@@ -9,50 +9,159 @@ public class MinigamePlayExplore
 	static System.Text.StringBuilder log = new System.Text.StringBuilder();
 	static void L(string s) { log.AppendLine(s); }
 	static void Dump() { foreach (var d in StandIn.Drawn) L("  " + d); }
-	static void Errs() { L("--- errors " + StandIn.Errors.Count + "\n" + string.Join("\n", StandIn.Errors.Take(6))); }
+	static void Errs() { L("--- errors " + StandIn.Errors.Count + "\n" + string.Join("\n", StandIn.Errors.Take(4))); }
 
-	static void ClickWorld(Vector3 p)
+	static GameObject Chain(GameObject root, string path)
 	{
-		Vector3 sp = Camera.main.WorldToScreenPoint(p);
-		StandIn.Move(sp.x, Screen.height - sp.y); StandIn.Frames(5);
-		StandIn.Click(sp.x, Screen.height - sp.y);
+		Transform t = root.transform;
+		foreach (string n in path.Split('/'))
+		{
+			Transform c = t.Find(n);
+			if (c == null) { c = new GameObject(n).transform; c.parent = t; c.localPosition = Vector3.zero; }
+			t = c;
+		}
+		return t.gameObject;
 	}
-
-	static void StartFromRing(GameObject obj, int index)
+	static void Patch(WbPet pet)
 	{
-		L("cam " + Camera.main.transform.position + " screen " + Camera.main.WorldToScreenPoint(obj.transform.position));
-		ClickWorld(obj.transform.position);
-		StandIn.Frames(60);
-		var ring = StandIn.Drawn.Where(d => Math.Abs(d.Rect.width - 32) < 1).Select(d => d.Rect).Distinct().ToList();
-		L("ring buttons " + ring.Count + " gui " + WbGuiManager.getInstance().getGuiState());
-		var b = ring[index];
-		StandIn.Move(b.x + b.width / 2, b.y + b.height / 2); StandIn.Frames(5);
-		StandIn.Click(b.x + b.width / 2, b.y + b.height / 2);
-		StandIn.Frames(120);
-	}
-
-	[Fact]
-	public void Explore()
-	{
-		try {
-		Game.StartFreeGame(WbPetType.Cat, WbServerity.Medium);
-		var pet = Game.PetInPen(WbPetType.Cat);
 		if (pet.GetComponent<SphereCollider>() == null) pet.gameObject.AddComponent<SphereCollider>();
-		StandIn.Frames(30);
-		L("pet " + pet.name + " " + pet.getPetState() + " pos " + pet.transform.position + " play " + pet.getPlayValue());
-		Errs();
-		StartFromRing(pet.gameObject, 3);
-		L("gui " + WbGuiManager.getInstance().getGuiState() + " mg " + WbMgMaster.minigameActive);
-		StandIn.Frames(60);
-		Dump();
-		var acc = StandIn.Drawn.Where(d => d.Kind == "Draw").Last();
-		StandIn.Click(acc.Rect.x + acc.Rect.width / 2, acc.Rect.y + acc.Rect.height / 2);
-		for (int k = 0; k < 8; k++) { StandIn.Frames(30); L("-- t" + k + " gui " + WbGuiManager.getInstance().getGuiState()); if (k > 5) Dump(); }
-		StandIn.Frames(1400);
-		L("-- end gui " + WbGuiManager.getInstance().getGuiState()); Dump();
-		StandIn.Frames(100); Dump();
-		Errs();
-		} catch (Exception e) { L("EXC " + e); }
-		File.WriteAllText("/tmp/g15/explore.txt", log.ToString());
+		GameObject g = pet.gameObject;
+		Chain(g, "Bip_cat/Bip_cat_Pelvis/Bip_cat_Spine/Bip_cat_Spine1/Bip_cat_Spine2/Bip_cat_Spine3/Bip_cat_Neck/Bip_cat_Neck1/Bip_cat_Neck2/Bip_cat_Head");
+		Chain(g, "bip_dog1/bip_dog1_Pelvis/bip_dog1_Spine/bip_dog1_Spine1/bip_dog1_Spine2/bip_dog1_Spine3/bip_dog1_Neck/bip_dog1_Neck1/bip_dog1_Neck2/bip_dog1_Head/bip_dog1_Ponytail1/bip_dog1_Ponytail1Nub");
+		Chain(g, "Bip_rabbit/Bip_rabbit_Pelvis/Bip_rabbit_Spine/Bip_rabbit_Spine1/Bip_rabbit_Spine2/Bip_rabbit_Neck/Bip_rabbit_L_Clavicle/Bip_rabbit_L_UpperArm/Bip_rabbit_L_ForeTwist/Bip_rabbit_L_Hand");
+		Chain(g, "Bip_rabbit/Bip_rabbit_Pelvis/Bip_rabbit_Spine/Bip_rabbit_L_Thigh/Bip_rabbit_L_Calf/Bip_rabbit_L_Foot/Bip_rabbit_L_Toe0/Bip_rabbit_L_Toe0Nub");
+		foreach (string s in new[] { "L", "R" })
+		{
+			Chain(g, "Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_" + s + "_Thigh/Bip_horse_" + s + "_Calf/Bip_horse_" + s + "_Foot/Bip_horse_" + s + "_Toe0/Bip_horse_" + s + "_Toe01/Bip_horse_" + s + "_Toe0Nub");
+			Chain(g, "Bip_horse/Bip_horse_Pelvis/Bip_horse_Spine/Bip_horse_Spine1/Bip_horse_Spine2/Bip_horse_Spine3/Bip_horse_Neck/Bip_horse_" + s + "_Clavicle/Bip_horse_" + s + "_UpperArm/Bip_horse_" + s + "_Forearm/Bip_horse_" + s + "_Hand/Bip_horse_" + s + "_Finger0/Bip_horse_" + s + "_Finger01/Bip_horse_" + s + "_Finger0Nub");
+		}
 	}
+
+	public static WbMgMaster Begin(WbPetType type, string scene, bool vet)
+	{
+		Game.StartFreeGame(type, WbServerity.Medium);
+		WbGameObject src;
+		if (!vet) { var pet = Game.PetInPen(type); Patch(pet); src = pet; }
+		else
+		{
+			var anim = WbVet.getInstance().animation;
+			foreach (string c in new[] { "walk01", "run01" }) if (anim[c] == null) anim.AddClip(anim["walk"].clip, c);
+			if (GameObject.Find("ter_spinbike_a_pedals_s") == null) new GameObject("ter_spinbike_a_pedals_s");
+			src = WbVet.getInstance();
+		}
+		StandIn.Frames(20);
+		WbSceneLoader.loadScene(scene);
+		StandIn.Frames(2);
+		WbMgMaster mg = (WbMgMaster)GameObject.Find(scene).GetComponent(typeof(WbMgMaster));
+		mg.setSource(src); mg.setSceneName(scene); mg.startAction();
+		StandIn.Frames(90);
+		var acc = StandIn.Drawn.LastOrDefault(d => d.Text == "Start");
+		L("start screen " + (acc != null) + " gui " + WbGuiManager.getInstance().getGuiState());
+		StandIn.Click(acc.Rect.x + acc.Rect.width / 2, acc.Rect.y + acc.Rect.height / 2);
+		for (int i = 0; i < 300 && !mg.gui.isGameRunning(); i++) StandIn.Frames(1);
+		L("running " + mg.gui.isGameRunning() + " frame " + Time.frameCount);
+		return mg;
+	}
+
+	static float F(object o, string n) { return Convert.ToSingle(o.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.FlattenHierarchy).GetValue(o)); }
+	static object V(object o, string n) { for (var t = o.GetType(); t != null; t = t.BaseType) { var f = t.GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly); if (f != null) return f.GetValue(o); } return null; }
+
+	static void Run(string name, WbPetType type, string scene, bool vet, Action<WbMgMaster> play)
+	{
+		log.Clear();
+		try
+		{
+			var mg = Begin(type, scene, vet);
+			play(mg);
+			L("after play: state " + V(mg, "gameState") + " points " + V(mg, "mgPoints") + " gui " + WbGuiManager.getInstance().getGuiState());
+			Dump();
+		}
+		catch (Exception e) { L("EXC " + e); }
+		Errs();
+		File.WriteAllText("/tmp/g15/ex_" + name + ".txt", log.ToString());
+	}
+
+	[Fact] public void Cat01() { Run("cat01", WbPetType.Cat, "Mg_Play_Cat_01", false, mg => { StandIn.Frames(1500); }); }
+	[Fact] public void Cat02() { Run("cat02", WbPetType.Cat, "Mg_Play_Cat_02", false, mg => { StandIn.Frames(1500); }); }
+	[Fact] public void Dog02() { Run("dog02", WbPetType.Dog, "Mg_Play_Dog_02", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Rabbit01() { Run("rabbit01", WbPetType.Rabbit, "Mg_Play_Rabbit_01", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Rabbit02() { Run("rabbit02", WbPetType.Rabbit, "Mg_Play_Rabbit_02", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Pig01() { Run("pig01", WbPetType.Pig, "Mg_Play_Pig_01", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Horse01() { Run("horse01", WbPetType.Horse, "Mg_Play_Horse_01", false, mg => { StandIn.Frames(2000); }); }
+	static void Gesture(string figure)
+	{
+		StandIn.Press("A"); StandIn.Frames(1);
+		Action<float, float, float, float, int> step = (x, y, z, ny, n) => { StandIn.Accel(x, y, z); StandIn.NunchukAccel(0, ny, 0); StandIn.Frames(n); };
+		switch (figure)
+		{
+			case "figure_rear_up": step(0, -1, 0, -1, 3); step(0, 1, 0, 1, 3); break;
+			case "figure_compliment": step(0, 1, 0, 1, 3); step(0, -1, 0, -1, 3); break;
+			case "figure_piaffe": step(0, 0, 1, 0, 4); break;
+			case "figure_pirouette": step(1, 0, 0, 0, 3); step(-1, 0, 0, 0, 3); break;
+			case "figure_spanish_walk": step(0, 1, 0, 0, 4); break;
+		}
+		StandIn.Accel(0, 0, 0); StandIn.Release("A"); StandIn.Frames(1);
+	}
+	[Fact] public void Horse02() { Run("horse02", WbPetType.Horse, "Mg_Play_Horse_02", false, mg => {
+		int n = 0;
+		for (int i = 0; i < 2000 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			StandIn.Frames(1);
+			if (V(mg, "state").ToString() != "Checking") continue;
+			var fig = StandIn.Drawn.FirstOrDefault(d => d.Kind == "Texture" && d.Text.StartsWith("figure_") && d.Rect.width > 57);
+			if (fig == null) continue;
+			if (n++ < 12) L("t " + Time.frameCount + " figure " + fig.Text + " points " + V(mg, "mgPoints") + " wrong " + V(mg, "wrongActions"));
+			Gesture(n == 6 ? "figure_piaffe_wrong" : fig.Text);
+		}
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " wrong " + V(mg, "wrongActions"));
+		Finish(mg);
+	}); }
+	[Fact] public void Foal01() { Run("foal01", WbPetType.Foal, "Mg_Play_Foal_01", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Foal02() { Run("foal02", WbPetType.Foal, "Mg_Play_Foal_02", false, mg => { StandIn.Frames(2000); }); }
+	// One frame of a rhythm game played from what is drawn: the icons (styles "nunchuk"/"remote") whose centre is in the hit field.
+	static string Rhythm(float lo, float hi)
+	{
+		var icons = StandIn.Drawn.Where(d => (d.Style == "nunchuk" || d.Style == "remote") && d.Rect.y + d.Rect.height / 2 > lo && d.Rect.y + d.Rect.height / 2 < hi).ToList();
+		bool n = icons.Any(d => d.Style == "nunchuk"), r = icons.Any(d => d.Style == "remote");
+		StandIn.Accel(r ? 3 : 0, 0, 0); StandIn.NunchukAccel(n ? 3 : 0, 0, 0);
+		return n && r ? "both" : n ? "nunchuk" : r ? "remote" : "";
+	}
+	[Fact] public void Dance() { Run("dance", WbPetType.Cat, "Mg_Dance_Vet", true, mg => {
+		WbVet.getInstance().setFreeTime(0.2f);
+		float e = WbVet.getInstance().getFreeTime();
+		int hits = 0;
+		for (int i = 0; i < 2200 && V(mg, "gameState").ToString() == "Running"; i++) { if (Rhythm(330, 390) != "") hits++; StandIn.Frames(1); if (i == 300) Dump(); }
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " frames pressed " + hits);
+		Finish(mg);
+		L("freetime " + e + " -> " + WbVet.getInstance().getFreeTime());
+	}); }
+	[Fact] public void Feed() { Run("feed", WbPetType.Cat, "Mg_Feed_Vet", true, mg => {
+		WbVet.getInstance().setEnergy(0.2f);
+		float e = WbVet.getInstance().getEnergy();
+		StandIn.Accel(-3, 0, 0);
+		for (int i = 0; i < 1200 && V(mg, "gameState").ToString() == "Running"; i++) StandIn.Frames(1);
+		StandIn.Accel(0, 0, 0);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " veg " + V(mg, "vegetableCount") + " time " + V(mg, "petTime"));
+		Finish(mg);
+		L("energy " + e + " -> " + WbVet.getInstance().getEnergy());
+	}); }
+	static void Finish(WbMgMaster mg)
+	{
+		for (int i = 0; i < 3000 && V(mg, "gameState").ToString() == "Running"; i++) StandIn.Frames(1);
+		for (int i = 0; i < 600 && Game.Drawn("Continue") == null; i++) StandIn.Frames(1);
+		L("end: state " + V(mg, "gameState") + " points " + V(mg, "mgPoints") + " frame " + Time.frameCount); Dump();
+		var c = StandIn.Drawn.LastOrDefault(d => d.Text == "Continue");
+		StandIn.Click(c.Rect.x + c.Rect.width / 2, c.Rect.y + c.Rect.height / 2);
+		StandIn.Frames(200);
+		L("after continue gui " + WbGuiManager.getInstance().getGuiState() + " mgActive " + WbMgMaster.minigameActive + " destroyed " + (mg == null));
+	}
+	[Fact] public void Spin() { Run("spin", WbPetType.Cat, "Mg_Spinning_Vet", true, mg => {
+		float sport = WbVet.getInstance().getSport();
+		for (int i = 0; i < 600 && !mg.gui.isGameRunning(); i++) StandIn.Frames(1);
+		L("spinning at " + Time.frameCount + " running " + mg.gui.isGameRunning());
+		StandIn.Accel(4, 0, 0); StandIn.Frames(200); StandIn.Accel(0, 0, 0);
+		L("points " + V(mg, "mgPoints"));
+		Finish(mg);
+		L("sport " + sport + " -> " + WbVet.getInstance().getSport());
+	}); }
 }

@@ -1,45 +1,163 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// The trader (GUI state HAENDLERMENUE): opened from the HUD's wheel in a free game, its five departments and their purchases.
 public class TraderTests
 {
-	static void Dump(string f) { File.WriteAllText("/tmp/h6/" + f, string.Join("\n", StandIn.Errors) + "\n----\n" + string.Join("\n", StandIn.Drawn.Select(d => d.ToString()))); }
-	static void ClickStyle(string style, int frames = 30)
+	// A free game with the cat (its pen is owned, the others are not), the trader opened from the wheel's first button.
+	static void OpenTrader()
 	{
-		DrawRecord d = StandIn.Drawn.LastOrDefault(x => x.Style == style);
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Medium);
+		StandIn.Move(68, 435); StandIn.Frames(60);	// the wheel opens while the pointer rests on its hub
+		DrawRecord shop = StandIn.Drawn.First(d => d.Kind == "Draw" && d.Text == "" && d.Rect.x < 165);
+		StandIn.Click(shop.Rect.x + shop.Rect.width / 2, shop.Rect.y + shop.Rect.height / 2);
+		StandIn.Frames(150);
+		Assert.Equal(WbGuiManager.guiStates.HAENDLERMENUE, WbGuiManager.getInstance().getGuiState());
+	}
+
+	static DrawRecord Styled(string style)
+	{
+		return StandIn.Drawn.LastOrDefault(d => d.Style == style);
+	}
+
+	static void ClickStyle(string style, int frames = 150)
+	{
+		DrawRecord d = Styled(style);
 		Assert.True(d != null, "nothing drawn with the style " + style);
 		StandIn.Click(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2);
 		StandIn.Frames(frames);
 	}
-	static void OpenTrader()
+
+	// Points at an animal's group until its small buttons fan out.
+	static void Hover(string group)
 	{
-		StandIn.Move(68, 435); StandIn.Frames(60);
-		DrawRecord b = StandIn.Drawn.First(d => d.Kind == "Draw" && d.Text == "" && d.Rect.x < 165);
-		StandIn.Click(b.Rect.x + b.Rect.width / 2, b.Rect.y + b.Rect.height / 2);
-		StandIn.Frames(150);
+		DrawRecord d = Styled(group);
+		StandIn.Move(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 3);
+		StandIn.Frames(20);
 	}
-	[Fact]
-	public void Explore()
+
+	static int Money()
 	{
-		Game.StartFreeGame(WbPetType.Cat, WbServerity.Medium);
-		StandIn.Frames(100);
+		return WbVet.getInstance().getMoney();
+	}
+
+	// Leaves the trader with its break (or, on the start page, back) button: the HUD shows the money left.
+	static void LeaveToHud(int money)
+	{
+		ClickStyle(Styled("break") != null ? "break" : "back", 150);
+		Assert.Equal(WbGuiManager.guiStates.GAME_MENU, WbGuiManager.getInstance().getGuiState());
+		Assert.NotNull(Game.Drawn(WbHuDButtonRad.getMoneyString(money)));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void StartPageOffersTheFiveDepartmentsAndBackLeaves()
+	{
 		OpenTrader();
-		ClickStyle("back", 100);
-		Dump("x1.txt"); File.AppendAllText("/tmp/h6/x1.txt", "\n" + WbGuiManager.getInstance().getGuiState());
+		Assert.NotNull(Game.Drawn("The trader"));
+		Assert.NotNull(StandIn.Drawn.FirstOrDefault(d => d.Text.StartsWith("Welcome! What can I do for you today?")));
+		Assert.NotNull(Game.Drawn("Account: " + WbHuDButtonRad.getMoneyString(Money())));
+		foreach (string department in new[] { "keeper", "toys", "feed", "instruments", "books" })
+			Assert.NotNull(Styled(department));
+		Assert.NotNull(Styled("dealer"));
+		Assert.Null(Styled("break"));
+		LeaveToHud(Money());
+	}
+
+	[Fact]
+	public void FoodBagsDraggedIntoTheCartAreBoughtIntoThePensStock()
+	{
 		OpenTrader();
-		ClickStyle("toys", 150);
-		Dump("toys.txt");
-		ClickStyle("back", 150);
-		ClickStyle("instruments", 150);
-		Dump("instr.txt");
-		ClickStyle("back", 150);
-		ClickStyle("books", 150);
-		Dump("books.txt");
-		ClickStyle("back", 150);
-		ClickStyle("keeper", 150);
-		Dump("keeper.txt");
+		int money = Money();
+		ClickStyle("feed");
+		Hover("cat");
+		StandIn.Move(Styled("star2").Rect.center.x, Styled("star2").Rect.center.y); StandIn.Frames(5);
+		Assert.NotNull(Game.Drawn("10$"));	// the price of medium cat feed
+		ClickStyle("star2");
+		Assert.NotNull(Game.Drawn("Buy feed"));
+		for (int i = 0; i < 2; i++)
+		{
+			Rect bag = Styled("shelfBag_medium").Rect, cart = Styled("cartFront").Rect;
+			StandIn.Move(bag.center.x, bag.center.y); StandIn.Press("Mouse0"); StandIn.Frames(2);
+			StandIn.Move(cart.center.x, cart.center.y); StandIn.Frames(2);
+			StandIn.Release("Mouse0"); StandIn.Frames(30);
+		}
+		Assert.NotNull(Game.Drawn("Total: 20 $"));
+		Game.Click("Buy", 40);
+		Game.Click("Yes", 40);
+		Assert.Equal(money - 20, Money());
+		Assert.Equal(2, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Medium));
+		Assert.NotNull(Game.Drawn("Total: 0 $"));
+		ClickStyle("back");
+		Assert.NotNull(Game.Drawn("Feed"));
+		LeaveToHud(money - 20);
+	}
+
+	[Fact]
+	public void ABoughtToyIsPlacedInItsPen()
+	{
+		OpenTrader();
+		int money = Money();
+		ClickStyle("toys");
+		ClickStyle("ballOfWool", 40);
+		Game.Click("Yes", 40);
+		Assert.Equal(money - 100, Money());
+		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("pen_cat/Obj_Cat_Toy_Ballofwool").getAvailability());
+		Assert.True(WbGameObjectManager.getGameObject("pen_cat/Obj_Cat_Toy_Ballofwool").gameObject.active);
+		Assert.NotNull(Styled("tick"));
+		LeaveToHud(money - 100);
+	}
+
+	[Fact]
+	public void AnInstrumentChosenOnTheRailIsBoughtAndOwned()
+	{
+		OpenTrader();
+		int money = Money();
+		ClickStyle("instruments");
+		Assert.NotNull(Game.Drawn("Magnifying glass: look closely at skin and fur."));
+		ClickStyle("arrowLeft", 40);
+		ClickStyle("arrowLeft", 60);
+		Assert.Equal("small_stethoskop", StandIn.Drawn.Last(d => d.Style.StartsWith("small_")).Style);	// the focused one
+		Assert.NotNull(Game.Drawn("Stethoscope: listen to heart and lungs."));
+		DrawRecord basic = StandIn.Drawn.First(d => d.Text == "Buy");
+		StandIn.Click(basic.Rect.center.x, basic.Rect.center.y); StandIn.Frames(40);
+		Game.Click("Yes", 40); System.IO.File.WriteAllText("/tmp/h6/dbg.txt", WbContentProvider.getContentData("clinic_tools/Obj_Scl_Tools_Stethoscope_Premium").getAvailability() + "\n" + string.Join("\n", StandIn.Drawn));
+		Assert.Equal(money - 300, Money());
+		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("clinic_tools/Obj_Scl_Tools_Stethoscope").getAvailability());
+		Assert.NotNull(Styled("basicOwned_stethoskop"));
+		Assert.NotNull(Styled("premium_stethoskop"));	// the premium one is offered now
+		LeaveToHud(money - 300);
+	}
+
+	[Fact]
+	public void ABoughtBookIsCountedOnTheBookshelf()
+	{
+		OpenTrader();
+		int money = Money();
+		ClickStyle("books");
+		Hover("dog");
+		ClickStyle("book3", 40);
+		Game.Click("Yes", 40);
+		Assert.Equal(money - 150, Money());
+		Assert.True(WbBookshelf.buyedBooksCounter[(int)WbPetType.Dog, 2]);
+		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("BookDog_2").getAvailability());
+		LeaveToHud(money - 150);
+	}
+
+	[Fact]
+	public void AHiredKeeperArrivesInTheWorld()
+	{
+		OpenTrader();
+		int money = Money();
+		ClickStyle("keeper");
+		Assert.NotNull(Game.Drawn(WbHuDButtonRad.getMoneyString(150)));	// the daily wage
+		Game.Click("Hire", 40);
+		Game.Click("Yes", 40);
+		Assert.Equal(money - 150, Money());
+		Assert.NotNull(WbKeeper.getInstance());
+		Assert.True(WbKeeper.getInstance().gameObject.active);
+		Assert.NotNull(Styled("tick"));
+		LeaveToHud(money - 150);
 	}
 }

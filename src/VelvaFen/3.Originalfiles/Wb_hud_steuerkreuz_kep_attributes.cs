@@ -207,7 +207,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                 {
                     case 0:
                         this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
-                        if (WbKeeper.getInstance().getTask() == WbKeeperTask.Unspecified ||
+                        if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
                             GUI.Label(this.actCleaningRect, "", this.cleaning);
@@ -218,7 +218,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         }
 
                         this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
-												if (WbKeeper.getInstance().getTask() == WbKeeperTask.Unspecified ||
+												if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
                             GUI.Label(this.actPlayingRect, "", this.playing);
@@ -229,7 +229,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         }
 
                         this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
-												if (WbKeeper.getInstance().getTask() == WbKeeperTask.Unspecified ||
+												if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
                             GUI.Label(this.actPalmingRect, "", this.palming);
@@ -240,7 +240,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         }
 
                         this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
-												if (WbKeeper.getInstance().getTask() == WbKeeperTask.Unspecified ||
+												if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {
                             GUI.Label(this.actFeedingRect, "", this.feeding);

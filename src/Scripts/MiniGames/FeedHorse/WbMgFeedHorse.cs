@@ -88,7 +88,8 @@ public class WbMgFeedHorse : WbMgPetMaster
 
         theEmitter = foodParticle.particleEmitter;
 
-        // fork must be this near the bale to stab it, turns to this angle to pour, stabs on this upward flick
+        // a full bale; the fork must be this near it to stab it, turns to this angle to pour, stabs on this upward flick
+        hayLevelBale = 100;
         maxDistanceToStig = 60;
         rotationToShake = 200;
         velToStig = 1.5f;

@@ -31,6 +31,8 @@ public class WbClickableGameObject : WbTimeObject
 	public override void wbAwake() {
 		base.wbAwake ();
 		DontDestroyOnLoad(highlightableMaterial);
+		originalColor = highlightableMaterial.color;
+		highlightColor = Color.Lerp(originalColor, Color.white, 0.5f);
 	}
 	
 	// Called when object is created. this method is the same as 

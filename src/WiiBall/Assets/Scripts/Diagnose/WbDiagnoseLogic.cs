@@ -322,6 +322,8 @@ public class WbDiagnoseLogic : WbAction
             tmpGameObject = GameObject.Find("pfoten");
 			petHotspots[3] = (WbHotspotCollider)tmpGameObject.GetComponent("WbHotspotCollider");
 			
+			mgPrefabComponent.Add("PetLegCollider",tmpGameObject);
+			
 			tmpGameObject = null;
 			destGameObject = null;
 			
