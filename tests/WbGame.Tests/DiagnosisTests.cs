@@ -1,160 +1,165 @@
-using System;
-using System.IO;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+// The diagnosis of a delivered pet: WbActCreatePet in the game logic's queue, the start screen, the instrument ring,
+// probing hotspots, the overview of six ailments, the end screen and the result on the pet.
 public class DiagnosisTests
 {
-	static string Dump() { return string.Join("\n", StandIn.Drawn.Select(d => d.ToString())); }
-	static object F(object o, string n) { return o.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o); }
-
-	[Fact]
-	public void Explore()
+	// A free game from the player's start; a pet of this type is delivered through the game logic (as a customer's
+	// job queues it, or as a scenario does with a given ailment) and its start screen is up.
+	static WbPet Deliver(WbPetType type, WbServerity serverity, string ailment = null)
 	{
-		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
-		var log = new System.Text.StringBuilder();
-		WbGameLogicManager.getInstance().addAction(new WbActCreatePet(WbPetType.Cat));
+		Game.StartFreeGame(type, serverity);
+		WbActCreatePet act = new WbActCreatePet(type);
+		if (ailment != null)
+			foreach (string[] kv in new[] { new[] { "SET_OWN_VALUES", "False" }, new[] { "PET_ID", "p1" }, new[] { "PET_AILMENT", ailment } })
+				act.setParameter(kv[0], kv[1]);
+		WbGameLogicManager.getInstance().addAction(act);
 		StandIn.Frames(100);
-		WbPet pet = WbPet.petList.Values.First();
-		log.AppendLine("ailment " + pet.getAilmentId());
-		Game.Click("Treat", 200);
-		log.AppendLine(WbGuiManager.getInstance().getGuiState() + " errs=" + StandIn.Errors.Count);
-		StandIn.Stick(0, 1); StandIn.Frames(30);
-		log.AppendLine("ring: " + Dump());
-		StandIn.Press("B"); StandIn.Frames(1); StandIn.Release("B"); StandIn.Stick(0, 0);
-		StandIn.Frames(40);
-		GameObject back = GameObject.Find("bauch");
-		Vector3 p = Camera.main.WorldToScreenPoint(back.collider.bounds.center);
-		log.AppendLine("cam " + Camera.main.transform.position + " back " + back.collider.bounds.center + " screen " + p);
-		StandIn.Move(p.x, Screen.height - p.y); StandIn.Frames(3);
-		var hs = (WbHotspotCollider)back.GetComponent(typeof(WbHotspotCollider));
-		log.AppendLine("hotspot state " + hs.actualState + " enable " + hs.enable);
-		StandIn.Press("B"); StandIn.Frames(70); StandIn.Release("B"); StandIn.Frames(5);
-		var logic = (WbDiagnoseLogic)GameObject.Find("Diagnose_Logic").GetComponent(typeof(WbDiagnoseLogic));
-		log.AppendLine("ids " + string.Join(",", (string[])F(logic, "ailmentsID")) + " vals " + string.Join(",", (float[])F(logic, "ailmentsValues")));
-		log.AppendLine(Dump());
-		StandIn.Move(60, 80); StandIn.Frames(60);
-		log.AppendLine("overlay " + Dump());
-		DrawRecord d = Game.Drawn(WbTextProvider.getText(pet.getAilmentId()));
-		StandIn.Move(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2); StandIn.Frames(5);
-		StandIn.Click(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2);
-		for (int i = 0; i < 200; i++) { StandIn.Frames(1); if (i % 20 == 0) log.AppendLine(i + " " + WbGuiManager.getInstance().getGuiState() + " " + F(logic, "gameState") + " errs=" + StandIn.Errors.Count); }
-		log.AppendLine("end " + Dump());
-		Game.Click("Next", 1);
-		for (int i = 0; i < 300; i++) { StandIn.Frames(1); if (i % 5 == 0) log.AppendLine(i + " " + WbGuiManager.getInstance().getGuiState() + " logo=" + WbGuiManager.getInstance().isLoading() + " q=" + ((System.Collections.IList)F(WbGameLogicManager.getInstance(), "actionList")).Count + " errs=" + StandIn.Errors.Count); }
-		log.AppendLine("pet diag " + pet.isDiagCorrect() + " days " + pet.getDaysToStay() + " ambulant " + pet.isAmbulant() + " state " + pet.getPetState() + " costs " + string.Join(",", pet.getPetCosts()));
-		log.AppendLine("after " + Dump() + " pfoten left: " + GameObject.Find("pfoten") + " parent " + (GameObject.Find("pfoten") != null ? GameObject.Find("pfoten").transform.parent.parent.name : ""));
-		var list = (System.Collections.IList)F(WbGameLogicManager.getInstance(), "actionList");
-		foreach (var a in list) log.AppendLine("ACTION " + a + " state");
-		log.AppendLine("loading " + WbGuiManager.getInstance().isLoading() + " actions " + WbAction.nrOfActiveActions + " idx " + F(WbGameLogicManager.getInstance(), "currentActionIndex"));
-		log.AppendLine(string.Join("\n", StandIn.Errors));
-		File.WriteAllText("/tmp/wb9/explore.txt", log.ToString());
-	}
-	[Fact]
-	public void Explore2()
-	{
-		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
-		var log = new System.Text.StringBuilder();
-		WbGameLogicManager.getInstance().addAction(new WbActCreatePet(WbPetType.Cat));
-		StandIn.Frames(100);
-		WbPet pet = WbPet.petList.Values.First();
-		Game.Click("Treat", 200);
-		var logic = (WbDiagnoseLogic)GameObject.Find("Diagnose_Logic").GetComponent(typeof(WbDiagnoseLogic));
-		for (int round = 0; round < 3; round++)
-		{
-			StandIn.Move(60, 80); StandIn.Frames(60);
-			string wrong = ((string[])F(logic, "ailmentsID")).First(a => a != pet.getAilmentId());
-			DrawRecord d = Game.Drawn(WbTextProvider.getText(wrong));
-			log.AppendLine("round " + round + " wrong " + wrong + " rec " + d + " retrys " + F(logic, "retrys"));
-			StandIn.Move(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2); StandIn.Frames(5);
-			StandIn.Click(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2);
-			StandIn.Frames(60);
-			log.AppendLine(WbGuiManager.getInstance().getGuiState() + " " + F(logic, "gameState") + " popup " + WbGuiManager.getInstance().isPopUpShown() + "\n" + Dump());
-			if (Game.Drawn("Yes") != null) { Game.Click("Yes", 80); log.AppendLine("after yes " + F(logic, "gameState") + " ids " + string.Join(",", (string[])F(logic, "ailmentsID"))); }
-		}
-		for (int i = 0; i < 200; i++) { StandIn.Frames(1); if (i % 20 == 0) log.AppendLine(i + " " + WbGuiManager.getInstance().getGuiState() + " errs=" + StandIn.Errors.Count); }
-		log.AppendLine("pet diag " + pet.isDiagCorrect() + " days " + pet.getDaysToStay());
-		foreach (var a in (System.Collections.IList)F(WbGameLogicManager.getInstance(), "actionList")) log.AppendLine("ACTION " + a);
-		log.AppendLine(string.Join("\n", StandIn.Errors));
-		File.WriteAllText("/tmp/wb9/explore2.txt", log.ToString());
-	}
-	[Fact]
-	public void Explore3()
-	{
-		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
-		var log = new System.Text.StringBuilder();
-		WbGameLogicManager.getInstance().addAction(new WbActCreatePet(WbPetType.Cat));
-		StandIn.Frames(100);
-		WbPet pet = WbPet.petList.Values.First();
-		Game.Click("How to examine", 120);
-		log.AppendLine("help1 " + Dump());
-		Game.Click("Next", 120);
-		log.AppendLine("help2 " + Dump());
-		Game.Click("Start", 150);
-		log.AppendLine("started " + WbGuiManager.getInstance().getGuiState() + " " + Dump());
-		StandIn.Press("Minus"); StandIn.Frames(1); StandIn.Release("Minus"); StandIn.Frames(60);
-		log.AppendLine("pause " + Dump());
-		Game.Click("Yes", 1);
-		for (int i = 0; i < 200; i++) { StandIn.Frames(1); if (i % 20 == 0) log.AppendLine(i + " " + WbGuiManager.getInstance().getGuiState() + " errs=" + StandIn.Errors.Count); }
-		log.AppendLine("pet diag " + pet.isDiagCorrect() + " Diagnose_Logic " + GameObject.Find("Diagnose_Logic"));
-		foreach (var a in (System.Collections.IList)F(WbGameLogicManager.getInstance(), "actionList")) log.AppendLine("ACTION " + a);
-		log.AppendLine(string.Join("\n", StandIn.Errors));
-		File.WriteAllText("/tmp/wb9/explore3.txt", log.ToString());
+		return WbPet.petList.Values.Single();
 	}
 
-	[Fact]
-	public void Explore4()
+	static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+	static object Logic(string name) { return Field(GameObject.Find("Diagnose_Logic").GetComponent(typeof(WbDiagnoseLogic)), name); }
+	static IList Queue() { return (IList)Field(WbGameLogicManager.getInstance(), "actionList"); }
+	static string Text(WbPetType type, string ailment, string key) { return WbTextProvider.getText(WbAilmentProvider.getStringContent(type, ailment, key, "resultTagID")); }
+
+	// Pushes the stick to this angle (clockwise from the right, where ring button 1 is) and takes the instrument with B.
+	static void Take(float degrees)
 	{
-		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
-		var log = new System.Text.StringBuilder();
-		WbGameLogicManager.getInstance().addAction(new WbActCreatePet(WbPetType.Cat));
-		StandIn.Frames(100);
-		WbPet pet = WbPet.petList.Values.First();
-		Game.Click("Refuse", 1);
-		for (int i = 0; i < 200; i++) { StandIn.Frames(1); if (i % 20 == 0) log.AppendLine(i + " " + WbGuiManager.getInstance().getGuiState() + " errs=" + StandIn.Errors.Count); }
-		log.AppendLine("pet " + (pet == null) + " list " + WbPet.petList.Count + " Diagnose_Logic " + GameObject.Find("Diagnose_Logic"));
-		foreach (var a in (System.Collections.IList)F(WbGameLogicManager.getInstance(), "actionList")) log.AppendLine("ACTION " + a);
-		log.AppendLine(Dump());
-		log.AppendLine(string.Join("\n", StandIn.Errors));
-		File.WriteAllText("/tmp/wb9/explore4.txt", log.ToString());
+		float a = degrees * Mathf.Deg2Rad;
+		StandIn.Stick(Mathf.Cos(a), -Mathf.Sin(a)); StandIn.Frames(30);
+		StandIn.Press("B"); StandIn.Frames(1); StandIn.Release("B"); StandIn.Stick(0, 0); StandIn.Frames(40);
 	}
-	static void Probe(string spot, System.Text.StringBuilder log)
+
+	// Points at the hotspot's collider and holds B for more than the 2 s a finding takes.
+	static void Probe(string spot)
 	{
-		GameObject g = GameObject.Find(spot);
-		Vector3 p = Camera.main.WorldToScreenPoint(g.collider.bounds.center);
+		Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find(spot).collider.bounds.center);
 		StandIn.Move(p.x, Screen.height - p.y); StandIn.Frames(3);
-		var hs = (WbHotspotCollider)g.GetComponent(typeof(WbHotspotCollider));
-		log.AppendLine(" probe " + spot + " at " + p + " bounds " + g.collider.bounds + " state " + hs.actualState + " enable " + hs.enable + " cam " + Camera.main.transform.position + " parent " + g.transform.parent.name + " pos " + g.transform.position + " scale " + g.transform.lossyScale);
 		StandIn.Press("B"); StandIn.Frames(70); StandIn.Release("B"); StandIn.Frames(30);
 	}
 
-	[Fact]
-	public void Explore5()
+	// Rests the pointer on the small overview until it opens, then points at the ailment's name and presses.
+	static void Choose(string ailment)
 	{
-		var log = new System.Text.StringBuilder();
-		foreach (WbPetType t in new[] { WbPetType.Dog, WbPetType.Foal, WbPetType.Horse, WbPetType.Pig, WbPetType.Rabbit })
+		StandIn.Move(60, 80); StandIn.Frames(60);
+		DrawRecord d = Game.Drawn(WbTextProvider.getText(ailment));
+		StandIn.Move(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2); StandIn.Frames(5);
+		Game.Click(d.Text, 200);
+	}
+
+	[Fact]
+	public void ADeliveredPetIsExaminedHealedAndGetsItsDaysAndCosts()
+	{
+		WbPet pet = Deliver(WbPetType.Cat, WbServerity.Easy);
+		string name = WbTextProvider.getText(pet.getNameId()), ailment = pet.getAilmentId();
+		Assert.NotNull(Game.Drawn("Age: " + pet.getAge() + " months"));
+		Game.Click("Treat", 200);
+		Take(2 * WbDiagnoseGui.AngleStep);	// the stethoscope: third of the three instruments a free game starts with
+		Probe("bauch");
+		Assert.NotNull(Game.Drawn(Text(WbPetType.Cat, ailment, "Stet_Belly")));
+		Choose(ailment);
+		Assert.NotNull(Game.Drawn("Therapy: " + name));
+		Assert.NotNull(Game.Drawn(WbTextProvider.getText(WbAilmentProvider.getStringContent(WbPetType.Cat, ailment, "diagnosisTextID"))));
+		int days = WbAilmentProvider.getIntContent(WbPetType.Cat, ailment, "clinicDays");
+		int price = WbAilmentProvider.getIntContent(WbPetType.Cat, ailment, "price");
+		Game.Click("Next", 300);
+		Assert.Equal(1, pet.isDiagCorrect());
+		Assert.Equal(days == 0 ? -1 : days, pet.getDaysToStay());
+		Assert.Equal(price, pet.getPetCosts()[0]);
+		Assert.Null(GameObject.Find("Diagnose_Logic"));
+		Assert.Null(GameObject.Find("pfoten"));	// no hotspot stays on the pet for the next diagnosis
+		Assert.Contains(Queue().Cast<object>(), a => a is WbActShowDialog);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void AWrongChoiceUsesARetryAndTheLastOneFails()
+	{
+		WbPet pet = Deliver(WbPetType.Dog, WbServerity.Hard);	// DIAGNOSE_TRIALS: 2
+		Game.Click("Treat", 200);
+		Choose(((string[])Logic("ailmentsID")).First(a => a != pet.getAilmentId()));
+		Assert.NotNull(Game.Drawn("That was not it. Try again?"));
+		Game.Click("Yes", 80);
+		Assert.Contains(pet.getAilmentId(), (string[])Logic("ailmentsID"));
+		Choose(((string[])Logic("ailmentsID")).First(a => a != pet.getAilmentId()));
+		StandIn.Frames(100);
+		Assert.Null(Game.Drawn("That was not it. Try again?"));
+		Assert.Equal(2, pet.isDiagCorrect());
+		Assert.Contains(Queue().Cast<object>(), a => a is WbActShowBillScreen);
+		Assert.Contains(Queue().Cast<object>(), a => a is WbActPickUpPet);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void OnlyOwnedInstrumentsAreInTheRing()
+	{
+		Deliver(WbPetType.Cat, WbServerity.Easy);
+		Game.Click("Treat", 200);
+		string[] all = "Glass Glove Stet Xray Thermo Scale Micro Oto Blood Petri Sonic IR Hoof Endo MOD".Split(' ').Select(i => WbTextProvider.getText("Diag_" + i)).ToArray();
+		HashSet<string> taken = new HashSet<string>();
+		for (int i = 0; i < 8; i++)
 		{
-			Game.StartFreeGame(t, WbServerity.Easy);
-			WbGameLogicManager.getInstance().addAction(new WbActCreatePet(t));
-			StandIn.Frames(100);
-			WbPet pet = WbPet.petList.Values.First();
-			log.AppendLine(t + " " + pet.getAilmentId() + " " + Dump().Split('\n').FirstOrDefault(l => l.Contains("Patient")));
-			Game.Click("Treat", 200);
-			var logic = (WbDiagnoseLogic)GameObject.Find("Diagnose_Logic").GetComponent(typeof(WbDiagnoseLogic));
-			StandIn.Stick(0, 1); StandIn.Frames(30);
-			StandIn.Press("B"); StandIn.Frames(1); StandIn.Release("B"); StandIn.Stick(0, 0); StandIn.Frames(40);
-			Probe("bauch", log);
-			Probe("ruecken", log);
-			log.AppendLine(" bubble " + Dump().Split('\n').FirstOrDefault(l => l.StartsWith("Label 130 383")) + " vals " + string.Join(",", (float[])F(logic, "ailmentsValues")) + " ids " + string.Join(",", (string[])F(logic, "ailmentsID")));
-			StandIn.Move(60, 80); StandIn.Frames(60);
-			DrawRecord d = Game.Drawn(WbTextProvider.getText(pet.getAilmentId()));
-			StandIn.Move(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2); StandIn.Frames(5);
-			StandIn.Click(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2);
-			StandIn.Frames(200);
-			Game.Click("Next", 300);
-			log.AppendLine(" pet diag " + pet.isDiagCorrect() + " days " + pet.getDaysToStay() + " state " + pet.getPetState() + " errs " + string.Join("\n", StandIn.Errors));
+			Take(i * 45);	// all around the ring
+			taken.UnionWith(StandIn.Drawn.Select(d => d.Text).Intersect(all));
 		}
-		File.WriteAllText("/tmp/wb9/explore5.txt", log.ToString());
+		Assert.Equal(new[] { all[0], all[1], all[2] }.OrderBy(t => t), taken.OrderBy(t => t));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void AnInstrumentOnASpotMovesTheBarsAsTheAilmentDataSays()
+	{
+		WbPet pet = Deliver(WbPetType.Pig, WbServerity.Easy, "Gastritis");
+		Game.Click("How to examine", 120);
+		Game.Click("Next", 120);
+		Game.Click("Start", 200);
+		Take(WbDiagnoseGui.AngleStep);	// the rubber gloves
+		Probe("bauch");
+		Assert.NotNull(Game.Drawn(Text(WbPetType.Pig, "Gastritis", "Glove_Belly")));
+		string[] ids = (string[])Logic("ailmentsID");
+		float[] values = (float[])((float[])Logic("ailmentsValues")).Clone();
+		for (int i = 0; i < 6; i++)
+			Assert.Equal(WbAilmentProvider.getIntContent(WbPetType.Pig, "Gastritis", "Glove_Belly", ids[i]) == 1 ? 0.55f : 0.5f, values[i], 3);
+		Probe("ruecken");	// no finding there: the bars stay
+		Probe("bauch");		// a spot counts once per instrument
+		Assert.Equal(values, (float[])Logic("ailmentsValues"));
+		Assert.NotNull(Game.Drawn(Text(WbPetType.Pig, "Gastritis", "Glove_Back")));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void RefusingThePatientOrStoppingTheExamination()
+	{
+		WbPet pet = Deliver(WbPetType.Cat, WbServerity.Easy);
+		Game.Click("Refuse", 100);
+		Assert.True(pet == null);	// sent away: no bill, only the abort dialog
+		Assert.DoesNotContain(Queue().Cast<object>(), a => a is WbActShowBillScreen);
+		Assert.Contains(Queue().Cast<object>(), a => a is WbActShowDialog);
+
+		pet = Deliver(WbPetType.Cat, WbServerity.Easy);
+		Game.Click("Treat", 200);
+		StandIn.Press("Minus"); StandIn.Frames(1); StandIn.Release("Minus"); StandIn.Frames(60);
+		Game.Click("Yes", 200);
+		Assert.Equal(2, pet.isDiagCorrect());
+		Assert.Contains(Queue().Cast<object>(), a => a is WbActShowBillScreen);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void TheOverviewHoldsTheTrueAilmentOnceEvenWithTooFewOthers()
+	{
+		Game.StartToMainMenu();
+		string[] six = WbAilmentProvider.getRandomAilment(WbPetType.Cat, 6, "Frac");	// the fallback ailment is no listed one
+		Assert.Single(six, "Frac");
+		Assert.Equal(6, six.Distinct().Count());
+		string[] eight = WbAilmentProvider.getRandomAilment(WbPetType.Cat, 8, "Cold");	// more places than cat ailments
+		Assert.Single(eight, "Cold");
+		Assert.Equal(6, eight.Distinct().Count());
 	}
 }

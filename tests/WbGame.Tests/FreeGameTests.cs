@@ -16,11 +16,16 @@ public class FreeGameTests
 	static void Popup(string textId) { Assert.NotNull(Game.Drawn(WbTextProvider.getText(textId))); Game.Click("OK"); }
 
 	// Points at a place in the world, clicks it and returns the buttons of the ring menu that opens (each is drawn on a shadow).
-	static DrawRecord[] ClickInWorld(Vector3 world)
+	static Vector2 Point(Vector3 world)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		StandIn.Move(p.x, Screen.height - p.y); StandIn.Frames(2);
-		StandIn.Click(p.x, Screen.height - p.y); StandIn.Frames(60);
+		return new Vector2(p.x, Screen.height - p.y);
+	}
+	static DrawRecord[] ClickInWorld(Vector3 world)
+	{
+		Vector2 p = Point(world);
+		StandIn.Click(p.x, p.y); StandIn.Frames(60);
 		return Sized(32, 42.7f).Where((d, i) => i % 2 == 1).ToArray();
 	}
 
@@ -187,6 +192,11 @@ public class FreeGameTests
 	public void ClickOnAWorldObjectOpensItsRingMenuAndAButtonReachesItsGuiState()
 	{
 		Game.StartFreeGame(WbPetType.Cat, WbServerity.Medium);
+		Material computer = ((WbClickableGameObject)WbGameObjectManager.getGameObject("house_reception/Obj_Rec_Computer_A")).highlightableMaterial;
+		Point(At("Obj_Rec_Computer_A"));
+		Assert.True(computer.color.r > 0.8f);	// highlighted while pointed at
+		StandIn.Move(600, 20); StandIn.Frames(2);
+		Assert.Equal(0.7f, computer.color.r, 3);
 		Assert.Equal(2, ClickInWorld(At("Obj_Rec_Computer_A")).Length);	// accounts, diary
 		StandIn.Click(20, 20);	// the button away from the ring discards it
 		StandIn.Frames(60);
@@ -235,8 +245,7 @@ public class FreeGameTests
 		WbPet pet = PetNearTheVet(WbPetType.Cat);
 		string name = WbTextProvider.getText(pet.getNameId());
 		Assert.Single(StandIn.Drawn.Where(d => d.Text == name));
-		Vector3 p = Camera.main.WorldToScreenPoint(pet.transform.position);
-		StandIn.Move(p.x, Screen.height - p.y);
+		Point(pet.transform.position);
 		StandIn.Frames(60);
 		Assert.Equal(2, StandIn.Drawn.Count(d => d.Text == name));
 		Assert.NotNull(Game.Drawn("Goes home:\n" + pet.getDaysToStay() + " days"));

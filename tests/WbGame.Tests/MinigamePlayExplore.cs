@@ -81,13 +81,86 @@ public class MinigamePlayExplore
 		File.WriteAllText("/tmp/g15/ex_" + name + ".txt", log.ToString());
 	}
 
-	[Fact] public void Cat01() { Run("cat01", WbPetType.Cat, "Mg_Play_Cat_01", false, mg => { StandIn.Frames(1500); }); }
+	static void Swing(int action)
+	{
+		switch (action)
+		{
+			case 1: StandIn.Accel(0, 0, 0); StandIn.NunchukAccel(0, 3, 0); break;
+			case 2: StandIn.Accel(0, 0, 0); StandIn.NunchukAccel(3, 0, 0); break;
+			case 3: StandIn.Accel(3, 0, 0); break;
+			case 4: StandIn.Accel(3, 0, 0); StandIn.NunchukAccel(0, 0, 0); break;
+			case 5: StandIn.Accel(0, 3, 0); StandIn.NunchukAccel(0, 0, 0); break;
+		}
+		StandIn.Frames(2);
+		StandIn.Accel(0, 0, 0);
+	}
+	[Fact] public void Cat01() { Run("cat01", WbPetType.Cat, "Mg_Play_Cat_01", false, mg => {
+		var cat = GameObject.Find("Mg_Pet");
+		float[] h = { 8, 20, 32 };
+		Vector3[] cp = { new Vector3(2010, h[0], cat.transform.position.z + 35), new Vector3(2010, h[1], cat.transform.position.z + 25), new Vector3(2010, h[2], cat.transform.position.z + 10), new Vector3(2010, h[1], cat.transform.position.z - 15), new Vector3(2010, h[0], cat.transform.position.z - 25) };
+		int swings = 0;
+		for (int i = 0; i < 1500 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			int act = 0;
+			foreach (var b in StandIn.ActiveObjects().Where(g => g.name == "Mg_CatHotspots_Bubble"))
+				for (int k = 0; k < 5; k++) if (Vector3.Distance(b.transform.position, cp[k]) < 8) act = k + 1;
+			if (act > 0) { Swing(act); swings++; StandIn.Frames(20); } else StandIn.Frames(1);
+		}
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " swings " + swings);
+		Finish(mg);
+		L("pet play " + ((WbPet)WbPet.petList.Values.First()).getPlayValue());
+	}); }
 	[Fact] public void Cat02() { Run("cat02", WbPetType.Cat, "Mg_Play_Cat_02", false, mg => { StandIn.Frames(1500); }); }
 	[Fact] public void Dog02() { Run("dog02", WbPetType.Dog, "Mg_Play_Dog_02", false, mg => { StandIn.Frames(300); }); }
-	[Fact] public void Rabbit01() { Run("rabbit01", WbPetType.Rabbit, "Mg_Play_Rabbit_01", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Rabbit01() { Run("rabbit01", WbPetType.Rabbit, "Mg_Play_Rabbit_01", false, mg => {
+		int stops0 = 0;
+		var rab = GameObject.Find("Mg_Pet");
+		int[] lanes = { 37285, 37197, 37118, 37037 };
+		int stops = 0; string last = "";
+		for (int i = 0; i < 6000 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			Vector3 r = rab.transform.position;
+			var hedges = StandIn.ActiveObjects().Where(g => g.name.StartsWith("Mg_PlayRabbit01_Hedge") && r.z - g.transform.position.z < 500 && r.z - g.transform.position.z > -20).ToList();
+			int cur = Enumerable.Range(0, 4).OrderBy(k => Mathf.Abs(lanes[k] - r.x)).First();
+			bool blocked = cur >= 0 && hedges.Any(g => Mathf.Abs(g.transform.position.x - lanes[cur]) < 1);
+			float stick = 0;
+			if (blocked)
+			{
+				int best = -1;
+				foreach (int c in Enumerable.Range(0, 4).OrderBy(k => Math.Abs(k - cur))) if (!hedges.Any(g => Mathf.Abs(g.transform.position.x - lanes[c]) < 1)) { best = c; break; }
+				if (best >= 0) stick = best > cur ? 1 : -1;
+			}
+			StandIn.Stick(i % 4 < 2 ? stick : 0, 0);
+			StandIn.Accel(i % 20 < 12 ? 3 : 0, 0, 0);
+			StandIn.Frames(1);
+			string st = V(mg, "state").ToString();
+			if (st != last) { if (st == "Stop") stops++; last = st; }
+			if (st == "Stop" && stops < 2 && i % 10 == 0) L("  stop cur " + cur + " blocked " + blocked + " stick " + stick + " currLane " + V(mg, "currLane") + " lastNun " + V(mg, "lastNunMovement") + " x " + r.x + " hedges " + string.Join(",", hedges.Select(g => g.transform.position.x + "/" + (r.z - g.transform.position.z))));
+			if (i % 600 == 0) L("t " + Time.frameCount + " mileage " + V(mg, "mileage") + " speed " + V(mg, "animSpeed") + " energy " + V(mg, "energy") + " points " + V(mg, "mgPoints") + " state " + st);
+		}
+		StandIn.Stick(0, 0); StandIn.Accel(0, 0, 0);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " stops " + stops + " time " + V(mg, "playTime"));
+		Finish(mg);
+	}); }
 	[Fact] public void Rabbit02() { Run("rabbit02", WbPetType.Rabbit, "Mg_Play_Rabbit_02", false, mg => { StandIn.Frames(300); }); }
 	[Fact] public void Pig01() { Run("pig01", WbPetType.Pig, "Mg_Play_Pig_01", false, mg => { StandIn.Frames(300); }); }
-	[Fact] public void Horse01() { Run("horse01", WbPetType.Horse, "Mg_Play_Horse_01", false, mg => { StandIn.Frames(2000); }); }
+	[Fact] public void Horse01() { Run("horse01", WbPetType.Horse, "Mg_Play_Horse_01", false, mg => {
+		int jumps = 0; string last = "";
+		for (int i = 0; i < 2200 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			string a = Rhythm(295, 365);
+			if (a == "both") { float y = (i % 2 == 0) ? 1.5f : -1.5f; StandIn.Accel(0, y, 0); StandIn.NunchukAccel(0, y, 0); if (last != "both") jumps++; }
+			last = a;
+			StandIn.Frames(1);
+			if (i % 300 == 0 || (i < 400 && i % 15 == 0)) { L("t " + Time.frameCount + " act " + a + " points " + V(mg, "mgPoints") + " speed " + V(mg, "animSpeed") + " nextNun " + V(mg, "nextNun") + " nextRem " + V(mg, "nextRem"));
+				foreach (var it in (System.Collections.Generic.List<WbMgPlayHorse01Item>)V(mg, "nunList")) L("   nun " + it.getPosition() + " " + it.getState() + " " + it.getDistance());
+				foreach (var it in (System.Collections.Generic.List<WbMgPlayHorse01Item>)V(mg, "remList")) L("   rem " + it.getPosition() + " " + it.getState() + " " + it.getDistance());
+				foreach (var d in StandIn.Drawn.Where(d => d.Style == "nunchuk" || d.Style == "remote")) L("  " + d); }
+		}
+		StandIn.Accel(0, 0, 0);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " both seen " + jumps);
+		Finish(mg);
+	}); }
 	static void Gesture(string figure)
 	{
 		StandIn.Press("A"); StandIn.Frames(1);
@@ -117,7 +190,31 @@ public class MinigamePlayExplore
 		Finish(mg);
 	}); }
 	[Fact] public void Foal01() { Run("foal01", WbPetType.Foal, "Mg_Play_Foal_01", false, mg => { StandIn.Frames(300); }); }
-	[Fact] public void Foal02() { Run("foal02", WbPetType.Foal, "Mg_Play_Foal_02", false, mg => { StandIn.Frames(2000); }); }
+	[Fact] public void Foal02() { Run("foal02", WbPetType.Foal, "Mg_Play_Foal_02", false, mg => {
+		var foal = GameObject.Find("Mg_Pet");
+		int picked = 0, jumps = 0; string lastState = "";
+		for (int i = 0; i < 2400 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			Vector3 f = foal.transform.position;
+			var items = StandIn.ActiveObjects().Where(g => g.name.StartsWith("Mg_PlayFoal02_Spawn_")).ToList();
+			foreach (var it in items) if (Vector3.Distance(new Vector3(it.transform.position.x, 0, it.transform.position.z), new Vector3(f.x, 0, f.z)) < 25) { StandIn.Send(it.name, "OnTriggerEnter"); picked++; }
+			var near = items.OrderBy(g => Vector3.Distance(g.transform.position, f)).FirstOrDefault();
+			if (near != null)
+			{
+				Vector3 d = near.transform.position - f;
+				if (Mathf.Abs(d.x) > 20) StandIn.Stick(d.x > 0 ? -1 : 1, 0); else StandIn.Stick(0, d.z > 0 ? -1 : 1);
+			}
+			var block = GameObject.Find("Mg_PlayFoal02_Block_1");
+			bool jump = block != null && Vector3.Distance(block.transform.position, f) < 120;
+			StandIn.Accel(jump ? 3 : 0, 0, 0);
+			StandIn.Frames(1);
+			string st = V(mg, "playState").ToString();
+			if (st != lastState) { if (st == "Jump") jumps++; if (i < 2000) L("t " + Time.frameCount + " " + st + " pos " + f + " points " + V(mg, "mgPoints")); lastState = st; }
+		}
+		StandIn.Stick(0, 0); StandIn.Accel(0, 0, 0);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " picked " + picked + " jumps " + jumps);
+		Finish(mg);
+	}); }
 	// One frame of a rhythm game played from what is drawn: the icons (styles "nunchuk"/"remote") whose centre is in the hit field.
 	static string Rhythm(float lo, float hi)
 	{
@@ -130,7 +227,7 @@ public class MinigamePlayExplore
 		WbVet.getInstance().setFreeTime(0.2f);
 		float e = WbVet.getInstance().getFreeTime();
 		int hits = 0;
-		for (int i = 0; i < 2200 && V(mg, "gameState").ToString() == "Running"; i++) { if (Rhythm(330, 390) != "") hits++; StandIn.Frames(1); if (i == 300) Dump(); }
+		for (int i = 0; i < 2200 && V(mg, "gameState").ToString() == "Running"; i++) { if (Rhythm(300, 360) != "") hits++; StandIn.Frames(1); if (i == 300) Dump(); }
 		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " frames pressed " + hits);
 		Finish(mg);
 		L("freetime " + e + " -> " + WbVet.getInstance().getFreeTime());

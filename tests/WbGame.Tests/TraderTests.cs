@@ -76,13 +76,7 @@ public class TraderTests
 		Assert.NotNull(Game.Drawn("10$"));	// the price of medium cat feed
 		ClickStyle("star2");
 		Assert.NotNull(Game.Drawn("Buy feed"));
-		for (int i = 0; i < 2; i++)
-		{
-			Rect bag = Styled("shelfBag_medium").Rect, cart = Styled("cartFront").Rect;
-			StandIn.Move(bag.center.x, bag.center.y); StandIn.Press("Mouse0"); StandIn.Frames(2);
-			StandIn.Move(cart.center.x, cart.center.y); StandIn.Frames(2);
-			StandIn.Release("Mouse0"); StandIn.Frames(30);
-		}
+		for (int i = 0; i < 2; i++) DragBagIntoCart("shelfBag_medium");
 		Assert.NotNull(Game.Drawn("Total: 20 $"));
 		Game.Click("Buy", 40);
 		Game.Click("Yes", 40);
@@ -116,18 +110,21 @@ public class TraderTests
 		int money = Money();
 		ClickStyle("instruments");
 		Assert.NotNull(Game.Drawn("Magnifying glass: look closely at skin and fur."));
-		ClickStyle("arrowLeft", 40);
-		ClickStyle("arrowLeft", 60);
-		Assert.Equal("small_stethoskop", StandIn.Drawn.Last(d => d.Style.StartsWith("small_")).Style);	// the focused one
-		Assert.NotNull(Game.Drawn("Stethoscope: listen to heart and lungs."));
+		for (int i = 0; i < 4; i++) ClickStyle("arrowLeft", 20);	// past the gloves, stethoscope and x-ray
+		StandIn.Frames(40);
+		Assert.Equal("small_thermometer", StandIn.Drawn.Last(d => d.Style.StartsWith("small_")).Style);	// the focused one
+		Assert.NotNull(Game.Drawn("Thermometer: take the temperature."));
+		Assert.NotNull(Game.Drawn("250$"));
 		DrawRecord basic = StandIn.Drawn.First(d => d.Text == "Buy");
 		StandIn.Click(basic.Rect.center.x, basic.Rect.center.y); StandIn.Frames(40);
-		Game.Click("Yes", 40); System.IO.File.WriteAllText("/tmp/h6/dbg.txt", WbContentProvider.getContentData("clinic_tools/Obj_Scl_Tools_Stethoscope_Premium").getAvailability() + "\n" + string.Join("\n", StandIn.Drawn));
-		Assert.Equal(money - 300, Money());
-		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("clinic_tools/Obj_Scl_Tools_Stethoscope").getAvailability());
-		Assert.NotNull(Styled("basicOwned_stethoskop"));
-		Assert.NotNull(Styled("premium_stethoskop"));	// the premium one is offered now
-		LeaveToHud(money - 300);
+		Game.Click("Yes", 40);
+		Assert.Equal(money - 250, Money());
+		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("clinic_tools/Obj_Scl_Tools_Thermometer").getAvailability());
+		Assert.True(WbGameObjectManager.getGameObject("clinic_tools/Obj_Scl_Tools_Thermometer").gameObject.active);
+		Assert.NotNull(Styled("basicOwned_thermometer"));
+		Assert.NotNull(Styled("tick"));
+		Assert.NotNull(Game.Drawn("Buy"));	// the premium one is offered now
+		LeaveToHud(money - 250);
 	}
 
 	[Fact]
@@ -159,5 +156,73 @@ public class TraderTests
 		Assert.True(WbKeeper.getInstance().gameObject.active);
 		Assert.NotNull(Styled("tick"));
 		LeaveToHud(money - 150);
+	}
+
+	// Drags one bag from the shelf into the cart.
+	static void DragBagIntoCart(string bagStyle)
+	{
+		Rect bag = Styled(bagStyle).Rect, cart = Styled("cartFront").Rect;
+		StandIn.Move(bag.center.x, bag.center.y); StandIn.Press("Mouse0"); StandIn.Frames(2);
+		StandIn.Move(cart.center.x, cart.center.y); StandIn.Frames(2);
+		StandIn.Release("Mouse0"); StandIn.Frames(30);
+	}
+
+	[Fact]
+	public void WithoutEnoughMoneyNothingIsBought()
+	{
+		OpenTrader();
+		WbVet.getInstance().setMoney(50);
+		ClickStyle("toys");
+		Assert.NotNull(Styled("cross"));	// the ball of wool costs 100
+		ClickStyle("ballOfWool", 40);
+		Assert.False(WbGuiManager.getInstance().isPopUpShown());
+		Assert.Equal(WbContentAvailability.NoMoney, WbContentProvider.getContentData("pen_cat/Obj_Cat_Toy_Ballofwool").getAvailability());
+
+		ClickStyle("back");
+		ClickStyle("feed");
+		Hover("cat");
+		ClickStyle("star3");	// premium cat feed: 20 a bag
+		for (int i = 0; i < 3; i++) DragBagIntoCart("shelfBag_premium");
+		Assert.NotNull(Game.Drawn("Total: 40 $"));	// the third bag did not fit the money
+		Assert.NotNull(Styled("cross"));
+		Game.Click("Buy", 40);
+		Game.Click("Yes", 40);
+		Assert.Equal(10, Money());
+		Assert.Equal(2, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Premium));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void WhatNeedsAMissingPenStaysDisabled()
+	{
+		OpenTrader();
+		ClickStyle("feed");
+		Assert.NotNull(Styled("dogDisabled"));
+		Hover("dogDisabled");
+		Assert.Null(Styled("star1"));	// no qualities to choose
+		Assert.Null(Styled("dogFocused"));
+
+		ClickStyle("back");
+		ClickStyle("toys");
+		ClickStyle("ball", 40);	// the dog's ball
+		Assert.False(WbGuiManager.getInstance().isPopUpShown());
+		Assert.Equal(WbContentAvailability.NotAvailable, WbContentProvider.getContentData("pen_dog/Obj_Dog_Toy_Ball").getAvailability());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void AnsweringNoBuysNothing()
+	{
+		OpenTrader();
+		int money = Money();
+		ClickStyle("books");
+		Hover("cat");
+		ClickStyle("book2", 40);
+		Assert.True(WbGuiManager.getInstance().isPopUpShown());
+		Game.Click("No", 40);
+		Assert.Equal(money, Money());
+		Assert.Equal(WbContentAvailability.Available, WbContentProvider.getContentData("BookCat_1").getAvailability());
+		Assert.False(WbBookshelf.buyedBooksCounter[(int)WbPetType.Cat, 1]);
+		LeaveToHud(money);
 	}
 }

@@ -38,14 +38,14 @@ public class WbMgPlayHorse01Gui : WbMgGuiMaster {
     private float fadeTimeNunchuk;
     private float timeToShowHit;
 
-    // Leiste links: Nunchuk-Spalte um x 31, Remote-Spalte um x 90, Trefferfeld unten
+    // Leiste links: Nunchuk-Spalte um x 31, Remote-Spalte um x 90, Trefferfeld unten (ein Symbol verlaesst es, bevor es bei Screen.height entfernt wird)
     public override void Start() {
         base.Start();
         backgroundRect = new Rect(20, 120, 122, 480);
         separationLineRect = new Rect(60, 0, 2, 480);
-        hitAreaRect = new Rect(0, 380, 122, 73);
-        hitAreaNunchukRect = new Rect(3, 380, 56, 73);
-        hitAreaRemoteRect = new Rect(62, 380, 56, 73);
+        hitAreaRect = new Rect(0, 340, 122, 73);
+        hitAreaNunchukRect = new Rect(3, 340, 56, 73);
+        hitAreaRemoteRect = new Rect(62, 340, 56, 73);
         nunchukSize = new Vector2(56, 73);
         remoteSize = new Vector2(56, 73);
         timeToShowHit = 0.5f;

@@ -162,6 +162,69 @@ public class WbAbrechnungsScreen : WbGuiStateBase {
 		
 	}
 
+	/// sets the areas and fills the bill of the pet the bill action hands over (costs from the pet, reputation in percent)
+	public override void Start ()
+	{
+		Vector2 aspectRatio = WbGuiManager.getInstance().aspectRatio;
+		fullScreenRect = new Rect(0, 0, aspectRatio.x, aspectRatio.y);
+		mainScreenGroupRect = new Rect((aspectRatio.x - 700) / 2, -500, 700, 660);
+		mainScreenRect = new Rect(0, 0, 700, 660);
+		headerRect = new Rect((aspectRatio.x - 500) / 2, -55, 500, 80);
+		schnoerkeldingRect = new Rect(250, 50, 200, 40);
+		dunkelrosaCardRect = new Rect(40, 90, 620, 470);
+		hellrosaCardObenRect = new Rect(60, 110, 580, 180);
+		hellrosaCardUntenRect = new Rect(60, 310, 580, 200);
+		animalRect = new Rect(80, 130, 120, 120);
+		nameRect = new Rect(220, 130, 150, 40);
+		nameValueRect = new Rect(380, 130, 240, 40);
+		ageRect = new Rect(220, 180, 150, 40);
+		ageValueRect = new Rect(380, 180, 240, 40);
+		diseaseRect = new Rect(220, 230, 150, 40);
+		diseaseValueRect = new Rect(380, 230, 240, 40);
+		costsRect = new Rect(80, 325, 280, 36);
+		costsValueRect = new Rect(400, 325, 220, 36);
+		housingRect = new Rect(80, 365, 280, 36);
+		housingValueRect = new Rect(400, 365, 220, 36);
+		bonusRect = new Rect(80, 405, 280, 36);
+		bonusValueRect = new Rect(400, 405, 220, 36);
+		overallRect = new Rect(80, 455, 280, 40);
+		overallValueRect = new Rect(400, 455, 220, 40);
+		messageRect = new Rect(80, 325, 540, 170);
+		reputationRect = new Rect(60, 520, 580, 36);
+		buttonRect = new Rect(275, 580, 150, 56);
+
+		pet = WbActShowBillScreen.getPet();
+		petType = pet.pet;
+		int[] costs = pet.getPetCosts();
+		screenType = (pet.isDiagCorrect() == 2 || pet.getPetState() == WbPetState.Death) ? screenTypes.NOT_HEALED : screenTypes.HEALED;
+		moneyValue = costs[0] + costs[1] * costs[2] + costs[3];
+		reputationValue = costs[4] / 100.0f;
+
+		string currency = " " + WbTextProvider.getText("00_CURRENCY_SYMBOL");
+		headerText = WbTextProvider.getText("24_BILL_HEADER");
+		nameString = WbTextProvider.getText("24_BILL_NAME");
+		nameValueString = WbTextProvider.getText(pet.getNameId());
+		ageString = WbTextProvider.getText("24_BILL_AGE");
+		ageValueString = pet.getAge() + " " + WbTextProvider.getText("24_BILL_YEARS");
+		diseaseString = WbTextProvider.getText("24_BILL_DISEASE");
+		string ailmentId = WbAilmentProvider.currentProvider.addPetAilment(petType, pet.getAilmentId());
+		diseaseValueString = WbTextProvider.getText(WbAilmentProvider.getStringContent(petType, ailmentId, "diagnosisTextID"));
+		WbAilmentProvider.currentProvider.removePetAilment(petType, ailmentId);
+		costsString = WbTextProvider.getText("24_BILL_COSTS");
+		costsValueString = costs[0] + currency;
+		housingString = WbTextProvider.getText("24_BILL_HOUSING") + " (" + costs[1] + " x " + costs[2] + currency + ")";
+		housingValueString = costs[1] * costs[2] + currency;
+		bonusString = WbTextProvider.getText("24_BILL_BONUS");
+		bonusValueString = costs[3] + currency;
+		overallString = WbTextProvider.getText("24_BILL_TOTAL");
+		overallValueString = moneyValue + currency;
+		messageString = WbTextProvider.getText(pet.getPetState() == WbPetState.Death ? "24_BILL_DEAD" : "24_BILL_NOT_HEALED");
+		reputationString = WbTextProvider.getText("24_BILL_REPUTATION") + " " + (costs[4] > 0 ? "+" : "") + costs[4] + " " + WbTextProvider.getText("00_PERCENT_SYMBOL");
+
+		state = states.IN;
+		base.Start();
+	}
+
 	
 	/// overwriting of the process function in all lifecycles
 	public override void wbUpdate ()

@@ -78,6 +78,26 @@ public class WbBenachrichtigungsScreen: WbGuiStateBase {
 	/// default constructor
 	public WbBenachrichtigungsScreen () {}
 
+	/// sets the areas and reads the message and its title from the message action
+	public override void Start()
+	{
+		Vector2 aspectRatio = WbGuiManager.getInstance().aspectRatio;
+		fullScreenRect = new Rect(0, 0, aspectRatio.x, aspectRatio.y);
+		mainScreenGroupRect = new Rect((aspectRatio.x - 600) / 2, -500, 600, 460);
+		mainScreenRect = new Rect(0, 0, 600, 460);
+		cardBackRect = new Rect(40, 150, 520, 20);
+		dogRect = new Rect(40, 310, 100, 100);
+		buttonRect = new Rect(225, 370, 150, 56);
+		headerRect = new Rect((aspectRatio.x - 500) / 2, -55, 500, 80);
+
+		string[] infoScreenData = WbActShowMessage.getInfoScreenData();
+		messageText = WbTextProvider.getText(infoScreenData[0]);
+		headerText = WbTextProvider.getText(infoScreenData[1]);
+
+		state = states.IN;
+		base.Start();
+	}
+
 	/// processes fading
 	public override void wbUpdate()
 	{
@@ -117,6 +137,7 @@ public class WbBenachrichtigungsScreen: WbGuiStateBase {
 
 			if (fading == 1) {
 				fading = 0;
+				state = states.OFF;
 				this.GetComponent<WbGuiStateSounds>().remove();
 				WbActShowMessage.infoScreenFinished ();
 			} 

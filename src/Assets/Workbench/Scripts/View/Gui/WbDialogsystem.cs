@@ -190,6 +190,31 @@ public class WbDialogsystem:WbGuiStateBase {
 	
 	}
 
+	/// sets the areas, both bubbles off, reads the id sequence from the dialog action and starts its first bubble
+	public override void Start() {
+		inputProvider = WbInputProvider.currentProvider;
+		float screenWidth = Screen.width / WbGuiManager.getInstance().aspectRatioStretchFactor;
+
+		leftBubbleGroupRect = new Rect(-600, 410, 600, 140);
+		rightBubbleGroupRect = new Rect(screenWidth, 565, 628, 140);
+		leftCharacterRect = new Rect(0, 10, 120, 120);
+		leftBubbleRect = new Rect(120, 0, 480, 140);
+		leftTextRect = new Rect(150, 15, 420, 95);
+		leftAButtonRect = new Rect(545, 95, 40, 40);
+		rightBubbleRect = new Rect(0, 0, 480, 140);
+		rightCharacterRect = new Rect(480, 10, 120, 120);
+		rightTextRect = new Rect(30, 15, 420, 95);
+		rightAButtonRect = new Rect(425, 95, 40, 40);
+
+		leftBubbleState = bubbleStates.OFF;
+		rightBubbleState = bubbleStates.OFF;
+		ids = WbActShowDialog.getDialogData();
+		index = 0;
+
+		base.Start();
+		nextBubble();
+	}
+
 	/// process overwriting for all states
 	public override void wbUpdate() {
 
