@@ -20,8 +20,15 @@ public class CustomerTests
 		WbCustomer c = WbGameLogicManager.getInstance().getCurrentCustomer();
 		for (int k = 0; k < 40 && c.getCustomerState() != WbCustomerState.Wait; k++) StandIn.Frames(30);
 		StandIn.Frames(90);
-		foreach (var d in StandIn.Drawn) output.WriteLine(d.ToString());
-		output.WriteLine("----");
+		DrawRecord bell = StandIn.Drawn.Last(d => d.Kind == "Draw" && d.Rect.y < 100);
+		StandIn.Click(bell.Rect.center.x, bell.Rect.center.y);
+		for (int k = 0; k < 200; k++)
+		{
+			StandIn.Frames(15);
+			if (WbGuiManager.getInstance().getGuiState() == WbGuiManager.guiStates.DIALOG) { StandIn.Press("B"); StandIn.Frames(1); StandIn.Release("B"); }
+			output.WriteLine(k + " gui " + WbGuiManager.getInstance().getGuiState() + " cust " + (c == null ? "-" : c.getCustomerState() + "") + " errors " + StandIn.Errors.Count + " " + string.Join("|", StandIn.Drawn.Where(d => d.Text != "").Select(d => d.Text).Take(6)));
+			if (WbGuiManager.getInstance().getGuiState() == WbGuiManager.guiStates.DIAGNOSE) break;
+		}
 		foreach (var e in StandIn.Errors.Take(5)) output.WriteLine(e);
 		foreach (var d in StandIn.Drawn) output.WriteLine(d.ToString());
 	}

@@ -111,7 +111,27 @@ public class MinigamePlayExplore
 		L("pet play " + ((WbPet)WbPet.petList.Values.First()).getPlayValue());
 	}); }
 	[Fact] public void Cat02() { Run("cat02", WbPetType.Cat, "Mg_Play_Cat_02", false, mg => { StandIn.Frames(1500); }); }
-	[Fact] public void Dog02() { Run("dog02", WbPetType.Dog, "Mg_Play_Dog_02", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Dog02() { Run("dog02", WbPetType.Dog, "Mg_Play_Dog_02", false, mg => {
+		var ball = GameObject.Find("Mg_MgPlayDog02_Ball");
+		for (int round = 0; round < 3 && V(mg, "gameState").ToString() == "Running"; round++)
+		{
+			if (round > 0)
+			{
+				Point(ball.transform.position); StandIn.Frames(3);
+				StandIn.Press("A"); StandIn.Frames(2); StandIn.Release("A"); StandIn.Frames(2);
+				L("  rearmed " + V(mg, "newBall"));
+			}
+			StandIn.Move(320, 200); StandIn.Frames(10);
+			StandIn.Press("A"); StandIn.Frames(2); StandIn.Accel(4, 0, 0); StandIn.Frames(2); StandIn.Accel(0, 0, 0); StandIn.Release("A");
+			L("t " + Time.frameCount + " thrown " + V(mg, "ballThrowed") + " ball " + ball.transform.position);
+			for (int i = 0; i < 60; i++) { StandIn.Frames(1); if (i % 10 == 0) L("   ball " + ball.transform.position + " v " + ball.rigidbody.velocity + " onGround " + V(mg, "ballOnGround")); }
+			int c = (int)V(mg, "ballsCatched");
+			for (int i = 0; i < 900 && (int)V(mg, "ballsCatched") == c && V(mg, "gameState").ToString() == "Running"; i++) StandIn.Frames(1);
+			L("  t " + Time.frameCount + " caught " + V(mg, "ballsCatched") + " points " + V(mg, "mgPoints") + " ball " + ball.transform.position + " dog " + GameObject.Find("Mg_Pet").transform.position);
+		}
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " time " + V(mg, "petTime"));
+		Finish(mg);
+	}); }
 	[Fact] public void Rabbit01() { Run("rabbit01", WbPetType.Rabbit, "Mg_Play_Rabbit_01", false, mg => {
 		int stops0 = 0;
 		var rab = GameObject.Find("Mg_Pet");
@@ -143,7 +163,28 @@ public class MinigamePlayExplore
 		Finish(mg);
 	}); }
 	[Fact] public void Rabbit02() { Run("rabbit02", WbPetType.Rabbit, "Mg_Play_Rabbit_02", false, mg => { StandIn.Frames(300); }); }
-	[Fact] public void Pig01() { Run("pig01", WbPetType.Pig, "Mg_Play_Pig_01", false, mg => { StandIn.Frames(300); }); }
+	static void Point(Vector3 p) { Vector3 sp = Camera.main.WorldToScreenPoint(p); StandIn.Move(sp.x, Screen.height - sp.y); }
+	[Fact] public void Pig01() { Run("pig01", WbPetType.Pig, "Mg_Play_Pig_01", false, mg => {
+		for (int round = 0; round < 4 && V(mg, "gameState").ToString() == "Running"; round++)
+		{
+			int k = 0;
+			while ((bool)V(mg, "shakeTree") && k++ < 200) { StandIn.NunchukAccel(k % 2 == 0 ? 3 : -3, 0, 0); StandIn.Frames(1); }
+			StandIn.NunchukAccel(0, 0, 0);
+			int cur = (int)V(mg, "currentAcorn");
+			var acorn = GameObject.Find("Mg_PlayPig01_Acorn" + cur);
+			L("t " + Time.frameCount + " fell acorn " + cur + " at " + acorn.transform.position + " shakes " + V(mg, "numberOfShakes") + " screen " + Camera.main.WorldToScreenPoint(acorn.transform.position));
+			Point(acorn.transform.position); StandIn.Frames(3);
+			StandIn.Press("A"); StandIn.Frames(3); StandIn.Release("A");
+			L("  clicked " + V(mg, "acornClicked"));
+			StandIn.Move(320, 200); StandIn.Frames(10);
+			StandIn.Accel(4, 0, 0); StandIn.Frames(2); StandIn.Accel(0, 0, 0);
+			L("  thrown " + V(mg, "acornThrowed") + " acorn " + acorn.transform.position + " pig " + GameObject.Find("Mg_Pet").transform.position);
+			for (int i = 0; i < 400 && !(bool)V(mg, "shakeTree") && V(mg, "gameState").ToString() == "Running"; i++) StandIn.Frames(1);
+			L("  after: eaten " + V(mg, "oaksEaten") + " points " + V(mg, "mgPoints") + " runaway " + V(mg, "pigRunAway") + " acorn " + acorn.transform.position);
+		}
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints"));
+		Finish(mg);
+	}); }
 	[Fact] public void Horse01() { Run("horse01", WbPetType.Horse, "Mg_Play_Horse_01", false, mg => {
 		int jumps = 0; string last = "";
 		for (int i = 0; i < 2200 && V(mg, "gameState").ToString() == "Running"; i++)

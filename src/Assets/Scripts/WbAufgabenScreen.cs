@@ -21,7 +21,7 @@ public partial class WbAufgabenScreen : WbBuchhaltungScreen {
 	public GUIStyle hakenStyle;
 	public GUIStyle szenarioHeaderStyle;
 	
-	// Karte ohne Blaettern; die Zeilen legt calcNewRects beim Einblenden an
+	// Card without pager; calcNewRects lays out the lines when the screen comes in
 	public override void Start() {
 		base.Start();
 		type = screenTypes.NO_PAGER;
