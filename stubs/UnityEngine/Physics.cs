@@ -1,7 +1,7 @@
 // Stand-in of Unity's physics: colliders with world boxes (AABB) and Physics.Raycast against them.
-// Rigidbodies move only once set going (a force or a velocity): gravity and forces change the velocity, and the body stops
-// dead where its collider runs into another one. Leaves out resting bodies falling, bounce, friction, joints, and collision
-// and trigger messages (none is detected).
+// Rigidbodies move only once set going (a force or a velocity): gravity and forces change the velocity; a body stops where
+// its collider runs into another one and falls on from there, until it lands on top of one. Leaves out bodies never set
+// going falling, bounce, friction, joints, and collision and trigger messages (none is detected).
 using System;
 using System.Collections.Generic;
 
@@ -58,8 +58,9 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool freezeRotation;
 		public float mass = 1;
-		// Forces are summed until the next physics step.
+		// Forces are summed until the next physics step; a body set going moves until it lands.
 		internal Vector3 force;
+		internal bool going;
 		public void AddForce(Vector3 f) { force += f; }
 		public void AddForce(float x, float y, float z) { force += new Vector3(x, y, z); }
 	}
@@ -145,21 +146,23 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
 
 		// One physics step after FixedUpdate: a non-kinematic body that has a force or a velocity moves; a collider it was not
-		// touching before the step stops it at the point of contact.
+		// touching before the step stops it at the point of contact (it rests if it landed on top, else falls on).
 		internal static void Step(float dt)
 		{
 			foreach (Object o in World.FindObjectsOfType(typeof(Rigidbody)))
 			{
 				Rigidbody r = (Rigidbody)o;
-				if (r.isKinematic) { r.force = Vector3.zero; continue; }
-				if (r.force == Vector3.zero && r.velocity == Vector3.zero) continue;
+				if (r.isKinematic) { r.force = Vector3.zero; r.going = false; continue; }
+				if (r.force != Vector3.zero || r.velocity != Vector3.zero) r.going = true;
+				if (!r.going) continue;
 				r.velocity += (r.force / r.mass + (r.useGravity ? gravity : Vector3.zero)) * dt;
 				r.force = Vector3.zero;
 				Collider own = r.GetComponent<Collider>();
 				List<Collider> touching = own == null ? null : Touching(own, null);
 				Vector3 from = r.transform.position, to = from + r.velocity * dt;
 				r.transform.position = to;
-				if (own == null || Touching(own, touching).Count == 0) continue;
+				List<Collider> hit = own == null ? null : Touching(own, touching);
+				if (hit == null || hit.Count == 0) continue;
 				float lo = 0, hi = 1;
 				for (int i = 0; i < 12; i++)
 				{
@@ -169,6 +172,8 @@ namespace UnityEngine
 				}
 				r.transform.position = Vector3.Lerp(from, to, lo);
 				r.velocity = Vector3.zero;
+				float bottom = own.bounds.min.y;
+				foreach (Collider c in hit) if (c.bounds.max.y <= bottom + 0.01f) r.going = false;
 			}
 		}
 		// The solid colliders whose boxes meet this one's, leaving out those in except.

@@ -230,7 +230,20 @@ public class MinigamePlayExplore
 		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " wrong " + V(mg, "wrongActions"));
 		Finish(mg);
 	}); }
-	[Fact] public void Foal01() { Run("foal01", WbPetType.Foal, "Mg_Play_Foal_01", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Foal01() { Run("foal01", WbPetType.Foal, "Mg_Play_Foal_01", false, mg => {
+		var target = GameObject.Find("Mg_PlayFoal01_Target");
+		string last = "";
+		for (int i = 0; i < 4000 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			string st = V(mg, "playState").ToString();
+			if (st == "Running") { Point(target.transform.position); StandIn.Press("A"); } else StandIn.Release("A");
+			StandIn.Frames(1);
+			if (st != last || i % 300 == 0) { L("t " + Time.frameCount + " " + st + " round " + V(mg, "round") + " nr " + V(mg, "nr") + " points " + V(mg, "mgPoints") + " foal " + GameObject.Find("Mg_Pet").transform.position + " target " + target.transform.position + " foalState " + V(mg, "foalState") + " time " + V(mg, "playTime")); last = st; }
+		}
+		StandIn.Release("A");
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints"));
+		Finish(mg);
+	}); }
 	[Fact] public void Foal02() { Run("foal02", WbPetType.Foal, "Mg_Play_Foal_02", false, mg => {
 		var foal = GameObject.Find("Mg_Pet");
 		int picked = 0, jumps = 0; string lastState = "";

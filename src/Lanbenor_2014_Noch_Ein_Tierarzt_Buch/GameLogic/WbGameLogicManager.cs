@@ -437,6 +437,16 @@ public class WbGameLogicManager : WbTimeObject, WbPersistanceable, WbStateable
                     action = new WbActSetRandomCustomer();
                 }
 
+                if (actionType == WbTriggerActionType.ShowPopUp)
+                {
+                    action = new WbActShowPopUp();
+                }
+
+                if (actionType == WbTriggerActionType.ShowPokalPopUp)
+                {
+                    action = new WbActShowPokalPopUp();
+                }
+
                 if (action != null)
                 {
                     actionList.Add(action);

@@ -1451,7 +1451,7 @@ public partial class WbDiagnoseGui:WbGuiStateBase{
 	//screen position of the 3D instrument (from WorldToScreenPoint), the hearts are shown above it
 	public void setInstrumentPos(Vector3 screenPosition)
 	{
-		instrument3DPosition = new Vector3(screenPosition.x/guiManager.aspectRatioStretchFactor, Screen.height - screenPosition.y, screenPosition.z);
+		instrument3DPosition = new Vector3(screenPosition.x/guiManager.aspectRatioStretchFactor, (Screen.height - screenPosition.y)*guiManager.aspectRatio.y/Screen.height, screenPosition.z);
 		instrument3D = true;
 	}
 }//class WbDiagnoseGui

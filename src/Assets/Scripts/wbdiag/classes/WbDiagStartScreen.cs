@@ -86,7 +86,7 @@ public partial class WbDiagStartScreen : WbBaseBehaviour
 
 	private bool cancelAllowed = true;
 
-	// Texte der Anleitungsseiten; die Rechtecke sind Anteile des Bildschirms und werden in GUI-Pixel umgerechnet; der Startbildschirm blendet sich gleich ein
+	// Texte der Anleitungsseiten, Rechtecke von Bildschirmanteilen in GUI-Pixel; der Startbildschirm blendet sich ein
 	public void Start()
 	{
 	guiManager = WbGuiManager.getInstance();

@@ -204,8 +204,8 @@ public class WbAbrechnungsScreen : WbGuiStateBase {
 		headerText = WbTextProvider.getText("24_BILL_HEADER");
 		nameString = WbTextProvider.getText("24_BILL_NAME");
 		nameValueString = WbTextProvider.getText(pet.getNameId());
-		ageString = WbTextProvider.getText("24_BILL_AGE");
-		ageValueString = pet.getAge() + " " + WbTextProvider.getText("24_BILL_YEARS");
+		ageString = WbTextProvider.getText("DIAG_INFO_START_AGE");
+		ageValueString = pet.getAge() > 23 ? Mathf.RoundToInt(pet.getAge() / 12.0f) + " " + WbTextProvider.getText("DIAG_INFO_START_YEARS") : pet.getAge() + " " + WbTextProvider.getText("DIAG_INFO_START_MONTHS");
 		diseaseString = WbTextProvider.getText("24_BILL_DISEASE");
 		string ailmentId = WbAilmentProvider.currentProvider.addPetAilment(petType, pet.getAilmentId());
 		diseaseValueString = WbTextProvider.getText(WbAilmentProvider.getStringContent(petType, ailmentId, "diagnosisTextID"));

@@ -18,5 +18,7 @@ public enum WbTriggerActionType
 	RingBell,
 	ShowHudButton,
 	FlashObject,
-	SetRandomCustomer
+	SetRandomCustomer,
+	ShowPopUp,
+	ShowPokalPopUp
 }

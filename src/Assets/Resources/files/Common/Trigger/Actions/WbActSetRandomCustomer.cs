@@ -111,7 +111,7 @@ public class WbActSetRandomCustomer : WbTriggerAction
 
 	public override WbTriggerActionType getTriggerActionType()
 	{
-		return WbTriggerActionType.ArrangeScene;
+		return WbTriggerActionType.SetRandomCustomer;
 	}
 
 }

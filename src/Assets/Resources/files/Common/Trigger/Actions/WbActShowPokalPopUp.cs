@@ -14,6 +14,11 @@ public class WbActShowPokalPopUp : WbTriggerAction
 	
 	#region Public Method
 
+	public WbActShowPokalPopUp()
+		: base()
+	{
+	}
+
 	public WbActShowPokalPopUp(string popUpHeaderID, string popUpTextID, int numberInBuchhaltung, WbPopup.itemToShow item)
 		: base()
 	{
@@ -94,6 +99,6 @@ public class WbActShowPokalPopUp : WbTriggerAction
 
 	public override WbTriggerActionType getTriggerActionType()
 	{
-		return WbTriggerActionType.ArrangeScene;
+		return WbTriggerActionType.ShowPokalPopUp;
 	}
 }

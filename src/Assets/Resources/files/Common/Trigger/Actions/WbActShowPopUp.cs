@@ -15,6 +15,11 @@ public class WbActShowPopUp : WbTriggerAction
 	
 	#region Public Method
 
+	public WbActShowPopUp()
+		: base()
+	{
+	}
+
 	public WbActShowPopUp(string popUpHeaderID, string popUpTextID, WbPopup.characterToShow character, WbPopup.itemToShow item)
 		: base()
 	{
@@ -79,7 +84,7 @@ public class WbActShowPopUp : WbTriggerAction
 
 	public override WbTriggerActionType getTriggerActionType()
 	{
-		return WbTriggerActionType.ArrangeScene;
+		return WbTriggerActionType.ShowPopUp;
 	}
 
 }
