@@ -1,5 +1,6 @@
 // Stand-in of Unity's immediate-mode GUI: one OnGUI pass per event (MouseDown, MouseDrag, MouseUp, Repaint) ordered by
-// GUI.depth, groups, GUI.matrix, control ids, and a record of what each Repaint draws. Leaves out fonts, clipping and layout events.
+// GUI.depth, groups, GUI.matrix, control ids, and a record of what each Repaint draws (not what a group or the screen hides wholly).
+// Leaves out fonts, partial clipping and layout events.
 using System;
 using System.Collections.Generic;
 
@@ -146,7 +147,9 @@ namespace UnityEngine
 	{
 		static Matrix4x4 m = Matrix4x4.identity, mInv = Matrix4x4.identity;
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
+		static readonly Stack<Rect> clips = new Stack<Rect>();
 		internal static Vector2 groupOffset;
+		static Rect clip;	// the screen part that a group lets show: what lies wholly outside it is not drawn
 		static List<DrawRecord> drawing = new List<DrawRecord>();
 		internal static List<DrawRecord> lastDrawn = new List<DrawRecord>();
 		static GUISkin defaultSkin;
@@ -183,6 +186,7 @@ namespace UnityEngine
 			DrawRecord d = new DrawRecord();
 			d.Kind = kind;
 			d.Rect = Rect.MinMaxRect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Max(a.x, b.x), Math.Max(a.y, b.y));
+			if (d.Rect.xMax <= clip.xMin || d.Rect.xMin >= clip.xMax || d.Rect.yMax <= clip.yMin || d.Rect.yMin >= clip.yMax) return;
 			d.Text = text ?? "";
 			d.Style = style == null ? "" : style.name;
 			drawing.Add(d);
@@ -240,6 +244,7 @@ namespace UnityEngine
 			enabled = true;
 			depth = b.guiDepth;
 			groups.Clear(); groupOffset = Vector2.zero;
+			clips.Clear(); clip = new Rect(0, 0, Screen.width, Screen.height);
 			GUIUtility.nextId = 0; GUIUtility.idBase = (b.GetInstanceID() % 200000) * 10000;
 			GUILayout.Reset();
 		}
@@ -298,12 +303,16 @@ namespace UnityEngine
 		public static void BeginGroup(Rect position)
 		{
 			groups.Push(groupOffset);
+			clips.Push(clip);
 			groupOffset += new Vector2(position.x, position.y);
+			Vector2 a = GUIUtility.GUIToScreenPoint(Vector2.zero), b = GUIUtility.GUIToScreenPoint(new Vector2(position.width, position.height));
+			clip = Rect.MinMaxRect(Math.Max(clip.xMin, Math.Min(a.x, b.x)), Math.Max(clip.yMin, Math.Min(a.y, b.y)), Math.Min(clip.xMax, Math.Max(a.x, b.x)), Math.Min(clip.yMax, Math.Max(a.y, b.y)));
 		}
 		public static void EndGroup()
 		{
 			if (groups.Count == 0) { Debug.LogError("EndGroup: You are popping more GUIClips than you are pushing. Make sure they are balanced."); return; }
 			groupOffset = groups.Pop();
+			clip = clips.Pop();
 		}
 	}
 

@@ -277,6 +277,12 @@ public class MainMenuTests
 		Game.NoErrors();
 	}
 
+	static bool Frames(int max, System.Func<bool> until)
+	{
+		for (int i = 0; i < max && !until(); i++) StandIn.Frames(1);
+		return until();
+	}
+
 	[Fact]
 	public void CreditsScrollAndLoopAndBackGoesOneScreenBack()
 	{
@@ -284,12 +290,13 @@ public class MainMenuTests
 		Click(Game.Drawn("Settings"));
 		Click(Game.Drawn("Credits"), 40);
 		Assert.Equal("Credits", Header());
+		Assert.True(Frames(600, () => Game.Drawn("Thanks for playing.") != null));	// it starts below the box
 		float y = Game.Drawn("Thanks for playing.").Rect.y;
-		Assert.NotNull(Game.Drawn("Programming"));
 		StandIn.Frames(30);	// 70 px a second, 2/3 of that on the 480 lines
 		Assert.Equal(y - 46.7f, Game.Drawn("Thanks for playing.").Rect.y, 0);
-		StandIn.Frames(300);	// past the top it starts again from below
-		Assert.True(Game.Drawn("Thanks for playing.").Rect.y > y - 46.7f - 300 * 70 * 2 / 3f / 30);
+		Assert.True(Frames(900, () => Game.Drawn("Thanks for playing.") == null));	// out at the top
+		Assert.True(Frames(900, () => Game.Drawn("Thanks for playing.") != null));	// and in again from below
+		Assert.True(Game.Drawn("Thanks for playing.").Rect.y > y - 46.7f);
 		Click(BackButton());
 		Assert.Equal("Settings", Header());
 		Click(BackButton());

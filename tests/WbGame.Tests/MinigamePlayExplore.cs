@@ -41,7 +41,7 @@ public class MinigamePlayExplore
 	{
 		Game.StartFreeGame(type, WbServerity.Medium);
 		WbGameObject src;
-		if (!vet) { var pet = Game.PetInPen(type); Patch(pet); src = pet; }
+		if (!vet) { var pet = Game.PetInPen(type); Patch(pet); src = pet; if (type == WbPetType.Rabbit && scene.EndsWith("02")) WbPen.getPen(WbPenType.RabbitPen).penWalkingRect = new Rect(-2900, 2200, 400, 400); }
 		else
 		{
 			var anim = WbVet.getInstance().animation;
@@ -110,7 +110,36 @@ public class MinigamePlayExplore
 		Finish(mg);
 		L("pet play " + ((WbPet)WbPet.petList.Values.First()).getPlayValue());
 	}); }
-	[Fact] public void Cat02() { Run("cat02", WbPetType.Cat, "Mg_Play_Cat_02", false, mg => { StandIn.Frames(1500); }); }
+	[Fact] public void Cat02() { Run("cat02", WbPetType.Cat, "Mg_Play_Cat_02", false, mg => {
+		var wool = GameObject.Find("Mg_CatClimbingtree_Wool2");
+		string last = ""; int sent = 0;
+		for (int i = 0; i < 2000 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			string st = V(mg, "state").ToString();
+			int stage = (int)V(mg, "currStage");
+			if (st == "NoWool") Point(wool.transform.position);
+			else
+			{
+				var cat = GameObject.Find("Mg_Pet").transform.position;
+				Vector2 best = new Vector2(320, 240); float bd = -1;
+				foreach (var c in new[] { new Vector2(40, 20), new Vector2(600, 20), new Vector2(40, 460), new Vector2(600, 460), new Vector2(320, 20) })
+				{
+					Vector3 j = Camera.main.ScreenToWorldPoint(new Vector3(c.x, Screen.height - c.y, 140)) - new Vector3(0, 30, 0);
+					float dd = stage % 2 == 1 ? Vector2.Distance(new Vector2(cat.y + 30, cat.z), new Vector2(j.y, j.z)) : Vector2.Distance(new Vector2(cat.y + 30, cat.x), new Vector2(j.y, j.x));
+					if (dd > bd) { bd = dd; best = c; }
+				}
+				StandIn.Move(best.x, best.y);
+			}
+			if (st == "Normal" && sent < stage) { StandIn.Send("stage" + stage, "OnTriggerEnter"); sent = stage; }
+			StandIn.NunchukAccel(st == "Normal" ? (i % 2 == 0 ? 2 : -2) : 0, 0, 0);
+			StandIn.Frames(1);
+			if (i == 100) { RaycastHit hh; Vector3 sp = Camera.main.WorldToScreenPoint(wool.transform.position); bool ok = Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hh, Mathf.Infinity, Physics.DefaultRaycastLayers); L("  wool " + wool.transform.position + " screen " + sp + " mouse " + Input.mousePosition + " hit " + ok + " " + (ok ? hh.collider.gameObject.name + " " + hh.point : "") + " cam " + Camera.main.transform.position + " main " + Camera.main.name + " wcol " + wool.collider.bounds + " over " + ((WbMgWool)wool.GetComponent(typeof(WbMgWool))).mouseOver()); }
+			if (st != last) { L("t " + Time.frameCount + " " + st + " stage " + stage + " cat " + V(mg, "catState") + " att " + V(mg, "attentionPercentage") + " wools " + V(mg, "woolLeft") + " points " + V(mg, "mgPoints") + " time " + V(mg, "playTime")); last = st; }
+		}
+		StandIn.NunchukAccel(0, 0, 0);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " wools " + V(mg, "woolLeft"));
+		Finish(mg);
+	}); }
 	[Fact] public void Dog02() { Run("dog02", WbPetType.Dog, "Mg_Play_Dog_02", false, mg => {
 		var ball = GameObject.Find("Mg_MgPlayDog02_Ball");
 		for (int round = 0; round < 3 && V(mg, "gameState").ToString() == "Running"; round++)
@@ -162,7 +191,34 @@ public class MinigamePlayExplore
 		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " stops " + stops + " time " + V(mg, "playTime"));
 		Finish(mg);
 	}); }
-	[Fact] public void Rabbit02() { Run("rabbit02", WbPetType.Rabbit, "Mg_Play_Rabbit_02", false, mg => { StandIn.Frames(300); }); }
+	[Fact] public void Rabbit02() { Run("rabbit02", WbPetType.Rabbit, "Mg_Play_Rabbit_02", false, mg => {
+		var rab = GameObject.Find("Mg_Pet");
+		Rect pen = (Rect)V(mg, "walkingRect");
+		L("pen rect " + pen + " world pen " + WbPen.getPen(WbPenType.RabbitPen).penWalkingRect);
+		int k = 0;
+		while (V(mg, "petStates").ToString() == "snap" && k++ < 2000)
+		{
+			Point(rab.transform.position);
+			bool over = (bool)V(mg, "cursorOverBunny");
+			if (!over && rab.transform.position.y > 0) { StandIn.Press("A"); StandIn.Frames(1); StandIn.Release("A"); }
+			else if (over) { Point(new Vector3(pen.x + pen.width / 2, 0, pen.y + pen.height / 2)); }
+			StandIn.Frames(1);
+			if (k % 30 == 0) L("  t " + Time.frameCount + " rabbit " + rab.transform.position + " over " + V(mg, "cursorOverBunny") + " state " + V(mg, "petStates"));
+		}
+		L("t " + Time.frameCount + " state " + V(mg, "petStates") + " rabbit " + rab.transform.position);
+		for (int i = 0; i < 13 && V(mg, "gameState").ToString() == "Running"; i++)
+		{
+			var knoll = GameObject.Find("Mg_MgPlayRabbit2_knoll" + i);
+			Point(knoll.transform.position); StandIn.Frames(5);
+			StandIn.Press("A"); StandIn.Frames(2);
+			for (int h = 0; h < 3; h++) { StandIn.NunchukAccel(2, 0, 0); StandIn.Frames(3); StandIn.NunchukAccel(0, 0, 0); StandIn.Send(knoll.name, "OnTriggerEnter"); StandIn.Frames(5); }
+			StandIn.Release("A"); StandIn.Frames(3);
+			L("  knoll " + i + " left " + V(mg, "numberOfKnoll") + " points " + V(mg, "mgPoints") + " snapped " + V(mg, "snapToKnoll"));
+		}
+		StandIn.Frames(5);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " time " + V(mg, "petTime"));
+		Finish(mg);
+	}); }
 	static void Point(Vector3 p) { Vector3 sp = Camera.main.WorldToScreenPoint(p); StandIn.Move(sp.x, Screen.height - sp.y); }
 	[Fact] public void Pig01() { Run("pig01", WbPetType.Pig, "Mg_Play_Pig_01", false, mg => {
 		for (int round = 0; round < 4 && V(mg, "gameState").ToString() == "Running"; round++)

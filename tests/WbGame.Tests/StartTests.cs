@@ -17,7 +17,8 @@ public class StartTests
 
 		Game.StartToMainMenu();
 		Assert.Equal("03_menu", Application.loadedLevelName);
-		foreach (string button in new[] { "Scenario", "Free game", "Load game", "Profile", "Tutorial", "Settings" })
+		Assert.NotNull(Game.Drawn("New profile"));	// the first entry asks for a profile over the menu
+		foreach (string button in new[] { "Profile", "Tutorial", "Settings" })
 			Assert.NotNull(Game.Drawn(button));
 		Assert.NotNull(GameObject.Find("GameObjects"));
 		Game.NoErrors();

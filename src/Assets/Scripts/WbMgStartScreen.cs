@@ -420,7 +420,6 @@ public partial class WbMgStartScreen:WbBaseBehaviour
 					
 					if(fading == 1)
 					{
-						bubbleHeader=headlines[actPage];
 						textScrollBox.setData(visibleTextRect, descriptions[actPage]);
 						fading=0;
 						state = states.BUTTONS;
