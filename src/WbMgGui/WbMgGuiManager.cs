@@ -102,8 +102,6 @@ public class WbMgGuiMaster : WbGuiStateBase
         float height = guiManager.aspectRatio.y;
         topGroupRect = new Rect(0, 0, width, height);
         bottomGroupRect = new Rect(0, 0, width, height);
-        leftGroupRect = new Rect(0, 0, width / 2, height);
-        rightGroupRect = new Rect(width / 2, 0, width / 2, height);
 
         displayBgRect = new Rect(width - 300, 20, 280, 100);
         pointRect = new Rect(fixedTimeX, timeY + timeHeight + 8, 252, 24);
@@ -130,7 +128,6 @@ public class WbMgGuiMaster : WbGuiStateBase
         endScreen.setMgName(mgName);
         startScreen.setVetMinigame(vetMinigame);
         endScreen.setVetMinigame(vetMinigame);
-        guiState = WbMgGuiState.GAMESTART;
     }
 
     public override void wbUpdate()

@@ -45,32 +45,106 @@ public class CustomerTests
 		return pet;
 	}
 
+	void Dump(string what) { output.WriteLine("== " + what + " gui " + Gui() + " errors " + StandIn.Errors.Count); foreach (var d in StandIn.Drawn.Where(d => d.Text != "" && d.Text != "cursor")) output.WriteLine(d.ToString()); }
+
 	[Fact]
-	public void Explore()
+	public void ExploreMessage()
 	{
 		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
-		Serve();
-		WbPet pet = Serve();
+		WbActShowMessage m = new WbActShowMessage();
+		m.setParameter("MESSAGE", "03_08_AWARD_DIAG_POPUP_TEXT"); m.setParameter("HEADER", "03_08_AWARD_DIAG_POPUP_HEAD");
+		WbGameLogicManager.getInstance().addAction(m);
+		StandIn.Frames(120);
+		Dump("message");
+		Game.Click("Ok", 60);
+		Dump("after ok");
+		StandIn.Frames(60);
+		Dump("later");
+		var list = (System.Collections.IList)typeof(WbGameLogicManager).GetField("actionList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(WbGameLogicManager.getInstance());
+		output.WriteLine("actions " + list.Count);
+		foreach (var e in StandIn.Errors.Take(3)) output.WriteLine(e);
+	}
+
+	[Fact]
+	public void ExploreTrophy()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		int money = WbVet.getInstance().getMoney();
+		for (int i = 0; i < 5; i++) WbPetCounter.increaseCounter(WbPetType.Cat);
+		output.WriteLine("money +" + (WbVet.getInstance().getMoney() - money) + " pokal " + WbPokale.getPokal(WbPetType.Cat));
+		StandIn.Frames(60);
+		Dump("popup");
+		Game.Click("Yes", 100);
+		Dump("after yes");
+		StandIn.Frames(200);
+		Dump("later");
+		foreach (var e in StandIn.Errors.Take(3)) output.WriteLine(e);
+	}
+
+	[Fact]
+	public void ExploreDeath()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
 		WbGameLogicManager.getInstance().setRandomGamePlay(false);
+		WbGameLogicManager.getInstance().setCheckLooseCondition(false);
+		WbActPetInPen put = new WbActPetInPen();
+		foreach (string[] kv in new[] { new[] { "PET_TYPE", "0" }, new[] { "PET_AILMENT", "Fracture" }, new[] { "PET_HUNGER", "0.1" }, new[] { "PET_SYMPATHY", "0.1" }, new[] { "PET_PLAY_VALUE", "0.1" } })
+			put.setParameter(kv[0], kv[1]);
+		WbGameLogicManager.getInstance().addAction(put);
+		StandIn.Frames(5);
+		WbPet pet = WbPet.petList.Values.Single();
 		WbTimeSystem.getInstance().timeStepInSeconds = 0.01f;
-		int k = 0;
-		for (; k < 3000 && WbGameLogicManager.getInstance().getCurrentCustomer() == null; k++)
+		int money = WbVet.getInstance().getMoney(); float rep = WbVet.getInstance().getReputation();
+		for (int k = 0; k < 3000 && WbGameLogicManager.getInstance().getCurrentCustomer() == null; k++)
 		{
 			StandIn.Frames(1);
-			if (k % 30 == 0) output.WriteLine(WbTimeSystem.getInstance().getDate() + " " + WbTimeSystem.getInstance().getTime() + " days " + pet.getDaysToStay() + " " + pet.getPetState() + " h " + pet.getHunger().ToString("0.00") + " y " + pet.getHygiene().ToString("0.00") + " s " + pet.getSympathy().ToString("0.00") + " health " + pet.getHealth().ToString("0.00") + " " + pet.getHealthTrend() + " emit " + pet.getZParticleEmitter().emit + " pos " + pet.transform.position);
-			if (k % 60 == 0) { pet.setHunger(1); pet.setSympathy(1); pet.setPlayValue(1); WbPen.getPen(pet.pen).setPenCleanness(1); }
+			if (k % 20 == 0) output.WriteLine(WbTimeSystem.getInstance().getTime() + " " + pet.getPetState() + " health " + pet.getHealth().ToString("0.000") + " " + pet.getHealthTrend() + " y " + pet.getHygiene().ToString("0.00") + " clickable " + pet.isClickable);
 		}
 		WbTimeSystem.getInstance().timeStepInSeconds = 1f;
-		output.WriteLine("pick-up customer at " + WbTimeSystem.getInstance().getTime() + " after " + k);
-		WbCustomer c = WbGameLogicManager.getInstance().getCurrentCustomer();
 		for (int j = 0; j < 300 && WbGameLogicManager.getInstance().getCurrentCustomer() != null; j++)
 		{
 			StandIn.Frames(15);
-			output.WriteLine(j + " gui " + Gui() + " cust " + c.getCustomerState() + " " + c.transform.position + " " + string.Join("|", StandIn.Drawn.Where(d => d.Text != "").Select(d => d.Text).Take(20)));
-			if (Gui() == WbGuiManager.guiStates.DIALOG) Tap("B");
-			if (Gui() == WbGuiManager.guiStates.ABRECHNUNG && Game.Drawn("Ok") != null) Game.Click("Ok", 30);
+			if (Gui() == WbGuiManager.guiStates.DIALOG) { if (j % 4 == 0) Dump("dialog"); Tap("B"); }
+			if (Gui() == WbGuiManager.guiStates.ABRECHNUNG && Game.Drawn("Ok") != null) { Dump("bill"); Game.Click("Ok", 30); }
 		}
-		output.WriteLine("end money " + WbVet.getInstance().getMoney() + " rep " + WbVet.getInstance().getReputation() + " pets " + WbPet.petList.Count + " counter " + WbPetCounter.getCounter(WbPetType.Cat) + " errors " + StandIn.Errors.Count);
+		output.WriteLine("money " + (WbVet.getInstance().getMoney() - money) + " rep " + (WbVet.getInstance().getReputation() - rep) + " pets " + WbPet.petList.Count + " errors " + StandIn.Errors.Count);
+		foreach (var e in StandIn.Errors.Take(3)) output.WriteLine(e);
+	}
+
+	[Fact]
+	public void ExploreWrong()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Hard);
+		int i = 0;
+		for (; i < 9000 && WbGameLogicManager.getInstance().getCurrentCustomer() == null; i++) StandIn.Frames(1);
+		WbCustomer c = WbGameLogicManager.getInstance().getCurrentCustomer();
+		for (int k = 0; k < 40 && c.getCustomerState() != WbCustomerState.Wait; k++) StandIn.Frames(30);
+		StandIn.Frames(90);
+		DrawRecord bell = StandIn.Drawn.Last(d => d.Kind == "Draw" && d.Rect.y < 100);
+		StandIn.Click(bell.Rect.center.x, bell.Rect.center.y);
+		for (int k = 0; k < 200 && Gui() != WbGuiManager.guiStates.DIAGNOSE; k++) { StandIn.Frames(15); if (Gui() == WbGuiManager.guiStates.DIALOG) Tap("B"); }
+		WbPet pet = WbPet.petList.Values.Last();
+		StandIn.Frames(100);
+		Game.Click("Treat", 200);
+		int money = WbVet.getInstance().getMoney(); float rep = WbVet.getInstance().getReputation();
+		for (int t = 0; t < 2; t++)
+		{
+			StandIn.Move(60, 80); StandIn.Frames(60);
+			string wrong = ((string[])typeof(WbDiagnoseLogic).GetField("ailmentsID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameObject.Find("Diagnose_Logic").GetComponent(typeof(WbDiagnoseLogic)))).First(a => a != pet.getAilmentId());
+			DrawRecord a = Game.Drawn(WbTextProvider.getText(wrong));
+			StandIn.Move(a.Rect.center.x, a.Rect.center.y); StandIn.Frames(5);
+			Game.Click(a.Text, 200);
+			if (t == 0) Game.Click("Yes", 80);
+		}
+		StandIn.Frames(100);
+		Dump("after wrong");
+		for (int j = 0; j < 300 && WbGameLogicManager.getInstance().getCurrentCustomer() != null; j++)
+		{
+			StandIn.Frames(15);
+			if (Gui() == WbGuiManager.guiStates.DIALOG) { if (j % 3 == 0) Dump("dialog"); Tap("B"); }
+			if (Gui() == WbGuiManager.guiStates.ABRECHNUNG && Game.Drawn("Ok") != null) { Dump("bill"); Game.Click("Ok", 30); }
+		}
+		output.WriteLine("money " + (WbVet.getInstance().getMoney() - money) + " rep " + (WbVet.getInstance().getReputation() - rep) + " pets " + WbPet.petList.Count + " errors " + StandIn.Errors.Count + " gui " + Gui());
 		foreach (var e in StandIn.Errors.Take(3)) output.WriteLine(e);
 	}
 }

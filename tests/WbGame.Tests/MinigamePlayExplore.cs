@@ -200,7 +200,7 @@ public class MinigamePlayExplore
 		{
 			Point(rab.transform.position);
 			bool over = (bool)V(mg, "cursorOverBunny");
-			if (!over && rab.transform.position.y > 0) { StandIn.Press("A"); StandIn.Frames(1); StandIn.Release("A"); }
+			if (!over && rab.transform.position.y > 0 && rab.transform.position.x < -3050) { StandIn.Press("A"); StandIn.Frames(1); StandIn.Release("A"); }
 			else if (over) { Point(new Vector3(pen.x + pen.width / 2, 0, pen.y + pen.height / 2)); }
 			StandIn.Frames(1);
 			if (k % 30 == 0) L("  t " + Time.frameCount + " rabbit " + rab.transform.position + " over " + V(mg, "cursorOverBunny") + " state " + V(mg, "petStates"));
@@ -218,6 +218,72 @@ public class MinigamePlayExplore
 		StandIn.Frames(5);
 		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints") + " time " + V(mg, "petTime"));
 		Finish(mg);
+	}); }
+	static void Again(WbMgMaster mg, int frames)
+	{
+		for (int i = 0; i < 600 && Game.Drawn("Again") == null; i++) StandIn.Frames(1);
+		var c = Game.Drawn("Again");
+		StandIn.Click(c.Rect.x + c.Rect.width / 2, c.Rect.y + c.Rect.height / 2);
+		StandIn.Frames(frames);
+		L("after again: state " + V(mg, "gameState") + " points " + V(mg, "mgPoints") + " running " + mg.gui.isGameRunning() + " errors " + StandIn.Errors.Count);
+		Dump();
+	}
+	[Fact] public void Foal02Jump() { Run("foal02jump", WbPetType.Foal, "Mg_Play_Foal_02", false, mg => {
+		var foal = GameObject.Find("Mg_Pet");
+		var block = GameObject.Find("Mg_PlayFoal02_Block_1");
+		string last = "";
+		for (int i = 0; i < 1800 && V(mg, "gameState").ToString() == "Running" && (float)V(mg, "mgPoints") < 300; i++)
+		{
+			Vector3 f = foal.transform.position, b = block.transform.position;
+			Vector2 a = (Vector2)V(mg, "actLanes"), h = (Vector2)V(mg, "hurdleLanes");
+			string dir = V(mg, "actDirection").ToString();
+			bool alongZ = Mathf.RoundToInt(block.transform.localEulerAngles.y) == 0;
+			bool vertical = dir == "Up" || dir == "Down";
+			string want;
+			if (alongZ)
+			{
+				float next = vertical ? a.x : a.x + (dir == "Right" ? 1 : -1);
+				if (next != h.x) want = h.x > a.x ? "Right" : "Left";
+				else want = h.y < a.y ? "Up" : "Down";
+			}
+			else
+			{
+				float next = !vertical ? a.y : a.y + (dir == "Down" ? 1 : -1);
+				if (next != h.y) want = h.y > a.y ? "Down" : "Up";
+				else want = h.x < a.x ? "Left" : "Right";
+			}
+			StandIn.Stick(want == "Left" ? -1 : want == "Right" ? 1 : 0, want == "Up" ? 1 : want == "Down" ? -1 : 0);
+			float dist = alongZ ? Mathf.Abs(b.z - f.z) : Mathf.Abs(b.x - f.x);
+			StandIn.Accel(dist < 140 && dist > 60 ? 3 : 0, 0, 0);
+			StandIn.Frames(1);
+			string st = V(mg, "playState").ToString();
+			if (st != last) { L("t " + Time.frameCount + " " + st + " foal " + f + " block " + b + " rot " + block.transform.localEulerAngles.y + " lanes " + V(mg, "actLanes") + " hl " + V(mg, "hurdleLanes") + " points " + V(mg, "mgPoints")); last = st; }
+		}
+		StandIn.Stick(0, 0); StandIn.Accel(0, 0, 0);
+		L("done at " + Time.frameCount + " points " + V(mg, "mgPoints"));
+	}); }
+	[Theory]
+	[InlineData("Mg_Play_Cat_01", WbPetType.Cat, false)]
+	[InlineData("Mg_Play_Cat_02", WbPetType.Cat, false)]
+	[InlineData("Mg_Play_Dog_02", WbPetType.Dog, false)]
+	[InlineData("Mg_Play_Rabbit_01", WbPetType.Rabbit, false)]
+	[InlineData("Mg_Play_Rabbit_02", WbPetType.Rabbit, false)]
+	[InlineData("Mg_Play_Pig_01", WbPetType.Pig, false)]
+	[InlineData("Mg_Play_Horse_01", WbPetType.Horse, false)]
+	[InlineData("Mg_Play_Horse_02", WbPetType.Horse, false)]
+	[InlineData("Mg_Play_Foal_01", WbPetType.Foal, false)]
+	[InlineData("Mg_Play_Foal_02", WbPetType.Foal, false)]
+	[InlineData("Mg_Dance_Vet", WbPetType.Cat, true)]
+	[InlineData("Mg_Feed_Vet", WbPetType.Cat, true)]
+	[InlineData("Mg_Spinning_Vet", WbPetType.Cat, true)]
+	public void Replay(string scene, WbPetType t, bool vet) { Run("replay_" + scene, t, scene, vet, mg => {
+		typeof(WbMgMaster).GetMethod("gameLogicRunning", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		// end the first play by the game's own rule where it has no clock: quickest is the pause menu exit? use the clock games only
+		for (int i = 0; i < 3000 && V(mg, "gameState").ToString() == "Running"; i++) { if (scene == "Mg_Feed_Vet") StandIn.Accel(-3, 0, 0); StandIn.Frames(1); }
+		StandIn.Accel(0, 0, 0);
+		L("first end: state " + V(mg, "gameState") + " frame " + Time.frameCount);
+		if (V(mg, "gameState").ToString() != "Reporting") return;
+		Again(mg, 400);
 	}); }
 	static void Point(Vector3 p) { Vector3 sp = Camera.main.WorldToScreenPoint(p); StandIn.Move(sp.x, Screen.height - sp.y); }
 	[Fact] public void Pig01() { Run("pig01", WbPetType.Pig, "Mg_Play_Pig_01", false, mg => {

@@ -420,6 +420,7 @@ public partial class WbMgStartScreen:WbBaseBehaviour
 					
 					if(fading == 1)
 					{
+						bubbleHeader=headlines[actPage];
 						textScrollBox.setData(visibleTextRect, descriptions[actPage]);
 						fading=0;
 						state = states.BUTTONS;

@@ -68,6 +68,53 @@ public class WbTpSteuerungScreen : WbGuiStateBase{
 	private states state = states.IN;
 	private float fading = 0.0f;
 	
+	// layout: the five pens around the keeper, the four tasks below; the screen drops in from above, the header rises from below
+	public override void Start(){
+		Vector2 aspectRatio = WbGuiManager.getInstance().aspectRatio;
+		fullScreenRect = new Rect(0,0,aspectRatio.x,aspectRatio.y);
+		mainScreenGroupRect = new Rect((aspectRatio.x-800)/2,-500,800,560);
+		mainScreenRect = new Rect(0,0,800,560);
+		headerRect = new Rect((aspectRatio.x-400)/2,700,400,60);
+		headerText = WbTextProvider.getText("09_HUD_TT_KEEPERMENUE");
+		breakButtonRect = new Rect(690,490,90,50);
+		contentRect = new Rect(20,20,760,460);
+		
+		buescheLinksObenRect = new Rect(0,0,150,110);
+		buescheRechtsObenRect = new Rect(610,0,150,110);
+		buescheLinksRect = new Rect(0,170,110,110);
+		buescheRechtsRect = new Rect(650,170,110,110);
+		buescheLinksUntenRect = new Rect(0,350,150,110);
+		buescheRechtsUntenRect = new Rect(610,350,150,110);
+		kepRect = new Rect(330,110,100,170);
+		
+		rabbitButtonRect = new Rect(160,20,100,100);
+		pigButtonRect = new Rect(500,20,100,100);
+		catButtonRect = new Rect(140,160,100,100);
+		dogButtonRect = new Rect(520,160,100,100);
+		horse_foalButtonRect = new Rect(330,300,100,100);
+		cleanButtonRect = new Rect(170,390,60,60);
+		feedButtonRect = new Rect(250,390,60,60);
+		playButtonRect = new Rect(450,390,60,60);
+		petButtonRect = new Rect(530,390,60,60);
+		
+		rabbitHakenRect = haken(rabbitButtonRect);
+		pigHakenRect = haken(pigButtonRect);
+		catHakenRect = haken(catButtonRect);
+		dogHakenRect = haken(dogButtonRect);
+		horse_foalHakenRect = haken(horse_foalButtonRect);
+		cleanHakenRect = haken(cleanButtonRect);
+		feedHakenRect = haken(feedButtonRect);
+		playHakenRect = haken(playButtonRect);
+		petHakenRect = haken(petButtonRect);
+		
+		base.Start();
+	}
+	
+	// the tick sits on the upper right corner of its button
+	private Rect haken(Rect button){
+		return new Rect(button.xMax-24,button.y-6,30,30);
+	}
+	
 	public override void wbUpdate(){
 		switch (state) {
 		case states.IN:

@@ -321,7 +321,7 @@ public class WbMgCleanBig : WbMgPetMaster
             for (int i = 0; i <= 6; i++)
             {
                 dirtFaces[i] = (WbMgDirtFaces)mgPrefabComponent[dirtFacesPrefix + "_dirt" + (i + 1)].GetComponent("WbMgDirtFaces");
-
+                dirtFaces[i].setBubblesMaxEmission(maxEmission);
             }
         }
 

@@ -11,49 +11,49 @@ public class WbConObjectBought : WbCondition, WbContentObserver {
    public WbConObjectBought() {
       WbContentProvider.registerContentObserver(this);
       penStuff = new int[5];
-      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
          penStuff[4]++;
-      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_Limb").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_Limb").getAvailability() == WbContentAvailability.Bought)
          penStuff[4]++;
-      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_B_Ext_Flower").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_B_Ext_Flower").getAvailability() == WbContentAvailability.Bought)
          penStuff[4]++;
-      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_C_Ext_Hole").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_C_Ext_Hole").getAvailability() == WbContentAvailability.Bought)
          penStuff[4]++;
 
-      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_Cattree").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_Cattree").getAvailability() == WbContentAvailability.Bought)
          penStuff[0]++;
-      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
          penStuff[0]++;
-      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_B_Ext_Climbingtree").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_B_Ext_Climbingtree").getAvailability() == WbContentAvailability.Bought)
          penStuff[0]++;
-      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_C_Ext_Cattreeball").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_C_Ext_Cattreeball").getAvailability() == WbContentAvailability.Bought)
          penStuff[0]++;
 
-      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_Bone").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_Bone").getAvailability() == WbContentAvailability.Bought)
          penStuff[3]++;
-      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
          penStuff[3]++;
-      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_B_Ext_Ball").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_B_Ext_Ball").getAvailability() == WbContentAvailability.Bought)
          penStuff[3]++;
-      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_C_Ext_Limb").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_C_Ext_Limb").getAvailability() == WbContentAvailability.Bought)
          penStuff[3]++;
 
-      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_Claycourt").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_Claycourt").getAvailability() == WbContentAvailability.Bought)
          penStuff[2]++;
-      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
          penStuff[2]++;
-      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_B_Ext_Waterhole").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_B_Ext_Waterhole").getAvailability() == WbContentAvailability.Bought)
          penStuff[2]++;
-      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_C_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_C_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Bought)
          penStuff[2]++;
 
-      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
          penStuff[1]++;
-      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Bought)
          penStuff[1]++;
-      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_B_Ext_Wallowmud").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_B_Ext_Wallowmud").getAvailability() == WbContentAvailability.Bought)
          penStuff[1]++;
-      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_C_Ext_Waterhole").getAvailability() == WbContentAvailability.Available)
+      if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_C_Ext_Waterhole").getAvailability() == WbContentAvailability.Bought)
          penStuff[1]++;
    }
 
@@ -63,7 +63,7 @@ public class WbConObjectBought : WbCondition, WbContentObserver {
       if (penstuff)
          return ((penStuff[0] >= 2) && (penStuff[1] >= 2) && (penStuff[2] >= 2) && (penStuff[3] >= 2) && (penStuff[4] >= 2));
       if (!initCheck && !checkFood) { //init counter
-         if (WbContentProvider.getContentData(contentName).getAvailability() == WbContentAvailability.Available) //zaehle alle objekte die bereits verfuegbar sind
+         if (WbContentProvider.getContentData(contentName).getAvailability() == WbContentAvailability.Bought) //zaehle alle objekte die bereits verfuegbar sind
             nrOfCurrentObjects++;
          initCheck = true;
       }
@@ -75,49 +75,49 @@ public class WbConObjectBought : WbCondition, WbContentObserver {
          return;
       if (penstuff) {
          penStuff = new int[5];
-         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
             penStuff[4]++;
-         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_Limb").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_A_Ext_Limb").getAvailability() == WbContentAvailability.Bought)
             penStuff[4]++;
-         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_B_Ext_Flower").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_B_Ext_Flower").getAvailability() == WbContentAvailability.Bought)
             penStuff[4]++;
-         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_C_Ext_Hole").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_rabbit/Obj_Pen_Rabbit_C_Ext_Hole").getAvailability() == WbContentAvailability.Bought)
             penStuff[4]++;
 
-         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_Cattree").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_Cattree").getAvailability() == WbContentAvailability.Bought)
             penStuff[0]++;
-         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
             penStuff[0]++;
-         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_B_Ext_Climbingtree").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_B_Ext_Climbingtree").getAvailability() == WbContentAvailability.Bought)
             penStuff[0]++;
-         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_C_Ext_Cattreeball").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_C_Ext_Cattreeball").getAvailability() == WbContentAvailability.Bought)
             penStuff[0]++;
 
-         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_Bone").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_Bone").getAvailability() == WbContentAvailability.Bought)
             penStuff[3]++;
-         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
             penStuff[3]++;
-         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_B_Ext_Ball").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_B_Ext_Ball").getAvailability() == WbContentAvailability.Bought)
             penStuff[3]++;
-         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_C_Ext_Limb").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_C_Ext_Limb").getAvailability() == WbContentAvailability.Bought)
             penStuff[3]++;
 
-         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_Claycourt").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_Claycourt").getAvailability() == WbContentAvailability.Bought)
             penStuff[2]++;
-         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
             penStuff[2]++;
-         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_B_Ext_Waterhole").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_B_Ext_Waterhole").getAvailability() == WbContentAvailability.Bought)
             penStuff[2]++;
-         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_C_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_foal/Obj_Pen_Foal_C_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Bought)
             penStuff[2]++;
 
-         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_House").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_House").getAvailability() == WbContentAvailability.Bought)
             penStuff[1]++;
-         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_A_Ext_Scratchingpost").getAvailability() == WbContentAvailability.Bought)
             penStuff[1]++;
-         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_B_Ext_Wallowmud").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_B_Ext_Wallowmud").getAvailability() == WbContentAvailability.Bought)
             penStuff[1]++;
-         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_C_Ext_Waterhole").getAvailability() == WbContentAvailability.Available)
+         if (WbContentProvider.getContentData("pen_pig/Obj_Pen_Pig_C_Ext_Waterhole").getAvailability() == WbContentAvailability.Bought)
             penStuff[1]++;
       } else {
          if (!checkFood && contentName == this.contentName) //zaehle alle gekauften objekte bzw. alles was so heisst

@@ -17,9 +17,9 @@ public class WbConPetStateChange : WbCondition, WbPetObserver {
 
    public void petChange(string petId, WbPetState petState) {
       if (this.petId == "") {
-         conState = (petState == this.petState);
+         conState = conState || (petState == this.petState);
       } else {
-         conState = ((this.petId != null) && (this.petId == petId) && (petState == this.petState));
+         conState = conState || ((this.petId != null) && (this.petId == petId) && (petState == this.petState));
       }
    }
 

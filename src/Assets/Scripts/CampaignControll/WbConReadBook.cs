@@ -32,7 +32,7 @@ public class WbConReadBook : WbCondition, WbBookObserver {
 
    public void bookRead(WbPetType petBook, int bookNr) {
       if (this.bookNr > -1) {
-         state = ((petBook == this.petBook) && (bookNr == this.bookNr));
+         state = state || ((petBook == this.petBook) && (bookNr == this.bookNr));
       } else {
          if (petBook == this.petBook) {
             booksRead[bookNr] = true;

@@ -8,6 +8,7 @@ public class WbConSubmissionState : WbCondition, WbSubmissionObserver {
    public override bool checkCondition() {
       if (!isObserverRegisterd){
          WbCampaign.getInstance().getCurrentMission().getCurrentSubmission().registerSubmissionObserver(this);
+         currentCount = WbCampaign.getInstance().getCurrentMission().getCurrentSubmission().getCheckTriggerStates().FindAll(open => !open).Count;
          isObserverRegisterd=true;
       }
       

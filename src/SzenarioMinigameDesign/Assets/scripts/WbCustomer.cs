@@ -55,7 +55,7 @@ public class WbCustomer : WbTimeObject, WbPersistanceable, WbStateable {
 		
 			setCustomerState(WbCustomerState.GoIn);
 			if(!textureIsSet && !loadedFromTheSaveGame) {
-				textureIndex=Random.Range(0, customerTextures.Length-1);
+				textureIndex=Random.Range(0, customerTextures.Length);
 				renderObject.renderer.material.mainTexture=customerTextures[textureIndex];
 			}
 		}

@@ -810,7 +810,7 @@ public partial class WbPet : WbClickableGameObject, WbPersistanceable, WbStateab
             foreach (Material m in petMaterials)
                 mat.Add(m);
         }
-        int materialIndex = UnityEngine.Random.Range(0, mat.Count - 1);
+        int materialIndex = UnityEngine.Random.Range(0, mat.Count);
         petMaterialObject.renderer.material = mat[materialIndex];
         // Track which texture is assigned to the pet
         for (int i = 0; i < petMaterials.Length; i++)
@@ -833,7 +833,7 @@ public partial class WbPet : WbClickableGameObject, WbPersistanceable, WbStateab
             foreach (string str in petNameIds)
                 names.Add(str);
         }
-        int nameIndex = UnityEngine.Random.Range(0, names.Count - 1);
+        int nameIndex = UnityEngine.Random.Range(0, names.Count);
         nameId = names[nameIndex];
         names.RemoveAt(nameIndex);
     }

@@ -137,6 +137,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 					this.currentTrigger.hideTrigger(System.Convert.ToBoolean(elem.data));
 					break;
 				case "condition_type":
+					this.currentCondition = null;
 					if (System.Convert.ToInt32(elem.data) == (int) WbConditionType.TimeProceed)
 						this.currentCondition = new WbConTimeProceed ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbConditionType.PetStateChange)
@@ -185,6 +186,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 					}
 					break;
 				case "action_type":
+					this.currentTriggerAction = null;
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.CreatePet)
 						this.currentTriggerAction = new WbActCreatePet ();
 					if (System.Convert.ToInt32(elem.data) == (int) WbTriggerActionType.ShowMessage)

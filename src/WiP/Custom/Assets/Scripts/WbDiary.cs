@@ -15,6 +15,12 @@ public class WbDiary : WbGuiStateBase {
 	
 	public WbDiary() {}
 	
+	// Hintergrund ueber den ganzen GUI-Bereich (1280x720)
+	public void Awake ()
+	{
+		backgroundRect = new Rect(0, 0, 1280, 720);
+	}
+	
 	public override void wbUpdate ()
 	{
 			

@@ -25,6 +25,30 @@ public class WbDiaryCreditsScreen : WbDiaryScreen {
 	public WbDiaryCreditsScreen() : base(){}
 	
 	float space1 = 10f, space2 = 30f;
+	
+	// Header- und Textpaare untereinander; der Block startet unter der sichtbaren Textgruppe
+	public override void Awake()
+	{
+		base.Awake();
+		headerText = WbTextProvider.getText("01_MAINMENUE_SCREENHEADER_CREDITS");
+		rosaCardRect = new Rect(290, 80, 700, 460);
+		textGroupRect = new Rect(340, 100, 600, 420);
+		herzchenRect = new Rect(250, 0, 100, 80);
+		headerStrings = new string[headerIDs.Length];
+		textStrings = new string[headerIDs.Length];
+		creditHeaderRect = new Rect[headerIDs.Length];
+		textRect = new Rect[headerIDs.Length];
+		height = 0;
+		for (int i = 0; i < headerIDs.Length; i++) {
+			headerStrings[i] = WbTextProvider.getText(headerIDs[i]);
+			textStrings[i] = WbTextProvider.getText(textIDs[i]);
+			creditHeaderRect[i] = new Rect(0, height, textGroupRect.width, headerStyle.CalcHeight(new GUIContent(headerStrings[i]), textGroupRect.width));
+			height += creditHeaderRect[i].height + space1;
+			textRect[i] = new Rect(0, height, textGroupRect.width, textStyle.CalcHeight(new GUIContent(textStrings[i]), textGroupRect.width));
+			height += textRect[i].height + space2;
+		}
+		completeCreditsRect = new Rect(0, textGroupRect.height, textGroupRect.width, height);
+	}
 
 	public override void wbUpdate ()
 	{

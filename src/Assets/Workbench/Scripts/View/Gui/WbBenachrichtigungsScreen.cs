@@ -158,6 +158,10 @@ public class WbBenachrichtigungsScreen: WbGuiStateBase {
 	/// draw elements od the screen
 	public override void renderMe()
 	{
+		if(state == states.OFF)
+		{
+			return;
+		}
 		if(state == states.IN)
 		{
 			WbGuiManager.setGlobalAlphaValue (fading);

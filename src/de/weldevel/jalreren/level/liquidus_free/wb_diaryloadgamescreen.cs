@@ -31,6 +31,24 @@ public class WbDiaryLoadGameScreen : WbDiaryScreen
 	{
 	}
 
+	// Vier Slots auf der Rosa-Karte: Beschreibung des Spielstands und sein Laden-Button
+	public override void Awake ()
+	{
+		base.Awake ();
+		headerText = WbTextProvider.getText ("01_MAINMENUE_SCREENHEADER_LOADGAME");
+		slotDescs = new string[4];
+		slotEnabled = new bool[4];
+		rosaCardRect = new Rect (290, 80, 700, 460);
+		file1FieldRect = new Rect (330, 110, 400, 70);
+		file2FieldRect = new Rect (330, 210, 400, 70);
+		file3FieldRect = new Rect (330, 310, 400, 70);
+		file4FieldRect = new Rect (330, 410, 400, 70);
+		file1ButtonRect = new Rect (750, 110, 200, 70);
+		file2ButtonRect = new Rect (750, 210, 200, 70);
+		file3ButtonRect = new Rect (750, 310, 200, 70);
+		file4ButtonRect = new Rect (750, 410, 200, 70);
+	}
+
 	public override void wbUpdate ()
 	{
 		base.wbUpdate ();
@@ -81,7 +99,7 @@ public class WbDiaryLoadGameScreen : WbDiaryScreen
                     state = states.OFF;
                     ((WbDiary)this.GetComponent(typeof(WbDiary))).switchToScreen(nextScreen, goBack);
 					screenState = screenStates.inInit;
-					goBack = true;
+					goBack = false;
 					if (loadGame) {
 						loadGame = false;
 						WbGameManager.getInstance ().loadSavegame (stringToLoad);

@@ -17,6 +17,17 @@ public class WbDiaryMainScreen : WbDiaryScreen
 	{
 	}
 
+	// Vier Buttons untereinander auf der Rosa-Karte: Speichern, Laden, Einstellungen, Beenden
+	public override void Awake ()
+	{
+		base.Awake ();
+		rosaCardRect = new Rect (290, 80, 700, 460);
+		saveButtonRect = new Rect (490, 130, 300, 60);
+		loadButtonRect = new Rect (490, 230, 300, 60);
+		settingsButtonRect = new Rect (490, 330, 300, 60);
+		quitButtonRect = new Rect (490, 430, 300, 60);
+	}
+
 	public override void wbUpdate ()
 	{
 		base.wbUpdate ();

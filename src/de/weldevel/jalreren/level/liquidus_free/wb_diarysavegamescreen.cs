@@ -31,6 +31,24 @@ public class WbDiarySaveGameScreen : WbDiaryScreen
 	{
 	}
 
+	// Vier Slots auf der Rosa-Karte: Beschreibung des Spielstands und sein Speichern-Button
+	public override void Awake ()
+	{
+		base.Awake ();
+		headerText = WbTextProvider.getText ("05_DIARY_BUTTON_SAVEGAME");
+		slotDescs = new string[4];
+		slotEmpty = new bool[4];
+		rosaCardRect = new Rect (290, 80, 700, 460);
+		file1FieldRect = new Rect (330, 110, 400, 70);
+		file2FieldRect = new Rect (330, 210, 400, 70);
+		file3FieldRect = new Rect (330, 310, 400, 70);
+		file4FieldRect = new Rect (330, 410, 400, 70);
+		file1ButtonRect = new Rect (750, 110, 200, 70);
+		file2ButtonRect = new Rect (750, 210, 200, 70);
+		file3ButtonRect = new Rect (750, 310, 200, 70);
+		file4ButtonRect = new Rect (750, 410, 200, 70);
+	}
+
 	public override void wbUpdate ()
 	{
 		base.wbUpdate ();

@@ -26,6 +26,17 @@ protected bool goBack = false;
 	public WbDiaryScreen ()
 	{
 	}
+
+	// Startet aus (der Diary schaltet den ersten Screen ein); Header oben, Inhalt unter dem Bildschirm bis zum Einfahren
+	public virtual void Awake ()
+	{
+		state = states.OFF;
+		guiStyleProvider = GetComponent<WbMainMenuGUIStyleProvider> ();
+		headerRect = new Rect (0, -61, 1280, 61);
+		contentRect = new Rect (0, 720, 1280, 676);
+		mainBackRect = new Rect (0, 0, 1280, 676);
+		returnButtonRect = new Rect (833, 10, 147, 58);
+	}
 	
 	public virtual void onShowUp ()
 	{

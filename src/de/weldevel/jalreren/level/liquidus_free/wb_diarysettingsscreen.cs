@@ -33,6 +33,33 @@ public class WbDiarySettingsScreen : WbDiaryScreen
 	{
 	}
 
+	// Musik und Sound je mit Minus, Balken und Plus; darunter der Button zu den Mitwirkenden
+	public override void Awake ()
+	{
+		base.Awake ();
+		headerText = WbTextProvider.getText ("01_MAINMENUE_SCREENHEADER_SETTINGS");
+		rosaCardRect = new Rect (290, 80, 700, 460);
+		musicHeaderRect = new Rect (340, 110, 600, 50);
+		musicGroupRect = new Rect (510, 170, 260, 70);
+		soundHeaderRect = new Rect (340, 260, 600, 50);
+		soundGroupRect = new Rect (510, 320, 260, 70);
+		optionBackRect = new Rect (0, 0, 260, 70);
+		minusRect = new Rect (10, 5, 60, 60);
+		anzeigeRect = new Rect (85, 20, 90, 30);
+		musicBalkenGroupRect = new Rect (87, 22, 0, 26);
+		soundBalkenGroupRect = new Rect (87, 22, 0, 26);
+		balkenRect = new Rect (0, 0, 86, 26);
+		plusRect = new Rect (190, 5, 60, 60);
+		creditsButtonRect = new Rect (490, 460, 300, 60);
+	}
+
+	// Die Balken starten bei den Lautstaerken, die der Audio-Provider gerade hat
+	public override void onShowUp ()
+	{
+		musicValue = WbAudioProvider.getInstance ().getMasterMusicVolume ();
+		sfxValue = WbAudioProvider.getInstance ().getMasterFxVolume ();
+	}
+
 	public override void wbUpdate ()
 	{
 		base.wbUpdate ();

@@ -72,6 +72,9 @@ public class WbActSetRandomCustomer : WbTriggerAction
                 weighting[3] = Convert.ToInt32(value);
                 index = 3;
                 break;
+			case "INDEX":
+				index = Convert.ToInt32(value);
+				break;
 			case "WEIGHTING":
 				weighting = stringToIntArray(value);
 				index = -1;
@@ -91,7 +94,7 @@ public class WbActSetRandomCustomer : WbTriggerAction
 		param += "FOAL#" + weighting[2] + "#";
 		param += "HORSE#" + weighting[3] + "#";
 
-		param += "INDEX#" + index + "#";
+		param += "INDEX#" + index;
 		return param;
 	}
 

@@ -52,6 +52,7 @@ public class WbActShowPokalPopUp : WbTriggerAction
 		if(finished)
 		{
 			WbGameLogicManager.getInstance().actionfinished();
+			return;
 		}
 
 		if(!WbGuiManager.getInstance().isPopUpShown())

@@ -130,6 +130,8 @@ public class WbMgDanceVet : WbMgVetMaster {
 		comboAktivated = false;
 		checkedCombo = false;
 		velocityTime = 0;
+		nextNun = 0;
+		nextRem = 0;
 		
 		makeAction();
 	}
