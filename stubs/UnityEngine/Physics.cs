@@ -1,7 +1,7 @@
 // Stand-in of Unity's physics: colliders with world boxes (AABB) and Physics.Raycast against them.
 // Rigidbodies move only once set going (a force or a velocity): gravity and forces change the velocity; a body stops where
-// its collider runs into another one and falls on from there, until it lands on top of one. Leaves out bodies never set
-// going falling, bounce, friction, joints, and collision and trigger messages (none is detected).
+// its collider runs into another one and falls on from there, until it lands on top of one (and falls again when that one
+// moves away). Leaves out bodies never set going falling, bounce, friction, joints, and collision and trigger messages.
 using System;
 using System.Collections.Generic;
 
@@ -61,6 +61,7 @@ namespace UnityEngine
 		// Forces are summed until the next physics step; a body set going moves until it lands.
 		internal Vector3 force;
 		internal bool going;
+		internal Collider restingOn;
 		public void AddForce(Vector3 f) { force += f; }
 		public void AddForce(float x, float y, float z) { force += new Vector3(x, y, z); }
 	}
@@ -152,12 +153,13 @@ namespace UnityEngine
 			foreach (Object o in World.FindObjectsOfType(typeof(Rigidbody)))
 			{
 				Rigidbody r = (Rigidbody)o;
-				if (r.isKinematic) { r.force = Vector3.zero; r.going = false; continue; }
+				Collider own = r.GetComponent<Collider>();
+				if (r.isKinematic) { r.force = Vector3.zero; r.going = false; r.restingOn = null; continue; }
+				if (r.restingOn != null && !Under(r.restingOn, own)) { r.going = true; r.restingOn = null; }
 				if (r.force != Vector3.zero || r.velocity != Vector3.zero) r.going = true;
 				if (!r.going) continue;
 				r.velocity += (r.force / r.mass + (r.useGravity ? gravity : Vector3.zero)) * dt;
 				r.force = Vector3.zero;
-				Collider own = r.GetComponent<Collider>();
 				List<Collider> touching = own == null ? null : Touching(own, null);
 				Vector3 from = r.transform.position, to = from + r.velocity * dt;
 				r.transform.position = to;
@@ -173,8 +175,15 @@ namespace UnityEngine
 				r.transform.position = Vector3.Lerp(from, to, lo);
 				r.velocity = Vector3.zero;
 				float bottom = own.bounds.min.y;
-				foreach (Collider c in hit) if (c.bounds.max.y <= bottom + 0.01f) r.going = false;
+				foreach (Collider c in hit) if (c.bounds.max.y <= bottom + 0.01f) { r.going = false; r.restingOn = c; }
 			}
+		}
+		// Whether the collider (still there) lies right under the other's box.
+		static bool Under(Collider c, Collider own)
+		{
+			if (c == null || own == null || !c.enabled || !c.gameObject.active) return false;
+			Bounds a = c.bounds, b = own.bounds;
+			return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.z <= b.max.z && a.max.z >= b.min.z && Math.Abs(a.max.y - b.min.y) < 0.5f;
 		}
 		// The solid colliders whose boxes meet this one's, leaving out those in except.
 		static List<Collider> Touching(Collider own, List<Collider> except)

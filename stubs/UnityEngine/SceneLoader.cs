@@ -13,7 +13,8 @@
 //     array or List: a JSON array of VALUEs;
 //     GUIStyle or another plain class: {} for a blank one, or {"field": VALUE, ...} (e.g. {"name":"button","fontSize":20});
 //     TextAsset: "@Data/texts.xml" (a file below src/Assets);
-//     GameObject or a component type: "#Name" or "#Name/Child/..." (the object, or its component of the field's type),
+//     GameObject or a component type: "#Name" or "#Name/Child/..." (the object, or its component of the field's type;
+//       "#Name:N" its N-th component of that type, from 0, where the object has several),
 //       or an OBJECT with "components": a prefab, an inactive template that is not part of the scene (for Instantiate);
 //     Texture, Material, Shader, AudioClip, AnimationClip: "name" for a blank asset of that name,
 //       or {"name": "walk", "length": 2.0} to set its fields (clips last 1 s unless given).
@@ -200,10 +201,13 @@ namespace UnityEngine
 				}
 				if (s.StartsWith("#"))
 				{
-					GameObject g = FindRef(s.Substring(1));
+					int colon = s.LastIndexOf(':');
+					int nth = colon > 0 ? int.Parse(s.Substring(colon + 1), CultureInfo.InvariantCulture) : 0;
+					GameObject g = FindRef(colon > 0 ? s.Substring(1, colon - 1) : s.Substring(1));
 					if (g == null) { Console.Error.WriteLine("Scene: " + where + ": no object " + s); return null; }
 					if (t.IsAssignableFrom(typeof(GameObject))) return g;
-					Component c = g.GetComponent(t);
+					Component[] all = g.GetComponents(t);
+					Component c = nth < all.Length ? all[nth] : null;
 					if (c == null) Console.Error.WriteLine("Scene: " + where + ": object " + s + " has no " + t.Name);
 					return c;
 				}

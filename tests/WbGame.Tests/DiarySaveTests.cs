@@ -1,33 +1,226 @@
 using System.Linq;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
+// The diary (save, load, settings, quit), savegames from the diary to the main menu across a restart, the pet books
+// and the instrument book from the bookshelves, and the diplomas that reading gives.
 public class DiarySaveTests
 {
 	readonly ITestOutputHelper output;
 	public DiarySaveTests(ITestOutputHelper o) { output = o; }
 
-	static string Str(WbObjectState s) { return string.Join(" | ", s.getAttributeKeys().Select(k => k + "=" + s.getStringAttribute(k))); }
+	static WbGuiManager.guiStates Gui() { return WbGuiManager.getInstance().getGuiState(); }
+	static void Until(WbGuiManager.guiStates s) { for (int i = 0; i < 900 && Gui() != s; i++) StandIn.Frames(1); Assert.Equal(s, Gui()); }
+	static void Press(DrawRecord d, int frames = 60) { StandIn.Click(d.Rect.center.x, d.Rect.center.y); StandIn.Frames(frames); }
+	static DrawRecord Styled(string style) { return StandIn.Drawn.LastOrDefault(d => d.Style == style); }
+	// The i-th of the four slot buttons with this text (Save or Load).
+	static void Slot(string text, int i, int frames = 60) { Press(StandIn.Drawn.Where(d => d.Text == text).ElementAt(i), frames); }
 
-	[Fact]
-	public void Explore()
+	// Clicks a world object and then button i of the ring menu that opens on it.
+	static void Ring(string name, int i, int frames = 150, float dx = 0, float dy = 0)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position);
+		StandIn.Move(p.x + dx, Screen.height - p.y + dy); StandIn.Frames(2);
+		StandIn.Click(p.x + dx, Screen.height - p.y + dy); StandIn.Frames(60);
+		Press(StandIn.Drawn.Where(d => d.Kind == "Draw" && d.Rect.width == 32).Where((d, k) => k % 2 == 1).ElementAt(i), frames);
+	}
+	static void OpenDiary() { Ring("Obj_Rec_Computer_A", 1); Assert.Equal(WbGuiManager.guiStates.DIARY, Gui()); }
+	// The cat and dog books stand farthest back: their shelf is pointed at where the shelf in front leaves it free.
+	static void OpenCatBook() { Ring("Obj_Liv_Books_1", 0, 150, -6, -7); Assert.Equal(WbGuiManager.guiStates.CATBOOK, Gui()); }
+
+	// A free cat game of the profile "Ann" in slot 0, saved as the create screen saves it.
+	static void FreeGameOfAnn()
 	{
 		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
-		Game.PetInPen(WbPetType.Cat);
-		StandIn.Frames(100);
-		var list = (List<WbPersistanceable>)typeof(WbGameObjectManager).GetField("persistanceList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-		foreach (var p in list.ToList())
+		WbGamerProfile p = WbGamerProfile.getCurrentProfile();
+		p.setPlayerName("Ann"); p.setClinicName("Vets"); p.setProfileInUse(true);
+		WbDataAccessManager.getInstance().saveStringToProfile(0, p.serializeProfileToString());
+	}
+
+	[Fact]
+	public void GameSavedInTheDiaryIsLoadedFromTheMainMenuAfterARestart()
+	{
+		FreeGameOfAnn();
+		WbVet.getInstance().setMoney(1234);
+		WbPet pet = Game.PetInPen(WbPetType.Cat);
+		pet.setHunger(0.3f);
+		WbContentProvider.buyContent("BookCat_2", false);
+		WbBookshelf.readBook(WbPetType.Cat, 2);
+		StandIn.Frames(600);
+		OpenDiary();
+		Game.Click("Save game", 90);
+		Slot("Save", 1);	// an empty slot is saved at once, then the diary's first screen comes back
+		long saved = WbTimeSystem.getInstance().getGameTime();
+		Assert.NotNull(Game.Drawn("Quit game"));
+		string name = pet.getNameId(), ailment = pet.getAilmentId();
+
+		StandIn.Start();
+		Game.ToMainMenu();
+		Game.Click("Ann", 60);
+		Game.Click("Load game", 90);
+		Assert.Equal("Free game Day 1, " + System.DateTime.Today.AddMinutes(8 * 60 + saved).ToString("HH:mm") + " h", StandIn.Drawn.Where(d => d.Style == "" && d.Text.StartsWith("Free")).Single().Text);
+		Slot("Load", 1, 5);
+		Until(WbGuiManager.guiStates.LOADING);
+		Until(WbGuiManager.guiStates.GAME_MENU);
+		Assert.InRange(WbTimeSystem.getInstance().getGameTime(), saved, saved + 20);
+		Assert.Equal(1234, WbVet.getInstance().getMoney());
+		WbPet back = WbPet.petList.Values.Single();
+		Assert.Equal(new[] { name, ailment }, new[] { back.getNameId(), back.getAilmentId() });
+		Assert.InRange(back.getHunger(), 0.25f, 0.3f);
+		Assert.True(WbBookshelf.isBookRead(WbPetType.Cat, 2));
+		Assert.False(WbBookshelf.isBookRead(WbPetType.Cat, 1));
+		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("BookCat_2").getAvailability());
+		Assert.Same(WbGameObjectManager.getGameObject("pen_cat/Obj_Pen_Cat_A"), WbPen.getPen(WbPenType.CatPen));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void AnOccupiedSlotAsksBeforeItIsOverwrittenAndNoKeepsIt()
+	{
+		FreeGameOfAnn();
+		OpenDiary();
+		Game.Click("Save game", 90);
+		Slot("Save", 0);
+		WbVet.getInstance().setMoney(777);
+		Game.Click("Save game", 90);
+		Slot("Save", 0);
+		Assert.NotNull(Game.Drawn("Overwrite this save?"));
+		Game.Click("No");
+		WbDataAccessManager.getInstance().loadStringFromSlot(0, 0);
+		Assert.DoesNotContain("<Value>777</Value>", WbDataAccessManager.getInstance().getLastLoadedString());
+		Slot("Save", 0);
+		Game.Click("Yes", 60);
+		Assert.NotNull(Game.Drawn("Quit game"));
+		WbDataAccessManager.getInstance().loadStringFromSlot(0, 0);
+		Assert.Contains("<Value>777</Value>", WbDataAccessManager.getInstance().getLastLoadedString());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void DiaryLoadTakesTheGameBackToTheSavedState()
+	{
+		FreeGameOfAnn();
+		WbVet.getInstance().setMoney(500);
+		OpenDiary();
+		Game.Click("Save game", 90);
+		Slot("Save", 2);
+		WbVet.getInstance().setMoney(9);
+		Game.Click("Load game", 90);
+		Assert.Equal(new[] { false, false, true, false }, StandIn.Drawn.Where(d => d.Style == "slot").Select(d => d.Text != ""));
+		Slot("Load", 0);	// an empty slot: nothing happens
+		Assert.Equal(WbGuiManager.guiStates.DIARY, Gui());
+		Slot("Load", 2, 5);
+		Until(WbGuiManager.guiStates.LOADING);
+		Until(WbGuiManager.guiStates.GAME_MENU);
+		Assert.Equal(500, WbVet.getInstance().getMoney());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void DiarySettingsStepTheMusicAndBackClosesTheDiary()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		OpenDiary();
+		Game.Click("Settings", 90);
+		float music = WbAudioProvider.getInstance().getMasterMusicVolume();
+		Press(StandIn.Drawn.First(d => d.Style == "minus"));
+		Assert.Equal(music - 0.1f, WbAudioProvider.getInstance().getMasterMusicVolume(), 3);
+		Game.Click("Credits", 90);
+		Assert.NotNull(Game.Drawn("Thanks for playing."));
+		Press(Styled("return"), 90);	// back to the settings, back to the first screen, back into the game
+		Press(Styled("return"), 90);
+		Assert.NotNull(Game.Drawn("Quit game"));
+		Press(Styled("return"), 90);
+		Assert.Equal(WbGuiManager.guiStates.GAME_MENU, Gui());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void QuitAsksAndYesGoesToTheMainMenu()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		OpenDiary();
+		Game.Click("Quit game");
+		Assert.NotNull(Game.Drawn("Quit the game? Unsaved progress is lost."));
+		Game.Click("No");
+		Assert.Equal(WbGuiManager.guiStates.DIARY, Gui());
+		Game.Click("Quit game");
+		Game.Click("Yes", 5);
+		Until(WbGuiManager.guiStates.MAIN_MENU);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void BoughtChapterIsReadPageByPageAndMarkedRead()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		WbContentProvider.buyContent("BookCat_3", false);
+		OpenCatBook();
+		Assert.Equal("Cat", Styled("header").Text);
+		Game.Click("Play", 150);	// chapter 4
+		Assert.True(WbBookshelf.isBookRead(WbPetType.Cat, 3));
+		Assert.Equal(new[] { "Play", "1/2" }, new[] { Styled("header").Text, Styled("seitenAnzeige").Text });
+		Press(Styled("rightButton"));
+		Assert.Equal(new[] { "Toys", "2/2" }, new[] { Styled("header").Text, Styled("seitenAnzeige").Text });
+		Assert.NotNull(Game.Drawn("Each kind of animal likes its own toys."));
+		Press(Styled("rightButton"));
+		Assert.Equal("1/2", Styled("seitenAnzeige").Text);
+		Press(Styled("leftButton"));
+		Assert.Equal("2/2", Styled("seitenAnzeige").Text);
+		Press(Styled("backButton"), 150);	// back to the chapters
+		Assert.Equal("Cat", Styled("header").Text);
+		Press(Styled("breakButton"), 150);
+		Assert.Equal(WbGuiManager.guiStates.GAME_MENU, Gui());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ChapterNotBoughtStaysClosed()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		OpenCatBook();
+		Game.Click("Feeding", 150);	// BookCat_1 is not bought
+		Assert.Equal("Cat", Styled("header").Text);
+		Assert.False(WbBookshelf.isBookRead(WbPetType.Cat, 1));
+		Game.Click("Basics", 150);
+		Assert.Equal("Basics", Styled("header").Text);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ReadingTheLastBookOfAPetGivesItsDiploma()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		MeshRenderer catDiploma = GameObject.Find("Obj_Liv_Diploma/diploma_cat").GetComponent<MeshRenderer>();
+		for (int n = 1; n < 5; n++) WbContentProvider.buyContent("BookCat_" + n, false);
+		foreach (string chapter in new[] { "Feeding", "Care", "Play" })
 		{
-			try {
-				var s1 = p.getState(); string a = Str(s1);
-				((WbStateable)p).setState(s1);
-				string b = Str(p.getState());
-				if (a != b) output.WriteLine("DIFF " + p.GetType() + "\n  " + a + "\n  " + b);
-				else output.WriteLine("ok " + p.GetType());
-			} catch (System.Exception e) { output.WriteLine("EXC " + p.GetType() + " " + e.GetType().Name + " " + e.Message); }
+			OpenCatBook();
+			Game.Click(chapter, 150);
+			Press(Styled("breakButton"), 150);
 		}
-		output.WriteLine(string.Join("\n", StandIn.Errors));
+		Assert.False(catDiploma.enabled);
+		OpenCatBook();
+		Game.Click("Illnesses", 150);
+		Assert.True(catDiploma.enabled);
+		Assert.False(GameObject.Find("Obj_Liv_Diploma/diploma_dog").GetComponent<MeshRenderer>().enabled);
+		Assert.True(WbBookshelf.allBooksRead(WbPetType.Cat));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void InstrumentBookOpensItsPagesAtOnce()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		Ring("Obj_Liv_Books_4", 0, 200);
+		Assert.Equal(WbGuiManager.guiStates.INSTRUMENTBOOK, Gui());
+		Assert.Equal(new[] { "Instruments", "1/17" }, new[] { Styled("header").Text, Styled("seitenAnzeige").Text });
+		Assert.Null(Styled("backButton"));	// no chapters to go back to
+		Press(Styled("leftButton"));
+		Assert.Equal("Magnifying glass: look closely at skin and fur.".Length > 0 ? "17/17" : "", Styled("seitenAnzeige").Text);
+		Press(Styled("breakButton"), 150);
+		Assert.Equal(WbGuiManager.guiStates.GAME_MENU, Gui());
+		Game.NoErrors();
 	}
 }

@@ -9,10 +9,7 @@ public class TraderTests
 	static void OpenTrader()
 	{
 		Game.StartFreeGame(WbPetType.Cat, WbServerity.Medium);
-		StandIn.Move(68, 435); StandIn.Frames(60);	// the wheel opens while the pointer rests on its hub
-		DrawRecord shop = StandIn.Drawn.First(d => d.Kind == "Draw" && d.Text == "" && d.Rect.x < 165);
-		StandIn.Click(shop.Rect.x + shop.Rect.width / 2, shop.Rect.y + shop.Rect.height / 2);
-		StandIn.Frames(150);
+		Game.Wheel(0, 150);
 		Assert.Equal(WbGuiManager.guiStates.HAENDLERMENUE, WbGuiManager.getInstance().getGuiState());
 	}
 
@@ -25,15 +22,15 @@ public class TraderTests
 	{
 		DrawRecord d = Styled(style);
 		Assert.True(d != null, "nothing drawn with the style " + style);
-		StandIn.Click(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 2);
+		StandIn.Click(d.Rect.center.x, d.Rect.center.y);
 		StandIn.Frames(frames);
 	}
 
-	// Points at an animal's group until its small buttons fan out.
+	// Points at a button (an animal's group: until its small buttons fan out).
 	static void Hover(string group)
 	{
 		DrawRecord d = Styled(group);
-		StandIn.Move(d.Rect.x + d.Rect.width / 2, d.Rect.y + d.Rect.height / 3);
+		StandIn.Move(d.Rect.center.x, d.Rect.y + d.Rect.height / 3);
 		StandIn.Frames(20);
 	}
 
@@ -72,7 +69,7 @@ public class TraderTests
 		int money = Money();
 		ClickStyle("feed");
 		Hover("cat");
-		StandIn.Move(Styled("star2").Rect.center.x, Styled("star2").Rect.center.y); StandIn.Frames(5);
+		Hover("star2");
 		Assert.NotNull(Game.Drawn("10$"));	// the price of medium cat feed
 		ClickStyle("star2");
 		Assert.NotNull(Game.Drawn("Buy feed"));

@@ -66,6 +66,37 @@ public class WbChangeCloth : WbGuiStateBase
 	private bool changed;
 
 	/*
+	 * layout: two doors around the 3D vet in the middle of the screen, the arrow rows between them; all parked off screen
+	 */
+	public override void Start()
+	{
+		screenXCenter = WbGuiManager.getInstance().aspectRatio.x / 2;
+		headerText = WbTextProvider.getText("18_CLOTH_HEADER_" + type);
+		colorFieldColors = new Color[3];
+		temp = abdunklung.color;
+
+		schrankTuerLinksRect = new Rect(screenXCenter - 600, 100, 117, 560);
+		schrankTuerRechtsRect = new Rect(screenXCenter + 600, 100, 117, 560);
+		schrankKopfRect = new Rect(screenXCenter - 273, -100, 546, 50);
+		headerRect = new Rect(screenXCenter - 200, -300, 400, 40);
+		breakButtonRect = new Rect(schrankTuerLinksRect.x + 8, 590, 100, 56);
+
+		colorStyleButtonGroupRect = new Rect(screenXCenter - 150, -200, 300, 60);
+		hairButtonGroupRect = new Rect(screenXCenter - 150, -300, 300, 60);
+		upperButtonGroupRect = new Rect(screenXCenter - 150, -400, 300, 60);
+		lowerButtonGroupRect = new Rect(screenXCenter - 150, -500, 300, 60);
+		buttonLinksRect = new Rect(0, 0, 50, 60);
+		buttonRechtsRect = new Rect(250, 0, 50, 60);
+
+		focusedFarbFeldRect = new Rect(screenXCenter - 30, -100, 60, 60);
+		middleFarbFeldRect = new Rect(screenXCenter - 25, -95, 50, 50);
+		leftFarbFeldRect = new Rect(screenXCenter - 75, -86, 32, 32);
+		rightFarbFeldRect = new Rect(screenXCenter + 43, -86, 32, 32);
+
+		base.Start();
+	}
+
+	/*
 	 * execute code
 	 */
 	public override void wbUpdate()

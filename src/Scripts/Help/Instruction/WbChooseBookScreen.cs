@@ -56,6 +56,39 @@ public class WbChooseBookScreen : WbGuiStateBase {
 	private bool firstIn = true;
 
 	/*
+	 * setup: the chapter chooser slides in; its header is the pet, each chapter is named by its book's first page
+	 */
+	public void Awake()
+	{
+		fullScreenRect = new Rect(0, 0, 1280, 720);
+		mainGroupRect = new Rect(190, -500, 900, 660);
+		screenRect = new Rect(0, 0, 900, 660);
+		headerRect = new Rect(190, 700, 900, 61);
+		bookRect = new Rect(60, 60, 780, 560);
+		iconBackRect = new Rect(120, 120, 300, 300);
+		animalIconRect = new Rect(145, 145, 250, 250);
+		beigeCardRect = new Rect(480, 100, 320, 480);
+		kanteRect = new Rect(440, 60, 20, 560);
+		breakButtonRect = new Rect(820, 10, 70, 70);
+		button1Rect = new Rect(510, 130, 260, 65);
+		button2Rect = new Rect(510, 215, 260, 65);
+		button3Rect = new Rect(510, 300, 260, 65);
+		button4Rect = new Rect(510, 385, 260, 65);
+		button5Rect = new Rect(510, 470, 260, 65);
+
+		if(bookType != WbBookType.InstrumentBook)
+		{
+			headerText = WbTextProvider.getText(new string[]{"00_ANIMAL_CAT", "00_ANIMAL_DOG", "00_ANIMAL_FOAL", "00_ANIMAL_HORSE", "00_ANIMAL_PIG", "00_ANIMAL_RABBIT"}[(int)petType]);
+			chapter1Text = WbTextProvider.getText(books[0].headerIds[0]);
+			chapter2Text = WbTextProvider.getText(books[1].headerIds[0]);
+			chapter3Text = WbTextProvider.getText(books[2].headerIds[0]);
+			chapter4Text = WbTextProvider.getText(books[3].headerIds[0]);
+			chapter5Text = WbTextProvider.getText(books[4].headerIds[0]);
+		}
+		bookChoosen = -1;
+	}
+
+	/*
 	 * execute code
 	 */
 	public override void wbUpdate()
@@ -69,7 +102,7 @@ public class WbChooseBookScreen : WbGuiStateBase {
 					WbGlobalSounds.play(GlobalGuiSounds.windowFadeIn);
 				if(fading == 1)
 				{
-					state = WbChooseBookScreen.states.GO;
+					state = bookType == WbBookType.InstrumentBook ? WbChooseBookScreen.states.BOOK : WbChooseBookScreen.states.GO;
 					firstIn = false;
 					fading = 0;
 					

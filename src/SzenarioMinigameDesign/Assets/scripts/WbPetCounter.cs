@@ -30,7 +30,7 @@ public class WbPetCounter: WbGameObject, WbPersistanceable, WbStateable {
 			foreach(string readKey in stateObject.getAttributeKeys()) {
 					switch(readKey) {
 						case "COUNTER":
-							string[] helper=(stateObject.getStringAttribute("COUNTER")).Split(' ');
+							string[] helper=(stateObject.getStringAttribute("COUNTER")).Trim().Split(' ');
 							for(int i=0; i<helper.Length;i++) {
 								petCounter[i]=Convert.ToInt32(helper[i]);
 							}

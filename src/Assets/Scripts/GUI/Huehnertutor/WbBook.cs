@@ -48,6 +48,39 @@ public class WbBook : WbBaseBehaviour {
     private int index;
     private int numberOfPages;
 
+    // Starts closed; takes the styles and the book type from the chooser on the same object, one page per header
+    public void Awake() {
+        WbChooseBookScreen chooser = (WbChooseBookScreen)GetComponent(typeof(WbChooseBookScreen));
+
+        screenBackStyle = chooser.screenBackStyle;
+        breakButtonStyle = chooser.breakButtonStyle;
+        backButtonStyle = chooser.backButtonStyle;
+        headerStyle = chooser.headerStyle;
+        bookStyle = chooser.bookStyle;
+        kanteStyle = chooser.kanteStyle;
+        leftButtonStyle = chooser.leftButtonStyle;
+        seitenAnzeigeStyle = chooser.seitenAnzeigeStyle;
+        rightButtonStyle = chooser.rightButtonStyle;
+        instrumentBookBackStyle = chooser.instrumentBookBackStyle;
+        bookType = chooser.bookType;
+        numberOfPages = headerIds.Length;
+        state = states.OFF;
+
+        mainGroupRect = new Rect(190f, -500f, 900f, 660f);
+        screenRect = new Rect(0f, 0f, 900f, 660f);
+        headerRect = new Rect(190f, -55f, 900f, 61f);
+        bookRect = new Rect(60f, 60f, 780f, 560f);
+        instrumentBookBackRect = new Rect(60f, 60f, 780f, 560f);
+        kanteRect = new Rect(440f, 60f, 20f, 560f);
+        imageRect = new Rect(100f, 120f, 320f, 320f);
+        textGroupRect = new Rect(480f, 100f, 320f, 400f);
+        leftButtonRect = new Rect(500f, 530f, 60f, 60f);
+        seitenAnzeigeRect = new Rect(580f, 540f, 120f, 40f);
+        rightButtonRect = new Rect(720f, 530f, 60f, 60f);
+        backButtonRect = new Rect(740f, 10f, 70f, 70f);
+        breakButtonRect = new Rect(820f, 10f, 70f, 70f);
+    }
+
     public override void wbUpdate() {
         if (state == states.OFF) {
             return;

@@ -611,7 +611,7 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 			foreach (var attributeKey in keys) {
 				switch (attributeKey) {
 				case "SPEZIALPOKALE":
-					var sStates = stateObject.getStringAttribute("SPEZIALPOKALE").Split(new char[]{' '});
+					var sStates = stateObject.getStringAttribute("SPEZIALPOKALE").Trim().Split(new char[]{' '});
 					for (int i = 0; i < sStates.Length; i++) {
 						if (System.Convert.ToInt32(sStates[i]) == 1) {
 							specialPrizes[i] = true;
@@ -621,13 +621,13 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 					}
 					break;
 				case "POKALE":
-					var pokStates = stateObject.getStringAttribute("POKALE").Split(new char[]{' '});
+					var pokStates = stateObject.getStringAttribute("POKALE").Trim().Split(new char[]{' '});
 					for (int i = 0; i < pokStates.Length; i++) {
 						prizes[i] = (WbPokalType) System.Convert.ToInt32(pokStates[i]);
 					}
 					break;
 				case "MG_SUMS":
-					var sumStates = stateObject.getStringAttribute("MG_SUMS").Split(new char[]{' '});
+					var sumStates = stateObject.getStringAttribute("MG_SUMS").Trim().Split(new char[]{' '});
 					for (int i = 0; i < sumStates.Length; i++) {
 						mgSums[i] = System.Convert.ToInt32(sumStates[i]);
 					}
