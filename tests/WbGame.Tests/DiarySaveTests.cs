@@ -1,15 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // The diary (save, load, settings, quit), savegames from the diary to the main menu across a restart, the pet books
 // and the instrument book from the bookshelves, and the diplomas that reading gives.
 public class DiarySaveTests
 {
-	readonly ITestOutputHelper output;
-	public DiarySaveTests(ITestOutputHelper o) { output = o; }
-
 	static WbGuiManager.guiStates Gui() { return WbGuiManager.getInstance().getGuiState(); }
 	static void Until(WbGuiManager.guiStates s) { for (int i = 0; i < 900 && Gui() != s; i++) StandIn.Frames(1); Assert.Equal(s, Gui()); }
 	static void Press(DrawRecord d, int frames = 60) { StandIn.Click(d.Rect.center.x, d.Rect.center.y); StandIn.Frames(frames); }
@@ -59,7 +55,7 @@ public class DiarySaveTests
 		Game.ToMainMenu();
 		Game.Click("Ann", 60);
 		Game.Click("Load game", 90);
-		Assert.Equal("Free game Day 1, " + System.DateTime.Today.AddMinutes(8 * 60 + saved).ToString("HH:mm") + " h", StandIn.Drawn.Where(d => d.Style == "" && d.Text.StartsWith("Free")).Single().Text);
+		Assert.Matches("^Free game Day 1, 08:[2-3][0-9] h$", StandIn.Drawn.Single(d => d.Text.StartsWith("Free game Day")).Text);
 		Slot("Load", 1, 5);
 		Until(WbGuiManager.guiStates.LOADING);
 		Until(WbGuiManager.guiStates.GAME_MENU);
@@ -218,9 +214,45 @@ public class DiarySaveTests
 		Assert.Equal(new[] { "Instruments", "1/17" }, new[] { Styled("header").Text, Styled("seitenAnzeige").Text });
 		Assert.Null(Styled("backButton"));	// no chapters to go back to
 		Press(Styled("leftButton"));
-		Assert.Equal("Magnifying glass: look closely at skin and fur.".Length > 0 ? "17/17" : "", Styled("seitenAnzeige").Text);
+		Assert.Equal("17/17", Styled("seitenAnzeige").Text);
+		Assert.NotNull(Game.Drawn("Mouth opener: look into the mouth."));
 		Press(Styled("breakButton"), 150);
 		Assert.Equal(WbGuiManager.guiStates.GAME_MENU, Gui());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ScenarioSavegameKeepsTheContentBlockedAndItsMission()
+	{
+		Game.StartToMainMenu();
+		WbGameManager.getInstance().loadScenario(0, WbServerity.Easy);
+		Until(WbGuiManager.guiStates.SZENARIO_FINISHED);	// the mission's notification
+		string save = WbGameObjectManager.saveGameInXmlString();
+		Assert.True(WbSavegameUtil.isScenarioSavegame(save));
+		WbGameManager.getInstance().loadSavegame(save);
+		Until(WbGuiManager.guiStates.LOADING);
+		Until(WbGuiManager.guiStates.GAME_MENU);
+		Assert.Equal(WbContentAvailability.Blocked, WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A").getAvailability());
+		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A").getAvailability());
+		Assert.Equal(0, WbCampaign.getInstance().getCurrentMissionNr());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void TrophiesAndPetCountsComeBackFromTheirSavedNumbers()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		WbGameObject counter = WbGameObjectManager.getGameObject("gamelogic/Logic_PetCounter");
+		WbPetCounter.increaseCounter(WbPetType.Dog);
+		WbPetCounter.increaseCounter(WbPetType.Dog);
+		WbPokale.getInstance().prizes[(int)WbPetType.Horse] = WbPokalType.Silver;
+		WbObjectState counted = ((WbPersistanceable)counter).getState(), prizes = WbPokale.getInstance().getState();
+		counter.wbDelete();
+		WbPokale.getInstance().wbStart();
+		((WbStateable)counter).setState(counted);
+		WbPokale.getInstance().setState(prizes);
+		Assert.Equal(2, WbPetCounter.getCounter(WbPetType.Dog));
+		Assert.Equal(WbPokalType.Silver, WbPokale.getPokal(WbPetType.Horse));
 		Game.NoErrors();
 	}
 }

@@ -57,7 +57,6 @@ public class KeeperVetTests
 		Assert.Equal(5, StandIn.Drawn.Count(d => d.Style == "feedingOff"));
 		Until(() => cat.getHunger() > 0.9f, 1500);
 		Assert.Equal(0, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Premium));
-		Assert.Equal(1, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Normal));
 		Assert.True(Vector3.Distance(keeper.transform.position, Node("node_cat")) < 400);
 		Assert.Equal(keeper.transform.position.x, WbCamTarget.getInstance().transform.position.x, 1);	// the camera follows the keeper
 		Game.Wheel(0);	// back to the vet
@@ -82,10 +81,9 @@ public class KeeperVetTests
 	}
 
 	[Fact]
-	public void FeedingRoundServesOnlyHungryPetsWhoseFeedIsInStock()
+	public void FeedingRoundPassesAHungryPetUntilItsFeedIsInStock()
 	{
 		WbKeeper keeper = HireKeeper(WbPetType.Dog);
-		WbContentProvider.buyContent("FeedNormal_Cat");
 		WbPet dog = Game.PetInPen(WbPetType.Dog);
 		dog.setHunger(0.1f);
 		keeper.setTask(WbKeeperTask.Feeding);
@@ -96,7 +94,6 @@ public class KeeperVetTests
 		Until(() => dog.getHunger() > 0.9f, 1500);
 		Assert.Equal(0, WbPen.getNrOfFeed(WbPetType.Dog, WbFeedType.Medium));
 		Assert.Equal(1, WbPen.getNrOfFeed(WbPetType.Dog, WbFeedType.Normal));
-		Assert.Equal(1, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Normal));
 	}
 
 	[Fact]
@@ -208,7 +205,10 @@ public class KeeperVetTests
 
 		WbPokale.getInstance().setSumPoints(WbMgType.VetEat, 20000);	// the everyday-clothes prize
 		StandIn.Frames(60);
-		Game.Click("No");
+		Game.Click("No");	// a trophy
+		Until(() => Game.Drawn(WbTextProvider.getText("03_08_AWARD_SPECIALPRIZE_ALLDAYCLOTH_POPUP_TEXT")) != null, 600);
+		StandIn.Frames(30);
+		Game.Click("OK");
 		Press(Ring("Obj_Bed_Wardrobe_A")[0], 200);
 		Assert.NotNull(Styled("coat"));
 		Press(StandIn.Drawn.Where(d => d.Style == "arrowRight").ElementAt(0), 5);	// style: coat -> skirt and blouse

@@ -1507,8 +1507,8 @@ public class WbKeeper : WbHuman, WbPersistanceable, WbStateable
 			return;
 		}
 		
-		if(animationName == walkAnimation){
-			if(!walkSound.isPlaying()) walkSound.play();
+		if(animationName == walkAnimation && !walkSound.isPlaying()){
+			walkSound.play();
 
 		} else {
 			walkSound.stop();
