@@ -6,7 +6,7 @@ using UnityEngine;
 
 static class Program
 {
-	const string Usage = "commands: frames N | move X Y | click X Y | press K | release K | tap K | stick X Y | accel X Y Z | naccel X Y Z | show | objects | send NAME MESSAGE | quit";
+	const string Usage = "commands: frames N | move X Y | click X Y | press K | release K | tap K | stick X Y | accel X Y Z | naccel X Y Z | show | objects | where NAME | send NAME MESSAGE | quit";
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
@@ -54,6 +54,14 @@ static class Program
 				var roots = new System.Collections.Generic.List<Transform>();
 				foreach (GameObject g in StandIn.ActiveObjects()) if (!roots.Contains(g.transform.root)) roots.Add(g.transform.root);
 				foreach (Transform r in roots) PrintTree(r, 0);
+				return true;
+			case "where":
+				// The 3D world is not drawn: where the main camera shows the named object (the pixel move and click take).
+				GameObject o = w.Length > 1 ? GameObject.Find(w[1]) : null;
+				Camera cam = Camera.main;
+				if (o == null || cam == null) { Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); return true; }
+				Vector3 p = cam.WorldToScreenPoint(o.transform.position);
+				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1:0.#} {2:0.#}{3}", w[1], p.x, Screen.height - p.y, p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height ? "" : " (off screen)"));
 				return true;
 			case "send":
 				if (w.Length < 3) return false;

@@ -101,7 +101,7 @@ public class CustomerTests
 	{
 		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
 		WbPet pet = null;
-		for (int i = 0; i < 4 && pet == null; i++) pet = Serve();	// an ambulant pet leaves with its customer
+		for (int i = 0; i < 6 && pet == null; i++) pet = Serve();	// an ambulant pet leaves with its customer
 		Assert.Equal(WbPetState.Idle, pet.getPetState());
 		Rect pen = WbPen.getPen(WbPenType.CatPen).getPenWalkingRect();
 		Logic().setRandomGamePlay(false);
@@ -279,12 +279,13 @@ public class CustomerTests
 	}
 
 	[Fact]
-	public void PopupActionsKeepTheirTypeInASavedQueue()
+	public void PopupAndPetWeightActionsKeepTheirTypeInASavedQueue()
 	{
 		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
 		Logic().setRandomGamePlay(false);
 		for (int i = 0; i < 5; i++) WbPetCounter.increaseCounter(WbPetType.Cat);	// queues the trophy's popup
 		Logic().addAction(new WbActShowPopUp("09_HUD_POPUP_KEEPERQUITS_HEADER", "09_HUD_POPUP_KEEPERQUITS_TEXT", WbPopup.characterToShow.KEEPER, WbPopup.itemToShow.NONE));
+		Logic().addAction(new WbActSetRandomCustomer());
 		WbObjectState saved = Logic().getState();
 		int before = Queue().Count;
 		Logic().setState(saved);

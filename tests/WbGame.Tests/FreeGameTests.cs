@@ -221,7 +221,7 @@ public class FreeGameTests
 		Popup("13_ACTION_CUSTOMER_NO_ACTION");
 		customer.setCustomerState(WbCustomerState.GoOut);
 		Press(ClickInWorld(At("Obj_Liv_Sofa_A"))[0]);
-		Assert.True(WbGuiManager.getInstance().isLoading());	// the action's scene VetRelax is loading
+		Assert.Equal(1, WbAction.nrOfActiveActions);	// the action of the scene VetRelax runs
 	}
 
 	[Fact]

@@ -37,13 +37,14 @@ public class KeeperVetTests
 	}
 
 	[Fact]
-	public void KeeperOrderedToTheCatPenOnItsScreenWalksThereAndFeedsTheHungryCatWithTheBestFeed()
+	public void KeeperOrderedToTheCatPenOnItsScreenWalksThereFeedsWithTheBestFeedCaressesPlaysAndCleans()
 	{
 		WbKeeper keeper = HireKeeper();
 		WbContentProvider.buyContent("FeedNormal_Cat");
 		WbContentProvider.buyContent("FeedPremium_Cat");
 		WbPet cat = Game.PetInPen(WbPetType.Cat);
-		cat.setHunger(0.1f);
+		WbPen pen = WbPen.getPen(WbPenType.CatPen);
+		cat.setHunger(0.1f); cat.setSympathy(0.1f); cat.setPlayValue(0.1f); pen.setPenCleanness(0.1f);
 		Game.Wheel(3, 120);	// to the keeper
 		Assert.Equal(WbHumanType.Keeper, WbHuman.getCurrentHumanType());
 		Game.Wheel(2, 150);	// the keeper's orders
@@ -55,8 +56,9 @@ public class KeeperVetTests
 		Tap("Down");	// the pens' task icons: the cat row is lit
 		Assert.Single(StandIn.Drawn.Where(d => d.Style == "feeding"));
 		Assert.Equal(5, StandIn.Drawn.Count(d => d.Style == "feedingOff"));
-		Until(() => cat.getHunger() > 0.9f, 1500);
+		Until(() => cat.getHunger() > 0.9f && cat.getSympathy() > 0.9f && cat.getPlayValue() > 0.9f && pen.getPenCleanness() > 0.9f, 2400);
 		Assert.Equal(0, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Premium));
+		Assert.Equal(1, WbPen.getNrOfFeed(WbPetType.Cat, WbFeedType.Normal));
 		Assert.True(Vector3.Distance(keeper.transform.position, Node("node_cat")) < 400);
 		Assert.Equal(keeper.transform.position.x, WbCamTarget.getInstance().transform.position.x, 1);	// the camera follows the keeper
 		Game.Wheel(0);	// back to the vet
@@ -189,6 +191,21 @@ public class KeeperVetTests
 		Assert.True(WbGameLogicManager.getInstance().isGameLogicRunning());
 		Assert.Equal(0, WbAction.nrOfActiveActions);
 		Game.NoErrors();
+	}
+
+	[Fact]
+	public void RelaxingShowsTheTvProgrammesInTurnAndThenTheOldScreenAgain()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Medium);
+		WbContentProvider.buyContent("house_livingroom/Obj_Liv_Tv_B");
+		Material screen = GameObject.Find("liv_tv_b_screen").renderer.material;
+		screen.mainTexture = new Texture2D(2, 2) { name = "news" };
+		Texture old = screen.mainTexture;
+		Press(Ring("Obj_Liv_Sofa_A")[0], 150);
+		System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+		Until(() => { if (!shown.Contains(screen.mainTexture.name)) shown.Add(screen.mainTexture.name); return Gui() == WbGuiManager.guiStates.GAME_MENU; }, 1200);
+		Assert.Equal(new[] { "news", "tv_screen_0", "tv_screen_1", "tv_screen_2" }, shown);
+		Assert.Same(old, screen.mainTexture);
 	}
 
 	[Fact]

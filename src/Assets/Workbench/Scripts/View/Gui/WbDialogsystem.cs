@@ -209,7 +209,6 @@ public class WbDialogsystem:WbGuiStateBase {
 		leftBubbleState = bubbleStates.OFF;
 		rightBubbleState = bubbleStates.OFF;
 		ids = WbActShowDialog.getDialogData();
-		index = 0;
 
 		base.Start();
 		nextBubble();
