@@ -321,4 +321,64 @@ public class ScenarioTests
 		Assert.False(fed.checkCondition());	// counted only back in the game
 		Game.NoErrors();
 	}
+
+	[Fact]
+	public void InScenarioTwoTheOwnerFetchesTheCatWithBellBillAndPickUp()
+	{
+		Scenario(1);
+		WbTimeSystem.getInstance().setStartHour(11);	// the pick-up hour
+		Until(() => WbGameLogicManager.getInstance().getCurrentCustomer() != null && WbGameLogicManager.getInstance().getCurrentCustomer().getCustomerState() == WbCustomerState.Wait);
+		Assert.Equal(WbCustomerType.Female, WbGameLogicManager.getInstance().getCurrentCustomer().customerType);
+		StandIn.Frames(90);
+		DrawRecord bell = StandIn.Drawn.Where(d => d.Kind == "Draw" && d.Rect.y < 60).OrderBy(d => d.Rect.x).First();
+		StandIn.Click(bell.Rect.center.x, bell.Rect.center.y);
+		Until(() => Gui() == WbGuiManager.guiStates.ABRECHNUNG && Game.Drawn("Ok") != null, 600);
+		Assert.Same(WbPet.getPet("s02_cat"), WbActShowBillScreen.getPet());
+		StandIn.Frames(40);
+		Game.Click("Ok", 100);
+		Until(() => Gui() == WbGuiManager.guiStates.GAME_MENU);
+		Assert.Null(WbPet.getPet("s02_cat"));
+		Assert.Equal(new[] { false, true }, Mission().getCurrentSubmission().getTriggerStates());	// picked up; the cat was never fed
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ArrangeSceneGameCamHudPointerAndRandomCustomerWeights()
+	{
+		Scenario(8);
+		Assert.Equal("2 1 1 0 1 1", WbGameLogicManager.getInstance().getState().getStringAttribute("PET_WEIGHTS"));	// the mission's CAT 2, then HORSE 0
+		Run(With(new WbActArrangeScene(), "CAM_POSITION", "1 2 3", "CAM_ROTATION", "0 90 0", "VET_POSITION", "100 0 200", "VET_ROTATION", "0 45 0"), 90);
+		Assert.Equal(new Vector3(100, 0, 200), Vet().transform.position);
+		Assert.IsType<WbCamDialogLogic>(WbCamMain.getInstance().getCurrentCamLogic());
+		Run(new WbActSetGameCam());
+		Assert.IsType<WbCamGameLogic>(WbCamMain.getInstance().getCurrentCamLogic());
+		Run(With(new WbActShowHudButton(), "BUTTON", "2"));
+		Assert.Equal(WbGuiManager.pointedButton.baumenue, WbGuiManager.getInstance().actPointedButton);
+		string[] saved = With(new WbActSetRandomCustomer(), "PIG", "5").getParameter().Split('#');
+		Assert.Equal(0, saved.Length % 2);	// key and value pairs, as a savegame restores them
+		WbActSetRandomCustomer restored = new WbActSetRandomCustomer();
+		for (int i = 0; i < saved.Length; i += 2) restored.setParameter(saved[i], saved[i + 1]);
+		Run(restored);
+		Assert.Equal("2 1 1 0 5 1", WbGameLogicManager.getInstance().getState().getStringAttribute("PET_WEIGHTS"));	// only the pig's weight changes
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void TheTenMissionsTogetherUseEveryConditionAndActionEachWithALooseBlockAnOpenHourAndTheHud()
+	{
+		Game.StartToMainMenu();
+		TextAsset[] missions = ((WbCampaign)WbGameObjectManager.getGameObject("gamelogic/Logic_Campaign")).missionDescriptions;
+		Assert.Equal(10, missions.Length);
+		Vector2 open = WbGameLogicManager.getInstance().openingTimes;
+		var used = new System.Collections.Generic.HashSet<string>();
+		foreach (TextAsset mission in missions)
+		{
+			WbXmlElement[] e = new WbSimpleXmlParser(mission.text, true).getXmlElements().ToArray(), data = e.Where(x => x.type == WbXmlElementType.Data).ToArray();
+			Assert.Contains(e, x => x.type == WbXmlElementType.OpeningTag && x.elementName == "loose_condition");
+			Assert.InRange(int.Parse(data.Single(x => x.elementName == "hour").data), open.x, open.y - 1);
+			Assert.Equal("2", data.SkipWhile(x => x.data != "GUI_STATE").ElementAt(1).data);	// the first trigger brings the HUD
+			used.UnionWith(data.Where(x => x.elementName.EndsWith("_type")).Select(x => x.elementName + x.data));
+		}
+		Assert.Equal(Enumerable.Range(0, 15).Select(i => "condition_type" + i).Concat(Enumerable.Range(0, 19).Select(i => "action_type" + i)).OrderBy(x => x), used.OrderBy(x => x));
+	}
 }
