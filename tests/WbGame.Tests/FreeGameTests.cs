@@ -245,8 +245,7 @@ public class FreeGameTests
 		WbPet pet = PetNearTheVet(WbPetType.Cat);
 		string name = WbTextProvider.getText(pet.getNameId());
 		Assert.Single(StandIn.Drawn.Where(d => d.Text == name));
-		Point(pet.transform.position);
-		StandIn.Frames(60);
+		for (int i = 0; i < 30; i++) Point(pet.collider.bounds.center);	// kept on the pet while the camera still follows the vet
 		Assert.Equal(2, StandIn.Drawn.Count(d => d.Text == name));
 		Assert.NotNull(Game.Drawn("Goes home:\n" + pet.getDaysToStay() + " days"));
 		Game.NoErrors();
