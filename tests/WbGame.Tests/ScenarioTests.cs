@@ -364,6 +364,51 @@ public class ScenarioTests
 	}
 
 	[Fact]
+	public void AnEarlierCustomerJobAddsNoEndDialogToTheScenariosOwnPet()
+	{
+		Scenario(0);
+		new WbActCreatePet(WbPetType.Dog);	// a random customer job, as the game logic makes one
+		ServeAndDiagnose("Cold");
+		Until(() => Gui() == WbGuiManager.guiStates.ABRECHNUNG && Game.Drawn("Ok") != null, 600);
+		Assert.DoesNotContain(Queue().Cast<object>(), a => a is WbActShowDialog);	// the mission's steps only: bill, pick-up, HUD, camera, goodbye
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void AFreeGameLossSavedBeforeItsPopupComesBackAsTheFreeGamesPopup()
+	{
+		Game.StartFreeGame(WbPetType.Cat, WbServerity.Easy);
+		Run(With(new WbActWaitTime(), "TIME", "60"));
+		Vet().setReputation(0);
+		StandIn.Frames(5);
+		Assert.False(WbGuiManager.getInstance().isPopUpShown());	// the loss waits behind the running action
+		WbGameManager.getInstance().loadSavegame(WbGameObjectManager.saveGameInXmlString());
+		Until(() => Gui() == WbGuiManager.guiStates.LOADING, 600);
+		Until(() => Gui() == WbGuiManager.guiStates.GAME_MENU && WbGuiManager.getInstance().isPopUpShown(), 3000);
+		StandIn.Frames(60);
+		Assert.NotNull(Game.Drawn(Text("ID_Szenario_Loose_Free_Game_Pop_Up_Reputation_Zero")));
+		Assert.Null(Game.Drawn("No"));	// one button, no retry of a scenario
+		Game.Click("OK", 100);
+		Until(() => Gui() == WbGuiManager.guiStates.MAIN_MENU, 600);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ScenarioThreeSavedDuringTheWaitBringsItsDogAfterLoading()
+	{
+		Scenario(2);
+		Assert.IsType<WbActPetInPen>(Queue()[1]);	// behind the half hour's wait
+		WbGameManager.getInstance().loadSavegame(WbGameObjectManager.saveGameInXmlString());
+		Until(() => Gui() == WbGuiManager.guiStates.LOADING, 600);
+		Until(() => Gui() == WbGuiManager.guiStates.GAME_MENU, 600);
+		Until(() => WbPet.petList.Count > 0, 40 * 30);
+		WbPet dog = WbPet.getPet("s03_dog");
+		Assert.NotNull(dog);
+		Assert.Equal(new object[] { WbPetType.Dog, "Pneumonia", 2 }, new object[] { dog.pet, dog.getAilmentId(), dog.getDaysToStay() });
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void TheTenMissionsTogetherUseEveryConditionAndActionEachWithALooseBlockAnOpenHourAndTheHud()
 	{
 		Game.StartToMainMenu();

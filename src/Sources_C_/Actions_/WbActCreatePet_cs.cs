@@ -49,7 +49,7 @@ public class WbActCreatePet : WbTriggerAction {
     private bool selfDelete;
 
     // flag, if the end dialog should be shown or not
-    private static bool showEndDialog;
+    private bool showEndDialog;
 
     // pet which is created by this action
     private static WbPet currentPet;
@@ -176,6 +176,9 @@ public class WbActCreatePet : WbTriggerAction {
             case "SELF_DELETE":
                 selfDelete = System.Convert.ToBoolean(value);
                 break;
+            case "SHOW_END_DIALOG":
+                showEndDialog = System.Convert.ToBoolean(value);
+                break;
             case "SET_OWN_VALUES":
                 setOwnValues = System.Convert.ToBoolean(value);
                 break;
@@ -198,6 +201,7 @@ public class WbActCreatePet : WbTriggerAction {
         param += "PICK_UP_HOUR#" + pickUpHour + "#";
         param += "SHOW_ABORT_BUTTON#" + showAbortButton + "#";
         param += "SELF_DELETE#" + selfDelete + "#";
+        param += "SHOW_END_DIALOG#" + showEndDialog + "#";
         param += "SET_OWN_VALUES#" + setOwnValues;
 
         return param;
@@ -255,7 +259,7 @@ public class WbActCreatePet : WbTriggerAction {
                 pickUpPet.setActionPriority(currentCreatePetAction.getActionPriority());
                 WbGameLogicManager.getInstance().addAction(pickUpPet, 3);
 
-                if (showEndDialog) {
+                if (currentCreatePetAction.showEndDialog) {
                     // tell about the successful cure
                     WbActShowDialog succed;
                     if (WbGameLogicManager.getInstance().getCurrentCustomer() != null) {
@@ -275,7 +279,7 @@ public class WbActCreatePet : WbTriggerAction {
                 // interupt execution of the pet
                 currentPet.setPetState(WbPetState.Idle);
 
-                if (showEndDialog) {
+                if (currentCreatePetAction.showEndDialog) {
                     // check, if the diag was successful or not
                     if (diagSuccess) {
                         // diag was successful and animal is stationary, so drag animal to reception and start the bill animation

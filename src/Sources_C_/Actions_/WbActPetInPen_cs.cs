@@ -163,6 +163,32 @@ public class WbActPetInPen : WbTriggerAction {
         }
     }
 
+    // return the aktion to save in xml, the strings only when they are set
+    public override string getParameter() {
+        string param = "";
+
+        param += "PET_TYPE#" + ((int)petType) + "#";
+        if (petId != null) {
+            param += "PET_ID#" + petId + "#";
+        }
+        if (petName != null) {
+            param += "PET_NAME#" + petName + "#";
+        }
+        if (ailmentId != null) {
+            param += "PET_AILMENT#" + ailmentId + "#";
+        }
+        param += "AGE#" + age + "#";
+        param += "PET_HUNGER#" + hunger + "#";
+        param += "PET_HYGIENE#" + hygiene + "#";
+        param += "PET_SYMPATHY#" + sympathy + "#";
+        param += "PET_PLAY_VALUE#" + playValue + "#";
+        param += "PICK_UP_HOUR#" + pickUpHour + "#";
+        param += "DAYS_TO_STAY#" + daysToStay + "#";
+        param += "SELF_DELETE#" + selfDelete;
+
+        return param;
+    }
+
     // returns the type of the trigger action
     public override WbTriggerActionType getTriggerActionType() {
         return WbTriggerActionType.PetInPen;

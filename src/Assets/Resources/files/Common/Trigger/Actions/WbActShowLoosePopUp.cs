@@ -77,6 +77,9 @@ public class WbActShowLoosePopUp : WbTriggerAction
 			case "POP_UP_TEXT" :
 				popUpText = value;
 				break;
+			case "FREE_GAME_LOOSE" :
+				freeGameLoose = System.Convert.ToBoolean(value);
+				break;
 		}
 	}
 	
@@ -85,7 +88,8 @@ public class WbActShowLoosePopUp : WbTriggerAction
 		string param = "";
 		
 		param += "POP_UP_TITLE#" + popUpTitle + "#";
-		param += "POP_UP_TEXT#" + popUpText;
+		param += "POP_UP_TEXT#" + popUpText + "#";
+		param += "FREE_GAME_LOOSE#" + freeGameLoose;
 		
 		return param;
 	}
