@@ -119,6 +119,7 @@ public class WbCreateProfileScreen : WbMainMenuScreen
 	            {
 	                fading = 0;
 	                state = states.OFF;
+	                updated = false;
 	                GetComponent<WbMainMenu>().switchToScreen(nextScreen, goBack);
 	                goBack = false;
 	                
