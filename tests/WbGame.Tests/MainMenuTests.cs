@@ -106,6 +106,18 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void NameChangedWhileTheScreenSlidesInIsShownOnReturn()
+	{
+		Game.StartToMainMenu();
+		Click(First("New profile"), 0);
+		for (int i = 0; i < 60 && Drawn(d => d.Text == "Change").Length == 0; i++) StandIn.Frames(1);	// the screen is still sliding in
+		Click(Drawn(d => d.Text == "Change")[0]);
+		Type("Jo");
+		Click(Game.Drawn("OK"));
+		Assert.NotNull(Game.Drawn("Jo"));
+	}
+
+	[Fact]
 	public void KeyboardTakesElevenCharactersStartingUpperCase()
 	{
 		Game.StartToMainMenu();
