@@ -42,6 +42,12 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider { }
 
+	// Moves its object by the given motion; collisions are left out like the rest of the physics (no OnControllerColliderHit).
+	public class CharacterController : Collider
+	{
+		public void Move(Vector3 motion) { transform.position += motion; }
+	}
+
 	public class ControllerColliderHit
 	{
 		public Collider collider;

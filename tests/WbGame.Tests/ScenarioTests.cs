@@ -200,17 +200,21 @@ public class ScenarioTests
 		Assert.Equal(new[] { false, true, true }, new[] { card.checkCondition(), tips.checkCondition(), map.checkCondition() });
 		WbCondition cam = With(new WbConMove(), "CHECK", "Cam"), walk = With(new WbConMove(), "CHECK", "Move");
 		Assert.False(cam.checkCondition() || walk.checkCondition());
+		Vector3 start = Vet().transform.position;
 		StandIn.Press("Two"); StandIn.Stick(0, 1); StandIn.Frames(60);
 		Assert.False(cam.checkCondition());	// zoomed, not turned
-		StandIn.Stick(1, 0); StandIn.Frames(50); StandIn.Stick(0, 0); StandIn.Release("Two");
+		StandIn.Stick(1, 0); StandIn.Frames(50); StandIn.Release("Two");
 		Assert.True(cam.checkCondition());
-		for (int i = 0; i < 145; i++)
-		{
-			Assert.False(walk.checkCondition());	// not yet five seconds of walking
-			Vet().transform.position += new Vector3(2, 0, 0); StandIn.Frames(1);
-		}
-		for (int i = 0; i < 10; i++) { Vet().transform.position += new Vector3(2, 0, 0); StandIn.Frames(1); walk.checkCondition(); }
+		Assert.Equal(start, Vet().transform.position);	// the stick was the camera's
+		StandIn.Frames(1);	// now it walks the vet: to the right of the turned camera
+		Vector3 step = Vet().transform.position - start;
+		Assert.Equal(new Vector3(WbCamTarget.getInstance().transform.right.x, 0, WbCamTarget.getInstance().transform.right.z).normalized, step.normalized);
+		for (int i = 0; i < 145; i++) { Assert.False(walk.checkCondition()); StandIn.Frames(1); }	// not yet five seconds of walking
+		for (int i = 0; i < 10; i++) { StandIn.Frames(1); walk.checkCondition(); }
 		Assert.True(walk.checkCondition());
+		Assert.True(Vet().animation["walk"].enabled);
+		StandIn.Stick(0, 0); StandIn.Frames(2);	// the game reads the stick one frame late
+		Assert.False(Vet().animation["walk"].enabled);
 		Game.NoErrors();
 	}
 

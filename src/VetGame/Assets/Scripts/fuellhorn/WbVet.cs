@@ -27,6 +27,8 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 	public GameObject[] taHair;
 	private bool allDayUpperChanged;
 	private bool allDayLowerChanged;
+	private float walkingSpeed = 200.0f;
+	private bool walking;
 	
 	public static WbVet getInstance()
 	{
@@ -165,6 +167,25 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 	public float getReputation()
 	{
 		return this.reputation;
+	}
+	
+	// Der Analogstick lässt die TA relativ zur Blickrichtung der Kamera laufen, solange sie der aktuelle Mensch ist
+	// und die Kamerataste nicht gehalten wird.
+	public override void gameUpdate()
+	{
+		Vector2 stick = WbInputProvider.currentProvider.getControllerAnalogStickPosition();
+		bool walk = currentHuman == this && !WbInputProvider.currentProvider.getCamRotationActiveButton() && stick.sqrMagnitude > 0.01f;
+		if(walk)
+		{
+			Vector3 direction = Quaternion.Euler(0, WbCamTarget.getInstance().transform.eulerAngles.y, 0) * new Vector3(stick.x, 0, stick.y);
+			((CharacterController)GetComponent(typeof(CharacterController))).Move(direction * walkingSpeed * Time.deltaTime);
+			transform.eulerAngles = new Vector3(0, Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg, 0);
+		}
+		if(walk != walking && animation["walk"] != null)
+		{
+			animation.CrossFade(walk ? "walk" : "idle");
+		}
+		walking = walk;
 	}
 	
 	public void OnControllerColliderHit(ControllerColliderHit hit)
