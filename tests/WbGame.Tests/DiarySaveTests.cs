@@ -225,16 +225,25 @@ public class DiarySaveTests
 	public void ScenarioSavegameKeepsTheContentBlockedAndItsMission()
 	{
 		Game.StartToMainMenu();
-		WbGameManager.getInstance().loadScenario(0, WbServerity.Easy);
+		WbGameManager.getInstance().loadScenario(9, WbServerity.Easy);	// the tutorial
 		Until(WbGuiManager.guiStates.SZENARIO_FINISHED);	// the mission's notification
+		StandIn.Frames(40);
+		Game.Click("Ok", 100);
+		Until(WbGuiManager.guiStates.GAME_MENU);
 		string save = WbGameObjectManager.saveGameInXmlString();
 		Assert.True(WbSavegameUtil.isScenarioSavegame(save));
+		Assert.Contains("<Value></Value>", save);	// no condition has a state yet
+		System.IO.TextWriter stderr = System.Console.Error, log = new System.IO.StringWriter();
+		System.Console.SetError(log);
 		WbGameManager.getInstance().loadSavegame(save);
 		Until(WbGuiManager.guiStates.LOADING);
 		Until(WbGuiManager.guiStates.GAME_MENU);
+		System.Console.SetError(stderr);
+		Assert.DoesNotContain("[Error]", log.ToString());	// the campaign read its empty condition states
 		Assert.Equal(WbContentAvailability.Blocked, WbContentProvider.getContentData("pen_dog/Obj_Pen_Dog_A").getAvailability());
 		Assert.Equal(WbContentAvailability.Bought, WbContentProvider.getContentData("pen_cat/Obj_Pen_Cat_A").getAvailability());
-		Assert.Equal(0, WbCampaign.getInstance().getCurrentMissionNr());
+		Assert.Equal(9, WbCampaign.getInstance().getCurrentMissionNr());
+		Assert.Equal(1, WbCampaign.getInstance().getCurrentMission().getCurrentSubmissionNr());
 		Game.NoErrors();
 	}
 

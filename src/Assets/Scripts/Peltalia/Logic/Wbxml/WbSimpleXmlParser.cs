@@ -3,7 +3,7 @@ using System.Net;
 
 /// <summary>
 /// Reads an xml text into a flat list of WbXmlElements in document order:
-/// OpeningTag(name), Data(name of the enclosing tag, text), ClosingTag(name), EmptyTag(name) for &lt;name/&gt;.
+/// OpeningTag(name), Data(name of the enclosing tag, text; "" for &lt;name&gt;&lt;/name&gt;), ClosingTag(name), EmptyTag(name) for &lt;name/&gt;.
 /// The xml declaration, comments and other &lt;! &gt; / &lt;? &gt; parts are skipped.
 /// </summary>
 public class WbSimpleXmlParser
@@ -23,6 +23,7 @@ public class WbSimpleXmlParser
 			{
 				tagStart = xmlText.Length;
 			}
+			bool nothingBetween = tagStart == pos;
 			if (tagStart > pos)
 			{
 				addData(xmlText.Substring(pos, tagStart - pos), openTags, trimData);
@@ -56,6 +57,12 @@ public class WbSimpleXmlParser
 				if (openTags.Count > 0)
 				{
 					openTags.Pop();
+				}
+				// <name></name> holds an empty value
+				WbXmlElement last = elements.Count > 0 ? elements[elements.Count - 1] : null;
+				if (nothingBetween && last != null && last.type == WbXmlElementType.OpeningTag && last.elementName == name)
+				{
+					elements.Add(new WbXmlElement(WbXmlElementType.Data, name, ""));
 				}
 				elements.Add(new WbXmlElement(WbXmlElementType.ClosingTag, name, ""));
 			}
