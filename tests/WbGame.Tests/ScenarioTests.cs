@@ -430,4 +430,23 @@ public class ScenarioTests
 		}
 		Assert.Equal(Enumerable.Range(0, 15).Select(i => "condition_type" + i).Concat(Enumerable.Range(0, 19).Select(i => "action_type" + i)).OrderBy(x => x), used.OrderBy(x => x));
 	}
+
+	[Fact]
+	public void ScenarioThreesReputationTaskIsMetByTheBillItsDogBrings()
+	{
+		Scenario(2);
+		Until(() => WbPet.getPet("s03_dog") != null, 40 * 30);
+		WbBookshelf.readBook(WbPetType.Dog, 1); WbBookshelf.readBook(WbPetType.Dog, 2);
+		Until(() => Mission().getCurrentSubmissionNr() == 2);
+		Assert.Equal(new[] { true, false }, Mission().getCurrentSubmission().getTriggerStates());	// 55 % is not above 55 %
+		for (int day = 0; day < 2; day++) { WbTimeSystem.getInstance().setStartHour(17 + 24); StandIn.Frames(60); }	// the dog's two days
+		Until(() => Gui() == WbGuiManager.guiStates.ABRECHNUNG && Game.Drawn("Ok") != null, 2000);
+		Assert.Same(WbPet.getPet("s03_dog"), WbActShowBillScreen.getPet());
+		StandIn.Frames(40);
+		Game.Click("Ok", 100);
+		Assert.Equal(new[] { true, true }, Mission().getCurrentSubmission().getTriggerStates());
+		Assert.Equal(0.6f, Vet().getReputation(), 3);
+		Until(() => { StandIn.Frames(15); if (Gui() == WbGuiManager.guiStates.DIALOG) Tap("B", 0); return Game.Drawn(Text("ID_S03_Won")) != null; }, 200);
+		Game.NoErrors();
+	}
 }
