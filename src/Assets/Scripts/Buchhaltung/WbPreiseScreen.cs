@@ -71,7 +71,7 @@ public class WbPreiseScreen : WbBuchhaltungScreen
 			if (this.state == WbBuchhaltungScreen.states.IN)
 			{
 				this.innerContentRect.x = WbGuiComponents.brrr(-500f, 0f, this.fading);
-				this.pokalRect.y = WbGuiComponents.brrr(-250f, 69f, this.fading);
+				this.pokalRect.x = WbGuiComponents.brrr(-250f, 69f, this.fading);
 				if (this.fading == 1f)
 				{
 					this.fading = 0f;
@@ -81,7 +81,7 @@ public class WbPreiseScreen : WbBuchhaltungScreen
 			else if (this.state == WbBuchhaltungScreen.states.OUT)
 			{
 				this.innerContentRect.x = Mathf.SmoothStep(0f, 600f, this.fading);
-				this.pokalRect.y = Mathf.SmoothStep(69f, 500f, this.fading);
+				this.pokalRect.x = Mathf.SmoothStep(69f, 500f, this.fading);
 				if (this.fading == 1f)
 				{
 					this.fading = 0f;
