@@ -63,7 +63,7 @@ public class WbConObjectBought : WbCondition, WbContentObserver {
       if (penstuff)
          return ((penStuff[0] >= 2) && (penStuff[1] >= 2) && (penStuff[2] >= 2) && (penStuff[3] >= 2) && (penStuff[4] >= 2));
       if (!initCheck && !checkFood) { //init counter
-         if (WbContentProvider.getContentData(contentName).getAvailability() == WbContentAvailability.Bought) //zaehle alle objekte die bereits verfuegbar sind
+         if (nrOfCurrentObjects == 0 && WbContentProvider.getContentData(contentName).getAvailability() == WbContentAvailability.Bought) //zaehle alle objekte die bereits verfuegbar sind
             nrOfCurrentObjects++;
          initCheck = true;
       }
