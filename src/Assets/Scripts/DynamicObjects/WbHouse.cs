@@ -71,7 +71,7 @@ public class WbHouse : WbGameObject, WbPersistanceable, WbStateable {
 		
 		
 		int cullingMask = this.sceneCam.camera.cullingMask;
-		cullingMask ^= 1 << LayerMask.NameToLayer("HouseLayer");
+		cullingMask &= ~(1 << LayerMask.NameToLayer("HouseLayer"));
 		this.sceneCam.camera.cullingMask = cullingMask;
 		
 		isVetInTheHouse = 0;
