@@ -127,7 +127,7 @@ public class WbHudTier : WbBaseBehaviour {
                     guiStateSounds.play(12);
                 }
             }
-            else if (pet == current.getPet()) {
+            else if (pet == current.getPet() && state != states.OUT) {
                 state = states.OUT;
                 guiStateSounds.play(13);
             }
