@@ -276,6 +276,7 @@ public class WbVetToDress : WbBaseBehaviour {
 	
 	public void getValuesFromRealVet(){
 		alldayBodyType = WbVet.getInstance().bodyType;
+		if(state == vetStates.Allday) bodyType = alldayBodyType;
 		hairType = WbVet.getInstance().hairType;
 		int[] values = WbVet.getInstance().getStyle();
 		sleepUpperTexIndex = values[2];
