@@ -342,6 +342,9 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 	public void setState(WbObjectState stateObject)	{
 		try	{
 			initMission(stateObject.getIntAttribute("MISSION_NR"));
+			if (this.currentMission == null) {
+				return;
+			}
 			
 			this.currentMission.setSubmissionNr(stateObject.getIntAttribute("SUBMISSION_NR"));
 			this.currentMission.getCurrentSubmission().setCheckTriggerStates(stateObject.getStringAttribute("TRIGGER_STATES"));
@@ -369,6 +372,9 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 	public WbObjectState getState()	{
 		WbObjectState os = new WbObjectState(getFullPrefabPath());
 		os.addIntAttribute("MISSION_NR", this.currentMissionNr);
+		if (this.currentMission == null) {
+			return os;
+		}
 		os.addIntAttribute("SUBMISSION_NR", this.currentMission.getCurrentSubmissionNr());
 		
 		List<bool> triggerStates = this.currentMission.getCurrentSubmission().getCheckTriggerStates();
