@@ -178,6 +178,7 @@ public class WbMgPlayHorse02Gui : WbMgGuiMaster
 	public void actionCorrect()
 	{
 		fadeTime = 0;
+		currentActionRect = rectList[0];
 		state = WbMgPlayHorse02States.Scale_Out;
 	}
 	
