@@ -626,6 +626,7 @@ public class WbMgPlayFoal01 : WbMgPetMaster
         calcDist = Vector3.Distance(selectedAnimal.transform.position, pathObjectsPosition[nr]);
 
         // p2-p1 nach vorne unendlich lange gehen
+        target.transform.position = pathObjectsPosition[(i - 1 + countPathObjects) % countPathObjects];
         while (calcDist < distanceTarget)
         {
             target.transform.position = pathObjectsPosition[i];
