@@ -297,7 +297,7 @@ public class WbGameLogicManager : WbTimeObject, WbPersistanceable, WbStateable
             !WbGameObjectManager.isInLoadingState())
         {
             bool insideOpeningTimes = WbTimeSystem.getInstance().getDateTime().Hour >= openingTimes.x && WbTimeSystem.getInstance().getDateTime().Hour < openingTimes.y;
-            if (wasEndBlockLogic && !insideOpeningTimes && actionList[currentActionIndex].getActionPriority() >= WbGameLogicManager.SCENARIO_ACTION_PRIORITY)
+            if (wasEndBlockLogic && !insideOpeningTimes && actionList[currentActionIndex < actionList.Count ? currentActionIndex : 0].getActionPriority() >= WbGameLogicManager.SCENARIO_ACTION_PRIORITY)
             {
                 waitToStartNextAction = true;
                 return;
