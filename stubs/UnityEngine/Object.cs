@@ -33,6 +33,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, null); }
 		public static void Destroy(Object obj) { World.Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { World.Destroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { World.DontDestroyOnLoad(target); }
 		public static Object[] FindObjectsOfType(Type type) { return World.FindObjectsOfType(type); }
 

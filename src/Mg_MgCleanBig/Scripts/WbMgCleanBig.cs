@@ -230,7 +230,7 @@ public class WbMgCleanBig : WbMgPetMaster
             resetAllEmitters(dirtFacesPrefix + "_dirt" + count);
             
             mgPrefabComponent[dirtFacesPrefix + "_dirt" + count].renderer.material.SetTexture("_MainTex", null);
-            GameObject.Destroy(mgPrefabComponent[dirtFacesPrefix + "_dirt" + count]);
+            GameObject.DestroyImmediate(mgPrefabComponent[dirtFacesPrefix + "_dirt" + count]);
             mgPrefabComponent.Remove(dirtFacesPrefix + "_dirt" + count);
         }
 
@@ -626,7 +626,7 @@ public class WbMgCleanBig : WbMgPetMaster
     public void addMeshParticleEmitter(string dirtCollider)
     {
         // add mesh emitter
-        GameObject.Destroy(mgPrefabComponent[dirtCollider].renderer);
+        GameObject.DestroyImmediate(mgPrefabComponent[dirtCollider].renderer);
         mgPrefabComponent[dirtCollider].AddComponent("MeshParticleEmitter");
         mgPrefabComponent[dirtCollider].AddComponent("ParticleAnimator");
         mgPrefabComponent[dirtCollider].AddComponent("ParticleRenderer");
