@@ -320,7 +320,7 @@ public class WbHuDButtonRad: WbBaseBehaviour
 			moneyString = getMoneyString(money);
 		}
 		
-		if (health != WbHuman.getCurrentHuman().getHealth()) {
+		if (WbHuman.getCurrentHuman() != null && health != WbHuman.getCurrentHuman().getHealth()) {
 			health = WbHuman.getCurrentHuman().getHealth();
 			healthTooltipString = WbTextProvider.getText("08_HUD_TT_HEALTH") + " " + (int)(health*100) + " " + WbTextProvider.getText("00_PERCENT_SYMBOL");
 		}
