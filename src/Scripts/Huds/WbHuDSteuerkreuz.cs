@@ -183,6 +183,9 @@ public class WbHuDSteuerkreuz: WbBaseBehaviour
 	}
 	
 	public void setState(states state) {
+		if (this.state == states.IN || this.state == states.OUT || this.state == states.OFF) {
+			return;
+		}
 		if (this.state != states.CLOSED) {
 			bool isReady = false;
 			
