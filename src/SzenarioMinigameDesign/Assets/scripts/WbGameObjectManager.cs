@@ -150,7 +150,7 @@ public class WbGameObjectManager : WbBaseBehaviour {
 			}
 				
 			if (readXmlElement.type==WbXmlElementType.OpeningTag && readXmlElement.elementName=="GameObjectAttributes") { //Starte GameObjektattribute
-				objectState=new WbObjectState(loadedObject.fullObjectName);
+				objectState=(loadedObject!=null) ? new WbObjectState(loadedObject.fullObjectName) : null;
 			}
 				
 			if (loadedObject!=null && readXmlElement.type==WbXmlElementType.ClosingTag && readXmlElement.elementName=="GameObjectAttributes") { //abgeschlossene Objektattribute
