@@ -20,7 +20,7 @@ public abstract class WbInputProvider:WbBaseBehaviour
 			currentProvider = disabledProvider;
 			disabledProvider = null;
 		}
-		else
+		else if(disabledProvider == null && enabled == false)
 		{
 			disabledProvider = currentProvider;
 			currentProvider = new WbDisabledInputProvider();
