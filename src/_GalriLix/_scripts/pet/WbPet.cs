@@ -957,7 +957,7 @@ public partial class WbPet : WbClickableGameObject, WbPersistanceable, WbStateab
                     ref velocityRotation, rotationDamping);
             transform.eulerAngles = new Vector3(0, yAngle, 0);
 
-            if (Mathf.Abs(velocityRotation - rotation) > 10.0f)
+            if (Mathf.Abs(Mathf.DeltaAngle(yAngle, rotation)) > 10.0f)
                 yield return 1;
             else
                 yield break;
