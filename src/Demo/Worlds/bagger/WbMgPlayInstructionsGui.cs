@@ -137,6 +137,7 @@ public class WbMgPlayInstructionsGui : WbMgGuiMaster {
 
 	public void actionCorrect() {
 		fadeTime = 0;
+		currentActionRect = rectList[0];
 		state = WbMgPlayInstructionStates.Scale_Out;
 	}
 
