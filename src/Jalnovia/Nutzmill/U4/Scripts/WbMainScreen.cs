@@ -136,7 +136,7 @@ public class WbMainScreen : WbBuchhaltungScreen {
 			if(WbGuiComponents.WbButton(actScoreRect, true, false, scoreStyle, 20,"",WbTextProvider.getText("03_00_TOOLTIP_SCORE"))[1]){
 				switchScreen(WbBuchhaltung.screens.SCORE_MAIN);
 			}
-			if(WbCampaign.getInstance() != null && WbCampaign.getInstance().getCurrentMission().getCurrentSubmission().getTriggerStates() != null && WbGuiComponents.WbButton(actZieleRect, true, false, zieleStyle, 20, "", WbTextProvider.getText("03_00_TOOLTIP_TASKS"))[1]) {
+			if(WbCampaign.getInstance() != null && WbCampaign.getInstance().getCurrentMission() != null && WbCampaign.getInstance().getCurrentMission().getCurrentSubmission().getTriggerStates() != null && WbGuiComponents.WbButton(actZieleRect, true, false, zieleStyle, 20, "", WbTextProvider.getText("03_00_TOOLTIP_TASKS"))[1]) {
 				switchScreen(WbBuchhaltung.screens.AUFGABEN);
 			}
 			if(WbGuiComponents.WbButton(actBehandelteTiereRect, true, false, behandelteTiereStyle, 20, "", WbTextProvider.getText("03_00_TOOLTIP_CUREDANIMALS"))[1]){
