@@ -161,7 +161,7 @@ public class AccountingTests
 		Page("prizes");
 		Assert.NotNull(Game.Drawn("1 / 11"));
 		Assert.NotNull(Game.Drawn("Heal 5 cats to win bronze."));
-		Assert.NotNull(Styled("noTrophy"));
+		Assert.True(Styled("noTrophy").Rect.y > Game.Drawn("Heal 5 cats to win bronze.").Rect.y);	// the trophy slid in beside the text, not above it
 		Click("pagerLeft");
 		Assert.NotNull(Game.Drawn("11 / 11"));
 		Assert.NotNull(Game.Drawn("Score points in your own needs games."));
