@@ -42,7 +42,7 @@ public class FreeGameTests
 		return pet;
 	}
 
-	// The current customer in this state, as a customer scene would bring one (its scenes come with the customers' issue).
+	// The current customer in this state, as a customer scene would bring one.
 	static WbCustomer Customer(WbCustomerState state)
 	{
 		GameObject g = new GameObject("Obj_Customer_Male");
