@@ -168,10 +168,10 @@ public class WbGuiComponents : WbBaseBehaviour
                         WbGuiManager.getInstance().setToolip(tooltipText);
                         if (expandOnFocus > 0)
                         {
-                            WbGuiComponents.buttonExpandRect.x = (float)((double)rect.x - (double)rect.width * (double)expandOnFocus / 100.0 / 2.0);
-                            WbGuiComponents.buttonExpandRect.y = (float)((double)rect.y - (double)rect.height * (double)expandOnFocus / 100.0 / 2.0);
-                            WbGuiComponents.buttonExpandRect.width = (float)((double)rect.width + (double)rect.width * (double)expandOnFocus / 100.0);
-                            WbGuiComponents.buttonExpandRect.height = (float)((double)rect.height + (double)rect.height * (double)expandOnFocus / 100.0);
+                            WbGuiComponents.buttonExpandRect.x = (float)(rect.x - (double)rect.width * expandOnFocus / 100.0 / 2.0);
+                            WbGuiComponents.buttonExpandRect.y = (float)(rect.y - (double)rect.height * expandOnFocus / 100.0 / 2.0);
+                            WbGuiComponents.buttonExpandRect.width = (float)(rect.width + (double)rect.width * expandOnFocus / 100.0);
+                            WbGuiComponents.buttonExpandRect.height = (float)(rect.height + (double)rect.height * expandOnFocus / 100.0);
                             rect = WbGuiComponents.buttonExpandRect;
                         }
                     }
@@ -179,20 +179,20 @@ public class WbGuiComponents : WbBaseBehaviour
                 if (type == WbButtonType.ringmenueButton)
                 {
                     if (isEnabled)
-                        WbGuiComponents.instance.ringmenueShadow.Draw(rect, text, ((WbGuiComponents.mouseOver || hasFocus) && !WbGuiManager.blockButtons ? 1 : 0) != 0, GUIUtility.hotControl == controlId, isEnabled, false);
+                        WbGuiComponents.instance.ringmenueShadow.Draw(rect, text, (WbGuiComponents.mouseOver || hasFocus) && !WbGuiManager.blockButtons, GUIUtility.hotControl == controlId, isEnabled, false);
                     else
                         WbGuiComponents.instance.ringmenueShadow.Draw(rect, text, false, true, false, false);
                 }
                 else if (type == WbButtonType.traderButton)
                 {
                     if (isEnabled)
-                        WbGuiComponents.instance.traderButtonShadow.Draw(rect, text, ((WbGuiComponents.mouseOver || hasFocus) && !WbGuiManager.blockButtons ? 1 : 0) != 0, GUIUtility.hotControl == controlId, isEnabled, false);
+                        WbGuiComponents.instance.traderButtonShadow.Draw(rect, text, (WbGuiComponents.mouseOver || hasFocus) && !WbGuiManager.blockButtons, GUIUtility.hotControl == controlId, isEnabled, false);
                     else
                         WbGuiComponents.instance.traderButtonShadow.Draw(rect, text, false, true, false, false);
                 }
                 if (isEnabled)
                 {
-                    buttonStyle.Draw(rect, text, ((WbGuiComponents.mouseOver || hasFocus) && !WbGuiManager.blockButtons ? 1 : 0) != 0, GUIUtility.hotControl == controlId, isEnabled, false);
+                    buttonStyle.Draw(rect, text, (WbGuiComponents.mouseOver || hasFocus) && !WbGuiManager.blockButtons, GUIUtility.hotControl == controlId, isEnabled, false);
                     break;
                 }
                 buttonStyle.Draw(rect, text, false, true, false, false);
@@ -210,43 +210,41 @@ public class WbGuiComponents : WbBaseBehaviour
 
     public static void WbTooltip(Vector2 pos, string tooltipText, WbGuiComponents.tooltipArrowDirection direction, float maxWidth)
     {
-        Event current = Event.current;
-        EventType type = current.type;
-        if (type != EventType.Repaint)
+        if (Event.current.type != EventType.Repaint)
             return;
         GUIStyle tooltipStyle = WbGuiManager.getInstance().getTooltipStyle();
-        Vector2 vector2_1 = tooltipStyle.CalcSize(new GUIContent(tooltipText));
-        Vector2 zero = Vector2.zero;
-        Vector2 vector2_2 = new Vector2(36f, 20f);
-        Vector2 vector2_3 = new Vector2(20f, 36f);
+        Vector2 textSize = tooltipStyle.CalcSize(new GUIContent(tooltipText));
+        Vector2 boxPosition = Vector2.zero;
+        Vector2 sideArrowSize = new Vector2(36f, 20f);
+        Vector2 verticalArrowSize = new Vector2(20f, 36f);
         float height;
         float width;
-        if ((double)maxWidth != 0.0)
+        if (maxWidth != 0f)
         {
             height = tooltipStyle.CalcHeight(new GUIContent(tooltipText), maxWidth);
-            width = (double)vector2_1.x > (double)maxWidth ? maxWidth : vector2_1.x;
+            width = textSize.x > maxWidth ? maxWidth : textSize.x;
         }
         else
         {
-            height = vector2_1.y;
-            width = vector2_1.x + 1f;
+            height = textSize.y;
+            width = textSize.x + 1f;
         }
         switch (direction)
         {
             case WbGuiComponents.tooltipArrowDirection.RIGHT:
-                zero = new Vector2(pos.x - width - vector2_2.x - 11f, pos.y - height / 2f - 5f);
+                boxPosition = new Vector2(pos.x - width - sideArrowSize.x - 11f, pos.y - height / 2f - 5f);
                 break;
             case WbGuiComponents.tooltipArrowDirection.UP:
-                zero = new Vector2(pos.x - width / 2f, pos.y + vector2_3.y + 5f);
+                boxPosition = new Vector2(pos.x - width / 2f, pos.y + verticalArrowSize.y + 5f);
                 break;
             case WbGuiComponents.tooltipArrowDirection.LEFT:
-                zero = new Vector2(pos.x + vector2_2.x + 8f, pos.y - height / 2f - 5f);
+                boxPosition = new Vector2(pos.x + sideArrowSize.x + 8f, pos.y - height / 2f - 5f);
                 break;
             case WbGuiComponents.tooltipArrowDirection.DOWN:
-                zero = new Vector2(pos.x - width / 2f, pos.y - height - vector2_3.y - 3f);
+                boxPosition = new Vector2(pos.x - width / 2f, pos.y - height - verticalArrowSize.y - 3f);
                 break;
         }
-        Rect position1 = new Rect(zero.x, zero.y, width, height);
+        Rect position1 = new Rect(boxPosition.x, boxPosition.y, width, height);
         tooltipStyle.border.left = 9;
         tooltipStyle.border.right = 14;
         tooltipStyle.border.bottom = 13;
@@ -267,19 +265,19 @@ public class WbGuiComponents : WbBaseBehaviour
         switch (direction)
         {
             case WbGuiComponents.tooltipArrowDirection.RIGHT:
-                Rect position2 = new Rect(pos.x - vector2_2.x - 1f, pos.y - vector2_2.y / 2f, vector2_2.x, vector2_2.y);
+                Rect position2 = new Rect(pos.x - sideArrowSize.x - 1f, pos.y - sideArrowSize.y / 2f, sideArrowSize.x, sideArrowSize.y);
                 tooltipStyle.Draw(position2, true, false, false, false);
                 break;
             case WbGuiComponents.tooltipArrowDirection.UP:
-                Rect position3 = new Rect(pos.x - vector2_3.x / 2f, pos.y, vector2_3.x, vector2_3.y);
+                Rect position3 = new Rect(pos.x - verticalArrowSize.x / 2f, pos.y, verticalArrowSize.x, verticalArrowSize.y);
                 tooltipStyle.Draw(position3, true, false, true, false);
                 break;
             case WbGuiComponents.tooltipArrowDirection.LEFT:
-                Rect position4 = new Rect(pos.x, pos.y - vector2_2.y / 2f, vector2_2.x, vector2_2.y);
+                Rect position4 = new Rect(pos.x, pos.y - sideArrowSize.y / 2f, sideArrowSize.x, sideArrowSize.y);
                 tooltipStyle.Draw(position4, false, false, false, true);
                 break;
             case WbGuiComponents.tooltipArrowDirection.DOWN:
-                Rect position5 = new Rect(pos.x - vector2_3.x / 2f, pos.y - vector2_3.y / 2f - 10f, vector2_3.x, vector2_3.y);
+                Rect position5 = new Rect(pos.x - verticalArrowSize.x / 2f, pos.y - verticalArrowSize.y / 2f - 10f, verticalArrowSize.x, verticalArrowSize.y);
                 tooltipStyle.Draw(position5, false, false, true, true);
                 break;
         }
@@ -287,27 +285,27 @@ public class WbGuiComponents : WbBaseBehaviour
 
     public static float brrr(float start, float end, float position)
     {
-        position = (double)position < 0.0 ? 0.0f : position;
-        if ((double)position < (double)WbGuiComponents.border)
-            position = (float)(1.0 - (double)Mathf.Sin(position / WbGuiComponents.border * 1.57079637050629f + 1.57079637050629f));
+        position = position < 0f ? 0f : position;
+        if (position < WbGuiComponents.border)
+            position = (float)(1.0 - Mathf.Sin(position / WbGuiComponents.border * (Mathf.PI / 2f) + Mathf.PI / 2f));
         else
-            position = (float)(1.0 - (double)Mathf.Sin((position - WbGuiComponents.border) / (1f - WbGuiComponents.border) * 3.14159274101257f) * (double)WbGuiComponents.amplitude);
+            position = (float)(1.0 - Mathf.Sin((position - WbGuiComponents.border) / (1f - WbGuiComponents.border) * Mathf.PI) * (double)WbGuiComponents.amplitude);
         return start + (end - start) * position;
     }
 
     public static float macHuepfHuepf(float start, float end, float position)
     {
-        position = (double)position < 0.0 ? 0.0f : position;
-        if ((double)position < (double)WbGuiComponents.borders[0])
-            position = (float)(1.0 - (double)Mathf.Sin(position / WbGuiComponents.borders[0] * 1.57079637050629f + 1.57079637050629f));
-        else if ((double)position < (double)WbGuiComponents.borders[1])
-            position = (float)(1.0 - (double)Mathf.Sin((position - WbGuiComponents.borders[0]) / (WbGuiComponents.borders[1] - WbGuiComponents.borders[0]) * 3.14159274101257f) * (double)WbGuiComponents.amplitudes[0]);
-        else if ((double)position < (double)WbGuiComponents.borders[2])
-            position = (float)(1.0 - (double)Mathf.Sin((position - WbGuiComponents.borders[1]) / (WbGuiComponents.borders[2] - WbGuiComponents.borders[1]) * 3.14159274101257f) * (double)WbGuiComponents.amplitudes[1]);
-        else if ((double)position < (double)WbGuiComponents.borders[3])
-            position = (float)(1.0 - (double)Mathf.Sin((position - WbGuiComponents.borders[2]) / (WbGuiComponents.borders[3] - WbGuiComponents.borders[2]) * 3.14159274101257f) * (double)WbGuiComponents.amplitudes[2]);
+        position = position < 0f ? 0f : position;
+        if (position < WbGuiComponents.borders[0])
+            position = (float)(1.0 - Mathf.Sin(position / WbGuiComponents.borders[0] * (Mathf.PI / 2f) + Mathf.PI / 2f));
+        else if (position < WbGuiComponents.borders[1])
+            position = (float)(1.0 - Mathf.Sin((position - WbGuiComponents.borders[0]) / (WbGuiComponents.borders[1] - WbGuiComponents.borders[0]) * Mathf.PI) * (double)WbGuiComponents.amplitudes[0]);
+        else if (position < WbGuiComponents.borders[2])
+            position = (float)(1.0 - Mathf.Sin((position - WbGuiComponents.borders[1]) / (WbGuiComponents.borders[2] - WbGuiComponents.borders[1]) * Mathf.PI) * (double)WbGuiComponents.amplitudes[1]);
+        else if (position < WbGuiComponents.borders[3])
+            position = (float)(1.0 - Mathf.Sin((position - WbGuiComponents.borders[2]) / (WbGuiComponents.borders[3] - WbGuiComponents.borders[2]) * Mathf.PI) * (double)WbGuiComponents.amplitudes[2]);
         else
-            position = (float)(1.0 - (double)Mathf.Sin((position - WbGuiComponents.borders[3]) / (1f - WbGuiComponents.borders[3]) * 3.14159274101257f) * (double)WbGuiComponents.amplitudes[3]);
+            position = (float)(1.0 - Mathf.Sin((position - WbGuiComponents.borders[3]) / (1f - WbGuiComponents.borders[3]) * Mathf.PI) * (double)WbGuiComponents.amplitudes[3]);
         return start + (end - start) * position;
     }
 
