@@ -34,7 +34,7 @@ public class WbStartupSequence : WbGuiStateBase
 
     public static WbStartupSequence getInstance()
     {
-        if ((UnityEngine.Object)WbStartupSequence.instance == (UnityEngine.Object)null)
+        if (WbStartupSequence.instance == null)
             throw new WbException("Komponente WbStartupSequence existiert noch nicht.");
         return WbStartupSequence.instance;
     }
@@ -67,7 +67,7 @@ public class WbStartupSequence : WbGuiStateBase
         this.textAlpha = Mathf.PingPong(Time.time, 1f);
         if (this.state == WbStartupSequence.states.STARTING)
         {
-            if ((double)this.fading == 1.0)
+            if (this.fading == 1f)
             {
                 this.state = WbStartupSequence.states.FADEIN;
                 this.fading = 0.0f;
@@ -75,14 +75,14 @@ public class WbStartupSequence : WbGuiStateBase
             else
             {
                 this.fading += Time.deltaTime * 1f;
-                if ((double)this.fading <= 1.0)
+                if (this.fading <= 1f)
                     return;
                 this.fading = 1f;
             }
         }
         else if (this.state == WbStartupSequence.states.FADEIN)
         {
-            if ((double)this.fading == 1.0)
+            if (this.fading == 1f)
             {
                 this.state = WbStartupSequence.states.GO;
                 this.fading = 0.0f;
@@ -93,7 +93,7 @@ public class WbStartupSequence : WbGuiStateBase
             else
             {
                 this.fading += Time.deltaTime * 2f;
-                if ((double)this.fading <= 1.0)
+                if (this.fading <= 1f)
                     return;
                 this.fading = 1f;
             }
@@ -102,14 +102,14 @@ public class WbStartupSequence : WbGuiStateBase
         {
             if (this.sequenceToUse[this.index] == WbStartupSequence.screens.MTKSTART && this.inputProvider.getAcknowledgeButtonDown())
                 this.switchScreen();
-            else if ((double)this.fading > 1.0 && this.sequenceToUse[this.index] != WbStartupSequence.screens.MTKSTART && this.nextScreenAllowed)
+            else if (this.fading > 1f && this.sequenceToUse[this.index] != WbStartupSequence.screens.MTKSTART && this.nextScreenAllowed)
                 this.switchScreen();
             else
                 this.fading += Time.deltaTime;
         }
         else if (this.state == WbStartupSequence.states.FADEOUT)
         {
-            if ((double)this.fading == 1.0)
+            if (this.fading == 1f)
             {
                 this.nextScreenAllowed = false;
                 if (this.index < this.numberOfLogos - 1)
@@ -124,7 +124,7 @@ public class WbStartupSequence : WbGuiStateBase
             else
             {
                 this.fading += Time.deltaTime * 2f;
-                if ((double)this.fading <= 1.0)
+                if (this.fading <= 1f)
                     return;
                 this.fading = 1f;
             }
@@ -133,7 +133,7 @@ public class WbStartupSequence : WbGuiStateBase
         {
             if (this.state != WbStartupSequence.states.FINISHING)
                 return;
-            if ((double)this.fading == 1.0)
+            if (this.fading == 1f)
             {
                 this.state = WbStartupSequence.states.FINISHED;
                 this.fading = 0.0f;
@@ -142,7 +142,7 @@ public class WbStartupSequence : WbGuiStateBase
             else
             {
                 this.fading += Time.deltaTime * 1f;
-                if ((double)this.fading <= 1.0)
+                if (this.fading <= 1f)
                     return;
                 this.fading = 1f;
             }
@@ -160,7 +160,7 @@ public class WbStartupSequence : WbGuiStateBase
         else
             WbGuiManager.setGlobalAlphaValue(1f);
         if (!this.backGroundOff)
-            GUI.Label(new Rect(0.0f, 0.0f, (float)Screen.width / WbGuiManager.getInstance().aspectRatioStretchFactor, (float)Screen.height), "", this.backGroundStyle);
+            GUI.Label(new Rect(0.0f, 0.0f, Screen.width / WbGuiManager.getInstance().aspectRatioStretchFactor, Screen.height), "", this.backGroundStyle);
         WbGuiManager.setGlobalAlphaValue(1f);
         if (this.state == WbStartupSequence.states.FADEIN)
             WbGuiManager.setGlobalAlphaValue(this.fading);

@@ -540,10 +540,8 @@ public class WbGameManager : WbBaseBehaviour
 		
 		cameras = (Camera[]) FindObjectsOfType(typeof(Camera));
 		
-		Camera camera;
-		foreach(Camera camera2 in cameras)
+		foreach(Camera camera in cameras)
 		{
-			camera = (Camera) camera2;
 			camera.enabled = this.draw3dSceneEnabled;
 		}
 	}
