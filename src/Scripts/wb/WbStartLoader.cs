@@ -84,7 +84,7 @@ public class WbStartLoader : WbBaseBehaviour {
 			WbErrorManager.enableWiiRemoteCheck = false;
 			destroyAdminScenes();
 			WbAudioBgController.getInstance().playMenuMusic();
-			WbGameManager.getInstance().loadScene("03_menu", true);
+			WbGameManager.getInstance().loadScene(WbGameManager.MENU_SCENE_NAME, true);
 		}		
 		currentScene++;
 	}

@@ -177,7 +177,7 @@ public class WbGameObjectManager : WbBaseBehaviour {
 			}
 		}
 		
-		WbGameManager.getInstance().onSceneLoaded("04_game");
+		WbGameManager.getInstance().onSceneLoaded(WbGameManager.GAME_SCENE_NAME);
 		
 		isLoading=false;
 	}

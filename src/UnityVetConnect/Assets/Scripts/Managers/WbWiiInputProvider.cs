@@ -185,7 +185,7 @@ public class WbWiiInputProvider : WbInputProvider
     {
         Vector2 ControllerAnalogStickPositionValue = new Vector2(0,0);
         controller0 = WiiInput.GetControllerState(0);
-        if (controller0.deviceType != WiiDevType.nunchuk || controller0.error != 0)
+        if (controller0.deviceType != WiiDevType.nunchuk || controller0.error != WiiErrorStatus.noError)
         {
             return ControllerAnalogStickPositionValue;
         }
@@ -212,7 +212,7 @@ public class WbWiiInputProvider : WbInputProvider
 	//FireButton    
 	public override bool getFireButton()
 	{
-		return ((this.getCurrentState()==0||this.getCurrentState()==1)&&controller0.GetButton(WiiButton.A));
+		return ((this.getCurrentState()==STATE_GAME||this.getCurrentState()==STATE_MINIGAME)&&controller0.GetButton(WiiButton.A));
     }
 
     public override bool getFireButtonUp()

@@ -54,7 +54,7 @@ public class WbDiaryMainScreen : WbDiaryScreen
 					goBack = false;
 					if (quittingGame) {
 						quittingGame = false;
-						WbGameManager.getInstance ().loadScene ("03_menu", true);
+						WbGameManager.getInstance ().loadScene (WbGameManager.MENU_SCENE_NAME, true);
 					}
 				}
 			}

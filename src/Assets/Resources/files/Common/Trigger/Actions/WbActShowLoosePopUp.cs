@@ -51,13 +51,13 @@ public class WbActShowLoosePopUp : WbTriggerAction
 			isEnded = true;
 			if(freeGameLoose)
 			{
-				WbGameManager.getInstance().loadScene("03_menu", true);
+				WbGameManager.getInstance().loadScene(WbGameManager.MENU_SCENE_NAME, true);
 			}
 			else
 			{
 				if(!WbGuiManager.getInstance().getPopUpValue())
 				{
-					WbGameManager.getInstance().loadScene("03_menu", true);
+					WbGameManager.getInstance().loadScene(WbGameManager.MENU_SCENE_NAME, true);
 				}
 				else
 				{

@@ -23,7 +23,7 @@ public class WbActWinScenario : WbTriggerAction
 			
 		
 		
-		WbGameManager.getInstance().loadScene("03_menu", true);
+		WbGameManager.getInstance().loadScene(WbGameManager.MENU_SCENE_NAME, true);
 
 	}
 
