@@ -126,7 +126,7 @@ public class WbErrorManager
 		{
 			return;
 		}
-		WbErrorManager.WbControllerErrorType wbControllerErrorType = this.controllerError;
+		WbErrorManager.WbControllerErrorType previousError = this.controllerError;
 		this.resetControllerError();
 		if (WbErrorManager.enableWiiRemoteCheck)
 		{
@@ -135,7 +135,7 @@ public class WbErrorManager
 				this.setControllerError(WbErrorManager.WbControllerErrorType.ERR_NO_WIIMOTE);
 				return;
 			}
-			if (wbControllerErrorType == WbErrorManager.WbControllerErrorType.ERR_NO_WIIMOTE)
+			if (previousError == WbErrorManager.WbControllerErrorType.ERR_NO_WIIMOTE)
 			{
 				return;
 			}
@@ -147,7 +147,7 @@ public class WbErrorManager
 				this.setControllerError(WbErrorManager.WbControllerErrorType.ERR_NO_NUNCHUCK);
 				return;
 			}
-			if (wbControllerErrorType == WbErrorManager.WbControllerErrorType.ERR_NO_NUNCHUCK)
+			if (previousError == WbErrorManager.WbControllerErrorType.ERR_NO_NUNCHUCK)
 			{
 				return;
 			}
@@ -226,20 +226,20 @@ public class WbErrorManager
 		{
 			return;
 		}
-		float num;
+		float alpha;
 		if (this.disabledHomeIconAge >= this.disabledHomeIconFadeInTime + this.disabledHomeIconStaticTime)
 		{
-			num = 1f - Mathf.Clamp((this.disabledHomeIconAge - this.disabledHomeIconFadeInTime - this.disabledHomeIconStaticTime) / this.disabledHomeIconFadeOutTime, 0f, 1f);
+			alpha = 1f - Mathf.Clamp((this.disabledHomeIconAge - this.disabledHomeIconFadeInTime - this.disabledHomeIconStaticTime) / this.disabledHomeIconFadeOutTime, 0f, 1f);
 		}
 		else if (this.disabledHomeIconAge >= this.disabledHomeIconFadeInTime)
 		{
-			num = 1f;
+			alpha = 1f;
 		}
 		else
 		{
-			num = Mathf.Clamp(this.disabledHomeIconAge / this.disabledHomeIconFadeInTime, 0f, 1f);
+			alpha = Mathf.Clamp(this.disabledHomeIconAge / this.disabledHomeIconFadeInTime, 0f, 1f);
 		}
-		this.activeDisabledHomeIconAlpha = num;
+		this.activeDisabledHomeIconAlpha = alpha;
 		this.disabledHomeIconAge += Time.deltaTime;
 		if (this.disabledHomeIconAge >= this.disabledHomeIconFadeInTime + this.disabledHomeIconFadeOutTime + this.disabledHomeIconStaticTime)
 		{
@@ -427,8 +427,8 @@ public class WbErrorManager
 		public override bool shouldActivate()
 		{
 			bool result = false;
-			bool flag = this.errMgr.controllerError != WbErrorManager.WbControllerErrorType.ERR_NO_ERROR;
-			if (this.previousWasError && flag)
+			bool hasError = this.errMgr.controllerError != WbErrorManager.WbControllerErrorType.ERR_NO_ERROR;
+			if (this.previousWasError && hasError)
 			{
 				this.lazyTime += Time.deltaTime;
 				if (this.lazyTime >= 0.25f)
@@ -440,7 +440,7 @@ public class WbErrorManager
 			{
 				this.lazyTime = 0f;
 			}
-			this.previousWasError = flag;
+			this.previousWasError = hasError;
 			return result;
 		}
 		public override void init()

@@ -10,7 +10,7 @@ using UnityEngine;
 public class WbCamGameLogic : WbCamLogic {
 	private float dampingValue = 5f;
 	/// @brief Speichert das Kameraziel, dem die Kamera folgt.
-	private WbCamTarget camHelperTransform;
+	private WbCamTarget camTarget;
 	private float lastFrameDelta;
 	private float secondLastFrameDelta;
 	private Vector3 collisionOffset;
@@ -19,15 +19,15 @@ public class WbCamGameLogic : WbCamLogic {
 	 * @copydoc WbCamLogic::initCam()
 	 */
 	public void initCam(Transform camTransform){
-		if(camHelperTransform == null){
+		if(camTarget == null){
 			try{
-				camHelperTransform = WbCamTarget.getInstance();
+				camTarget = WbCamTarget.getInstance();
 			}catch(WbException){
 				return;
 			}	
 		}
-		camTransform.position = camHelperTransform.transform.position + (-camHelperTransform.transform.forward.normalized) * camHelperTransform.getDistance() + collisionOffset;
-		camTransform.LookAt(camHelperTransform.transform.position);
+		camTransform.position = camTarget.transform.position + (-camTarget.transform.forward.normalized) * camTarget.getDistance() + collisionOffset;
+		camTransform.LookAt(camTarget.transform.position);
 	}
 	
 	/**
@@ -35,20 +35,20 @@ public class WbCamGameLogic : WbCamLogic {
 	 */
 	public void updateCam(Transform camTransform){
 		if(WbGuiManager.getInstance().getGuiState()!=WbGuiManager.guiStates.GAME_MENU)return;//Sollte CutScenes deaktivieren
-		if(camHelperTransform == null){
+		if(camTarget == null){
 			try{
-				camHelperTransform = WbCamTarget.getInstance();
+				camTarget = WbCamTarget.getInstance();
 			}catch(WbException){
 				return;
 			}	
 		}
 		//gedämpfte Bewegung über die gemittelte Frame-Zeit
-		Vector3 endPosition = camHelperTransform.transform.position + (-camHelperTransform.transform.forward.normalized) * camHelperTransform.getDistance() + collisionOffset;
+		Vector3 endPosition = camTarget.transform.position + (-camTarget.transform.forward.normalized) * camTarget.getDistance() + collisionOffset;
 		camTransform.position = Vector3.Slerp(
 			camTransform.position, 
 			endPosition, 
 			dampingValue * ((lastFrameDelta + secondLastFrameDelta + Time.deltaTime) / 3f));
-		camTransform.LookAt(camHelperTransform.transform.position);
+		camTransform.LookAt(camTarget.transform.position);
 		secondLastFrameDelta = lastFrameDelta;
 		lastFrameDelta = Time.deltaTime;
 	}

@@ -186,10 +186,10 @@ public class WbGuiManager : WbBaseBehaviour
 		
 		if (newState != guiStates.GAME_MENU) 														mcHuepf.fadeOut();
 		
-		bool	cachingComplete = true;
-		if (actGuiStateBase != null) 																cachingComplete	= actGuiStateBase.fadeOut();
+		bool	fadeOutComplete = true;
+		if (actGuiStateBase != null) 																fadeOutComplete	= actGuiStateBase.fadeOut();
 		
-		if (cachingComplete)																		
+		if (fadeOutComplete)																		
 		{
 			loadGuiState();
 			return true;
