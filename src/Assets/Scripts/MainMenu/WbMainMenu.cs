@@ -228,7 +228,7 @@ public class WbMainMenu : WbGuiStateBase
 				this.pigRect.y = this.buttonFreiesSpielRect.y - 182f;
 				this.buttonSpielLadenRect.y = Mathf.SmoothDamp(this.buttonSpielLadenRect.y, -300f, ref this.yBigButtonVelocity[2], 0.25f);
 				this.rabbitRect.y = this.buttonSpielLadenRect.y - 127f;
-				this.buttonProfilRect.y = Mathf.SmoothDamp(this.buttonProfilRect.y, (float)Screen.height, ref this.ySmallButtonVelocity, 0.3f);
+				this.buttonProfilRect.y = Mathf.SmoothDamp(this.buttonProfilRect.y, Screen.height, ref this.ySmallButtonVelocity, 0.3f);
 				this.buttonTutorialRect.y = this.buttonProfilRect.y;
 				this.buttonSettingsRect.y = this.buttonProfilRect.y;
 			}
@@ -259,7 +259,7 @@ public class WbMainMenu : WbGuiStateBase
 				this.pigRect.y = this.buttonFreiesSpielRect.y - 182f;
 				this.buttonSpielLadenRect.y = Mathf.SmoothDamp(this.buttonSpielLadenRect.y, -300f, ref this.yBigButtonVelocity[2], 0.25f);
 				this.rabbitRect.y = this.buttonSpielLadenRect.y - 127f;
-				this.buttonProfilRect.y = Mathf.SmoothDamp(this.buttonProfilRect.y, (float)Screen.height, ref this.ySmallButtonVelocity, 0.3f);
+				this.buttonProfilRect.y = Mathf.SmoothDamp(this.buttonProfilRect.y, Screen.height, ref this.ySmallButtonVelocity, 0.3f);
 				this.buttonTutorialRect.y = this.buttonProfilRect.y;
 				this.buttonSettingsRect.y = this.buttonProfilRect.y;
 			}
@@ -605,7 +605,7 @@ public class WbMainMenu : WbGuiStateBase
 
 	public void switchToScreen(WbMainMenu.screens screen, bool backwards)
 	{
-		WbMainMenu.screens backWard = this.actScreen;
+		WbMainMenu.screens fromScreen = this.actScreen;
 		switch (screen)
 		{
 		case WbMainMenu.screens.SZENARIO:
@@ -654,7 +654,7 @@ public class WbMainMenu : WbGuiStateBase
 			this.screenToRender.startRendering();
 			if (!backwards)
 			{
-				this.screenToRender.setBackScreen(backWard);
+				this.screenToRender.setBackScreen(fromScreen);
 			}
 		}
 	}

@@ -67,7 +67,7 @@ public class WbMainMenuScreen : WbBaseBehaviour
 						{
 							this.fading = 1f;
 						}
-						this.contentRect.y = Mathf.SmoothStep(141f, (float)Screen.height, this.fading);
+						this.contentRect.y = Mathf.SmoothStep(141f, Screen.height, this.fading);
 						this.headerRect.y = Mathf.SmoothStep(122f, -this.headerRect.height, this.fading);
 						this.justShownUp = true;
 					}
@@ -86,7 +86,7 @@ public class WbMainMenuScreen : WbBaseBehaviour
 					WbGlobalSounds.play(GlobalGuiSounds.windowFadeIn);
 					this.justShownUp = false;
 				}
-				this.contentRect.y = WbGuiComponents.brrr((float)Screen.height, 141f, this.fading);
+				this.contentRect.y = WbGuiComponents.brrr(Screen.height, 141f, this.fading);
 				this.headerRect.y = WbGuiComponents.brrr(-this.headerRect.height, 122f, this.fading);
 			}
 		}

@@ -104,9 +104,7 @@ public class WbBook : WbBaseBehaviour {
             }
 
             if (bookType == WbBookType.InstrumentBook) {
-                WbChooseBookScreen wbChooseBookScreen = (WbChooseBookScreen)GetComponent(typeof(WbChooseBookScreen));
-
-                wbChooseBookScreen.backFading = fading;
+                ((WbChooseBookScreen)GetComponent(typeof(WbChooseBookScreen))).backFading = fading;
             }
 
             mainGroupRect.y = WbGuiComponents.brrr(-500f, 28f, fading);
@@ -139,9 +137,7 @@ public class WbBook : WbBaseBehaviour {
                     }
 
                     if (!back) {
-                        WbChooseBookScreen wbChooseBookScreen2 = (WbChooseBookScreen)GetComponent(typeof(WbChooseBookScreen));
-
-                        wbChooseBookScreen2.backFading = 1f - fading;
+                        ((WbChooseBookScreen)GetComponent(typeof(WbChooseBookScreen))).backFading = 1f - fading;
                     }
 
                     mainGroupRect.y = Mathf.SmoothStep(28f, Screen.height, fading);
@@ -199,7 +195,7 @@ public class WbBook : WbBaseBehaviour {
     public void setPageData() {
         headerText = WbTextProvider.getText(headerIds[index]);
         text = WbTextProvider.getText(textIds[index]);
-        seitenAnzeigeText = string.Concat("", index + 1, "/", numberOfPages);
+        seitenAnzeigeText = (index + 1) + "/" + numberOfPages;
         textScrollBox.setData(textGroupRect, text);
     }
 
