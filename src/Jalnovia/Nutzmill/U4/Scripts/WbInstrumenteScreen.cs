@@ -71,10 +71,10 @@ public class WbInstrumenteScreen : WbBuchhaltungScreen {
 			GUI.BeginGroup(innerContentRect);
 			
 			for(int a = 0; a < 15; a++) {
-								if(WbContentProvider.getContentData(WbBuyInstrumentsScreen.getInstrumentContentString((WbInstruments)(System.Enum.ToObject(typeof(WbInstruments),a)), WbInstrumentTypes.PREMIUM)).getAvailability()==0) {
+								if(WbContentProvider.getContentData(WbBuyInstrumentsScreen.getInstrumentContentString((WbInstruments)a, WbInstrumentTypes.PREMIUM)).getAvailability()==WbContentAvailability.Bought) {
 									GUI.Label(instrumentBack[a],"",premiumBack);
 									GUI.Label(instrument[a],"",instrumentsPremium[a]);
-								} else if(WbContentProvider.getContentData(WbBuyInstrumentsScreen.getInstrumentContentString((WbInstruments)(System.Enum.ToObject(typeof(WbInstruments),a)), WbInstrumentTypes.BASIC)).getAvailability()==0) {
+								} else if(WbContentProvider.getContentData(WbBuyInstrumentsScreen.getInstrumentContentString((WbInstruments)a, WbInstrumentTypes.BASIC)).getAvailability()==WbContentAvailability.Bought) {
 									GUI.Label(instrumentBack[a],"",backBasic);
 									GUI.Label(instrument[a],"",instrumentsBasic[a]);
 								} else {

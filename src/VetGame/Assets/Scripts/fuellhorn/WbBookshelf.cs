@@ -96,27 +96,27 @@ public class WbBookshelf : WbClickableGameObject, WbContentObserver, WbPersistan
 									{
 										case 0:	// Cat
 											bookName = "BookCat_" + j;
-											buyedBooksCounter[0,j] = true;
+											buyedBooksCounter[(int)WbPetType.Cat,j] = true;
 											break;
 										case 1:	// Dog
 											bookName = "BookDog_" + j;
-											buyedBooksCounter[1,j] = true;
+											buyedBooksCounter[(int)WbPetType.Dog,j] = true;
 											break;
 										case 2:	// Foal
 											bookName = "BookFoal_" + j;
-											buyedBooksCounter[2,j] = true;
+											buyedBooksCounter[(int)WbPetType.Foal,j] = true;
 											break;
 										case 3:	// Horse
 											bookName = "BookHorse_" + j;
-											buyedBooksCounter[3,j] = true;
+											buyedBooksCounter[(int)WbPetType.Horse,j] = true;
 											break;
 										case 4:	// Pig
 											bookName = "BookPig_" + j;
-											buyedBooksCounter[4,j] = true;
+											buyedBooksCounter[(int)WbPetType.Pig,j] = true;
 											break;
 										case 5:	// Rabbit
 											bookName = "BookRabbit_" + j;
-											buyedBooksCounter[5,j] = true;
+											buyedBooksCounter[(int)WbPetType.Rabbit,j] = true;
 											break;
 									}
 									WbContentData cd = WbContentProvider.getContentData(bookName);
@@ -204,27 +204,27 @@ public class WbBookshelf : WbClickableGameObject, WbContentObserver, WbPersistan
 		{
 			case "BookCat":
 				int id1 = Convert.ToInt32(contentName.Substring(contentName.Length-1,1));
-				buyedBooksCounter[0, id1] = true;
+				buyedBooksCounter[(int)WbPetType.Cat, id1] = true;
 				break;
 			case "BookPig":
 				int id2 = Convert.ToInt32(contentName.Substring(contentName.Length-1,1));
-				buyedBooksCounter[4, id2] = true;
+				buyedBooksCounter[(int)WbPetType.Pig, id2] = true;
 				break;
 			case "BookFoal":
 				int id3 = Convert.ToInt32(contentName.Substring(contentName.Length-1,1));
-				buyedBooksCounter[2, id3] = true;
+				buyedBooksCounter[(int)WbPetType.Foal, id3] = true;
 				break;
 			case "BookHorse":
 				int id4 = Convert.ToInt32(contentName.Substring(contentName.Length-1,1));
-				buyedBooksCounter[3, id4] = true;
+				buyedBooksCounter[(int)WbPetType.Horse, id4] = true;
 				break;
 			case "BookDog":
 				int id5 = Convert.ToInt32(contentName.Substring(contentName.Length-1,1));
-				buyedBooksCounter[1, id5] = true;
+				buyedBooksCounter[(int)WbPetType.Dog, id5] = true;
 				break;
 			case "BookRabbit":
 				int id6 = Convert.ToInt32(contentName.Substring(contentName.Length-1,1));
-				buyedBooksCounter[5, id6] = true;
+				buyedBooksCounter[(int)WbPetType.Rabbit, id6] = true;
 				break;
 		}
 	}

@@ -43,10 +43,8 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 	public static void check (WbPetType pet) {
 			
 		float prize;
-		WbPetType curPet = pet;
-
 		//für jede Tierart gibt es einen eigenen case
-		switch (curPet) {
+		switch (pet) {
 
 		//cat = Katze
 		//überprüft ob die gesamzahl aller (aktiven) geheilten Katzen zu einem Pokal führt
@@ -521,7 +519,7 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 		//und aktiv schaltet das Feld (Indexsuche in der Liste nach einem bereits auf true stehendem im Feld WbPokale)
 		//durch die Aktion wird der Spieler auf diese/s Besonderheit/Prämie PopUp-aufmerksam gemacht
 		if (sum >= WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_ALLDAYCLOTH") && sum - points < WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_ALLDAYCLOTH")) {
-			instance.specialPrizes[0] = true;						
+			instance.specialPrizes[(int)WbSpecialPrizeType.allDayCloth] = true;						
 			WbGameLogicManager.getInstance().addAction(new WbActShowPokalPopUp("03_08_AWARD_SPECIALPRIZE_ALLDAYCLOTH_POPUP_HEAD", "03_08_AWARD_SPECIALPRIZE_ALLDAYCLOTH_POPUP_TEXT", -1, WbPopup.itemToShow.CLOTH));
 		}
 		
@@ -531,7 +529,7 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 		//und aktiv schaltet das Feld (Indexsuche in der Liste nach einem bereits auf true stehendem im Feld WbPokale)
 		//durch die Aktion wird der Spieler auf diese/s Besonderheit/Prämie PopUp-aufmerksam gemacht
 		if (sum >= WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_SPORTCLOTH") && sum - points < WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_SPORTCLOTH")) {
-			instance.specialPrizes[1] = true;						
+			instance.specialPrizes[(int)WbSpecialPrizeType.sportCloth] = true;						
 			WbGameLogicManager.getInstance().addAction(new WbActShowPokalPopUp("03_08_AWARD_SPECIALPRIZE_SPORTCLOTH_POPUP_HEAD", "03_08_AWARD_SPECIALPRIZE_SPORTCLOTH_POPUP_TEXT", -1, WbPopup.itemToShow.CLOTH));
 		}
 		
@@ -541,7 +539,7 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 		//und aktiv schaltet das Feld (Indexsuche in der Liste nach einem bereits auf true stehendem im Feld WbPokale)
 		//durch die Aktion wird der Spieler auf diese/s Besonderheit/Prämie PopUp-aufmerksam gemacht
 		if (sum >= WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_SLEEPCLOTH") && sum - points < WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_SLEEPCLOTH")) {
-			instance.specialPrizes[2] = true;						
+			instance.specialPrizes[(int)WbSpecialPrizeType.sleepCloth] = true;						
 			WbGameLogicManager.getInstance().addAction(new WbActShowPokalPopUp("03_08_AWARD_SPECIALPRIZE_SLEEPCLOTH_POPUP_HEAD", "03_08_AWARD_SPECIALPRIZE_SLEEPCLOTH_POPUP_TEXT", -1, WbPopup.itemToShow.CLOTH));
 		}
 		
@@ -551,7 +549,7 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 		//und aktiv schaltet das Feld (Indexsuche in der Liste nach einem bereits auf true stehendem im Feld WbPokale)
 		//durch die Aktion wird der Spieler auf diese/s Besonderheit/Prämie PopUp-aufmerksam gemacht
 		if (sum >= WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_HAIRSTYLE") && sum - points < WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_HAIRSTYLE")) {
-			instance.specialPrizes[3] = true;						
+			instance.specialPrizes[(int)WbSpecialPrizeType.hairStyle] = true;						
 			WbGameLogicManager.getInstance().addAction(new WbActShowPokalPopUp("03_08_AWARD_SPECIALPRIZE_HAIRSTYLE_POPUP_HEAD", "03_08_AWARD_SPECIALPRIZE_HAIRSTYLE_POPUP_TEXT", -1, WbPopup.itemToShow.HAIR));
 		}
 		
@@ -561,7 +559,7 @@ public class WbPokale : WbGameObject, WbPersistanceable, WbStateable {
 		//und aktiv schaltet das Feld (Indexsuche in der Liste nach einem bereits auf true stehendem im Feld WbPokale)
 		//durch die Aktion wird der Spieler auf diese/s Besonderheit/Prämie PopUp-aufmerksam gemacht
 		if (sum >= WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_HAIRCOLOR") && sum - points < WbBalanceDataProvider.getBalanceValue("SPECIALPRIZE_HAIRCOLOR")) {
-			instance.specialPrizes[4] = true;						
+			instance.specialPrizes[(int)WbSpecialPrizeType.hairColor] = true;						
 			WbGameLogicManager.getInstance().addAction(new WbActShowPokalPopUp("03_08_AWARD_SPECIALPRIZE_HAIRCOLOR_POPUP_HEAD", "03_08_AWARD_SPECIALPRIZE_HAIRCOLOR_POPUP_TEXT", -1, WbPopup.itemToShow.HAIRCOLOUR));
 		}
 
