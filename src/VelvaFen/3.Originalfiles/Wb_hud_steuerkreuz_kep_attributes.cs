@@ -181,7 +181,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                     this.bouncingOffset = 0;
                 }
             }
-            this.actGroupRect.x = this.groupRect.x + (float)this.globalOffset;
+            this.actGroupRect.x = this.groupRect.x + this.globalOffset;
         }
     }
 
@@ -200,13 +200,13 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
             {
                 if (i <= 4)
                 {
-                    this.actSeperatorRect.y = this.seperatorRect.y + (float)(i * this.offset);
+                    this.actSeperatorRect.y = this.seperatorRect.y + i * this.offset;
                     GUI.Label(this.actSeperatorRect, "", this.seperator);
                 }
                 switch (i)
                 {
                     case 0:
-                        this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
+                        this.actCleaningRect.y = this.cleaningRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
@@ -217,7 +217,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actCleaningRect, "", this.cleaningOff);
                         }
 
-                        this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
+                        this.actPlayingRect.y = this.playingRect.y + i * this.offset;
 												if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
@@ -228,7 +228,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPlayingRect, "", this.playingOff);
                         }
 
-                        this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
+                        this.actPalmingRect.y = this.palmingRect.y + i * this.offset;
 												if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
@@ -239,7 +239,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPalmingRect, "", this.palmingOff);
                         }
 
-                        this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
+                        this.actFeedingRect.y = this.feedingRect.y + i * this.offset;
 												if (WbKeeper.getInstance().getTask() == WbKeeperTask.CatPen ||
 												WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {
@@ -253,7 +253,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         GUI.Label(this.catRect, "", this.cat);
                         break;
                     case 1:
-                        this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
+                        this.actCleaningRect.y = this.cleaningRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.DogPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
@@ -264,7 +264,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actCleaningRect, "", this.cleaningOff);
                         }
 
-                        this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
+                        this.actPlayingRect.y = this.playingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.DogPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
@@ -275,7 +275,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPlayingRect, "", this.playingOff);
                         }
 
-                        this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
+                        this.actPalmingRect.y = this.palmingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.DogPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
@@ -286,7 +286,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPalmingRect, "", this.palmingOff);
                         }
 
-                        this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
+                        this.actFeedingRect.y = this.feedingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.DogPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {
@@ -300,7 +300,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         GUI.Label(this.dogRect, "", this.dog);
                         break;
                     case 2:
-                        this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
+                        this.actCleaningRect.y = this.cleaningRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
@@ -311,7 +311,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actCleaningRect, "", this.cleaningOff);
                         }
 
-                        this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
+                        this.actPlayingRect.y = this.playingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
@@ -322,7 +322,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPlayingRect, "", this.playingOff);
                         }
 
-                        this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
+                        this.actPalmingRect.y = this.palmingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
@@ -333,7 +333,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPalmingRect, "", this.palmingOff);
                         }
 
-                        this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
+                        this.actFeedingRect.y = this.feedingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {
@@ -347,7 +347,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         GUI.Label(this.horseRect, "", this.horse);
                         break;
                     case 3:
-                        this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
+                        this.actCleaningRect.y = this.cleaningRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
@@ -358,7 +358,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actCleaningRect, "", this.cleaningOff);
                         }
 
-                        this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
+                        this.actPlayingRect.y = this.playingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
@@ -369,7 +369,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPlayingRect, "", this.playingOff);
                         }
 
-                        this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
+                        this.actPalmingRect.y = this.palmingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
@@ -380,7 +380,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPalmingRect, "", this.palmingOff);
                         }
 
-                        this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
+                        this.actFeedingRect.y = this.feedingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.HorseFoalPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {
@@ -394,7 +394,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         GUI.Label(this.foalRect, "", this.foal);
                         break;
                     case 4:
-                        this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
+                        this.actCleaningRect.y = this.cleaningRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.RabbitPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
@@ -405,7 +405,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actCleaningRect, "", this.cleaningOff);
                         }
 
-                        this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
+                        this.actPlayingRect.y = this.playingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.RabbitPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
@@ -416,7 +416,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPlayingRect, "", this.playingOff);
                         }
 
-                        this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
+                        this.actPalmingRect.y = this.palmingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.RabbitPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
@@ -427,7 +427,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPalmingRect, "", this.palmingOff);
                         }
 
-                        this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
+                        this.actFeedingRect.y = this.feedingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.RabbitPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {
@@ -441,7 +441,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                         GUI.Label(this.rabbitRect, "", this.rabbit);
                         break;
                     case 5:
-                        this.actCleaningRect.y = this.cleaningRect.y + (float)(i * this.offset);
+                        this.actCleaningRect.y = this.cleaningRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.PigPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Cleaning)
                         {
@@ -452,7 +452,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actCleaningRect, "", this.cleaningOff);
                         }
 
-                        this.actPlayingRect.y = this.playingRect.y + (float)(i * this.offset);
+                        this.actPlayingRect.y = this.playingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.PigPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Playing)
                         {
@@ -463,7 +463,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPlayingRect, "", this.playingOff);
                         }
 
-                        this.actPalmingRect.y = this.palmingRect.y + (float)(i * this.offset);
+                        this.actPalmingRect.y = this.palmingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.PigPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Petting)
                         {
@@ -474,7 +474,7 @@ public class Wb_hud_steuerkreuz_kep_attributes : WbBaseBehaviour
                             GUI.Label(this.actPalmingRect, "", this.palmingOff);
                         }
 
-                        this.actFeedingRect.y = this.feedingRect.y + (float)(i * this.offset);
+                        this.actFeedingRect.y = this.feedingRect.y + i * this.offset;
                         if (WbKeeper.getInstance().getTask() == WbKeeperTask.PigPen ||
                                 WbKeeper.getInstance().getTask() == WbKeeperTask.Feeding)
                         {

@@ -181,9 +181,9 @@ public class Wb_hud_steuerkreuz_kep_requirements : WbBaseBehaviour
                     this.fading = 0f;
                 }
                 this.energyTooltip.y = this.actGroupRect.y + 85f;
-                this.fitnessTooltip.y = this.energyTooltip.y + (float)this.offset;
-                this.sportTooltip.y = this.fitnessTooltip.y + (float)this.offset;
-                this.relaxTooltip.y = this.sportTooltip.y + (float)this.offset;
+                this.fitnessTooltip.y = this.energyTooltip.y + this.offset;
+                this.sportTooltip.y = this.fitnessTooltip.y + this.offset;
+                this.relaxTooltip.y = this.sportTooltip.y + this.offset;
                 if (Mathf.Abs(this.groupRect.y - this.actGroupRect.y) < 20f)
                 {
                     this.bouncingOffset = (int)(20f - Mathf.Abs(this.groupRect.y - this.actGroupRect.y));
@@ -208,9 +208,9 @@ public class Wb_hud_steuerkreuz_kep_requirements : WbBaseBehaviour
                 }
                 this.actGroupRect.y = Mathf.SmoothStep(this.groupRect.y, -420f, this.fading);
                 this.energyTooltip.y = this.actGroupRect.y + 85f;
-                this.fitnessTooltip.y = this.energyTooltip.y + (float)this.offset;
-                this.sportTooltip.y = this.fitnessTooltip.y + (float)this.offset;
-                this.relaxTooltip.y = this.sportTooltip.y + (float)this.offset;
+                this.fitnessTooltip.y = this.energyTooltip.y + this.offset;
+                this.sportTooltip.y = this.fitnessTooltip.y + this.offset;
+                this.relaxTooltip.y = this.sportTooltip.y + this.offset;
                 if (Mathf.Abs(this.groupRect.y - this.actGroupRect.y) < 20f)
                 {
                     this.bouncingOffset = (int)(20f - Mathf.Abs(this.groupRect.y - this.actGroupRect.y));
@@ -268,7 +268,7 @@ public class Wb_hud_steuerkreuz_kep_requirements : WbBaseBehaviour
                 this.relaxIndicatorRect.y = -(69f - 69f * this.value);
                 this.vetRelaxTooltipString = WbTextProvider.getText("09_HUD_SK_FREETIME") + " " + (int)(this.value * 100f) + " " + WbTextProvider.getText("00_PERCENT_SYMBOL");
             }
-            this.actGroupRect.x = this.groupRect.x + (float)this.globalOffset;
+            this.actGroupRect.x = this.groupRect.x + this.globalOffset;
         }
     }
 

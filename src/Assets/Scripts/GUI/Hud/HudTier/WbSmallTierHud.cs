@@ -102,11 +102,11 @@ public class WbSmallTierHud {
             }
 
             mainGroupRect.x = position.x / WbGuiManager.getInstance().aspectRatioStretchFactor - 90f;
-            mainGroupRect.y = WbGuiComponents.brrr(-200f, (float)Screen.height - position.y - 70f, fading);
+            mainGroupRect.y = WbGuiComponents.brrr(-200f, Screen.height - position.y - 70f, fading);
         }
         else if (state == states.GO) {
             mainGroupRect.x = position.x / WbGuiManager.getInstance().aspectRatioStretchFactor - 90f;
-            mainGroupRect.y = (float)Screen.height - position.y - 70f;
+            mainGroupRect.y = Screen.height - position.y - 70f;
         }
         else if (state == states.OUT) {
             if (fading == 1f) {
