@@ -27,9 +27,9 @@ public class WbPenCollisionCheck : WbBaseBehaviour {
 			}
 		}
 		
-		Vector3 rectPos = new Vector3(minX,-200,minY);
-		Vector3 rectSize = new Vector3(maxX,200,maxY);
-			WbContent.checkCollisionWithVet(rectPos,rectSize);
+		Vector3 boundBoxMin = new Vector3(minX,-200,minY);
+		Vector3 boundBoxMax = new Vector3(maxX,200,maxY);
+			WbContent.checkCollisionWithVet(boundBoxMin,boundBoxMax);
 	}
 	
 	

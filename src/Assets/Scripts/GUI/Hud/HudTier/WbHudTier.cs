@@ -55,8 +55,8 @@ public class WbHudTier : WbBaseBehaviour {
             }
         }
 
-        foreach (WbSmallTierHud current2 in smallHuds) {
-            current2.update();
+        foreach (WbSmallTierHud smallHud in smallHuds) {
+            smallHud.update();
         }
 
         if (state != states.OFF && pet != null) {

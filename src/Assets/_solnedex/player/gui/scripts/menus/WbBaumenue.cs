@@ -263,7 +263,7 @@ public class WbBaumenue : WbGuiStateBase
 		if (money!=WbVet.getInstance().getMoney())
 		{
 			money = WbVet.getInstance().getMoney();
-			moneyString = WbHuDButtonRad.getMoneyString((int)money);
+			moneyString = WbHuDButtonRad.getMoneyString(money);
 		}
 	}
 	
@@ -325,25 +325,25 @@ public class WbBaumenue : WbGuiStateBase
 		//--- der schmetterling im garten
 		GUI.Label(schmetterlingRect,"",schmetterlingStyle);
 		//--- buttons
-		if(WbGuiComponents.WbButton(rabbitButtonRect, true, false, rabbitButtonStyle, 10)[1]) getCards(cards.RABBIT);
-		if(WbGuiComponents.WbButton(pigButtonRect, true, false, pigButtonStyle, 10)[1]) getCards(cards.PIG);
-		if(WbGuiComponents.WbButton(catButtonRect, true, false, catButtonStyle, 10)[1]) getCards(cards.CAT);
-		if(WbGuiComponents.WbButton(dogButtonRect, true, false, dogButtonStyle, 10)[1]) getCards(cards.DOG);
-		if(WbGuiComponents.WbButton(horse_foalButtonRect, true, false, horse_foalButtonStyle, 10)[1]) getCards(cards.HORSE_FOAL);
+		if(WbGuiComponents.WbButton(rabbitButtonRect, true, false, rabbitButtonStyle, 10)[1]) showCard(cards.RABBIT);
+		if(WbGuiComponents.WbButton(pigButtonRect, true, false, pigButtonStyle, 10)[1]) showCard(cards.PIG);
+		if(WbGuiComponents.WbButton(catButtonRect, true, false, catButtonStyle, 10)[1]) showCard(cards.CAT);
+		if(WbGuiComponents.WbButton(dogButtonRect, true, false, dogButtonStyle, 10)[1]) showCard(cards.DOG);
+		if(WbGuiComponents.WbButton(horse_foalButtonRect, true, false, horse_foalButtonStyle, 10)[1]) showCard(cards.HORSE_FOAL);
 		if(WbGuiComponents.WbButton(hausButtonRect, true, false, hausButtonStyle, 10)[1]) screen = screens.GEBAEUDEAUSBAU;
-		if(WbGuiComponents.WbButton(gartenButtonRect, true, false, gartenButtonStyle, 10)[1]) getCards(cards.GARTEN);
+		if(WbGuiComponents.WbButton(gartenButtonRect, true, false, gartenButtonStyle, 10)[1]) showCard(cards.GARTEN);
 		GUI.Label(tulpeRect, "", tulpeStyle);
 		GUI.Label(blumenRect, "", blumenStyle);
 		//--- im gebäudesstate
 		GUI.Label(hausRect, WbTextProvider.getText("04_00_BUILD_LIVINGFLAG"), hausStyle);
 		GUI.Label(klinikRect, WbTextProvider.getText("04_00_BUILD_CLINICFLAG"), klinikStyle);
-		if(WbGuiComponents.WbButton(rezeptionButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_RECEPTION"))[1]) getCards(cards.REZEPTION);
-		if(WbGuiComponents.WbButton(kleintierklinikButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_SMALLCLINIC"))[1]) getCards(cards.KLEINTIERKLINIK);
-		if(WbGuiComponents.WbButton(pferdeklinikButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_BIGCLINIC"))[1]) getCards(cards.PFERDEKLINIK);
-		if(WbGuiComponents.WbButton(wohnzimmerButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_LIVINGROOM"))[1]) getCards(cards.WOHNZIMMER);
-		if(WbGuiComponents.WbButton(kuecheButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_KITCHEN"))[1]) getCards(cards.KUECHE);
-		if(WbGuiComponents.WbButton(schlafzimmerButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_SLEEPINGROOM"))[1]) getCards(cards.SCHLAFZIMMER);
-		if(WbGuiComponents.WbButton(badButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_BATHROOM"))[1]) getCards(cards.BAD);
+		if(WbGuiComponents.WbButton(rezeptionButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_RECEPTION"))[1]) showCard(cards.REZEPTION);
+		if(WbGuiComponents.WbButton(kleintierklinikButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_SMALLCLINIC"))[1]) showCard(cards.KLEINTIERKLINIK);
+		if(WbGuiComponents.WbButton(pferdeklinikButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_BIGCLINIC"))[1]) showCard(cards.PFERDEKLINIK);
+		if(WbGuiComponents.WbButton(wohnzimmerButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_LIVINGROOM"))[1]) showCard(cards.WOHNZIMMER);
+		if(WbGuiComponents.WbButton(kuecheButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_KITCHEN"))[1]) showCard(cards.KUECHE);
+		if(WbGuiComponents.WbButton(schlafzimmerButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_SLEEPINGROOM"))[1]) showCard(cards.SCHLAFZIMMER);
+		if(WbGuiComponents.WbButton(badButtonRect, true, false, buttonStyle, 10, WbTextProvider.getText("04_00_BUILD_BUTTON_BATHROOM"))[1]) showCard(cards.BAD);
 		//--- karten zeigen
 		for(int i = 0; i < cardObjects.Length; i++)
 		{
@@ -392,7 +392,7 @@ public class WbBaumenue : WbGuiStateBase
 	/// <summary>
 	/// wechselt auf den kartenbildschirm und blendet die gewählte karte ein.
 	/// </summary>
-	private void getCards(cards cardToShow)
+	private void showCard(cards cardToShow)
 	{
 		screen = screens.CARD;
 		card = cardToShow;
