@@ -6,7 +6,7 @@ public class WbVetActionRelax : WbVetAction {
     private WbActArrangeScene arrangeAction;
     
     public Texture2D[] tvScreens;
-    private GameObject screenMaterial;
+    private GameObject screenObject;
     private Texture oldScreen;
 
     public float increaseVetRelaxValue = 0.5f;
@@ -19,9 +19,9 @@ public class WbVetActionRelax : WbVetAction {
         WbVet.getInstance().animation[additionalClips[0].name].wrapMode = WrapMode.Once;
         WbVet.getInstance().animation[additionalClips[1].name].wrapMode = WrapMode.Once;
         
-        screenMaterial = GameObject.Find("liv_tv_b_screen") as GameObject;
-        if (screenMaterial != null) {
-            oldScreen = screenMaterial.renderer.material.mainTexture;
+        screenObject = GameObject.Find("liv_tv_b_screen");
+        if (screenObject != null) {
+            oldScreen = screenObject.renderer.material.mainTexture;
         }
         
         nextStep();
@@ -29,8 +29,8 @@ public class WbVetActionRelax : WbVetAction {
 
 	public override void onVetActionStop() {
 	    WbVet.getInstance().setFreeTime(WbVet.getInstance().getFreeTime() + (increaseVetRelaxValue));
-	    if (screenMaterial != null) {
-	        screenMaterial.renderer.material.mainTexture = oldScreen;
+	    if (screenObject != null) {
+	        screenObject.renderer.material.mainTexture = oldScreen;
 	        oldScreen = null;
 	    }
 	}
@@ -54,11 +54,11 @@ public class WbVetActionRelax : WbVetAction {
 
         //tv Screens wechseln
         if (currentState == WbVetActionRelaxState.Relax) {
-            if (screenMaterial == null) return;
+            if (screenObject == null) return;
 	        switch ((int)timeCounter) {
-	            case 0: screenMaterial.renderer.material.mainTexture = tvScreens[0];break;
-	            case 1: screenMaterial.renderer.material.mainTexture = tvScreens[1];break;
-	            case 2: screenMaterial.renderer.material.mainTexture = tvScreens[2];break;
+	            case 0: screenObject.renderer.material.mainTexture = tvScreens[0];break;
+	            case 1: screenObject.renderer.material.mainTexture = tvScreens[1];break;
+	            case 2: screenObject.renderer.material.mainTexture = tvScreens[2];break;
 	        }
 	    }
 	}

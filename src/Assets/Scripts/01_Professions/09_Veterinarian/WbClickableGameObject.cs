@@ -136,7 +136,7 @@ public class WbClickableGameObject : WbTimeObject
 			WbCamTarget.getInstance().releaseCenterOnSelectedObject();
 			unHighlightObject();
 			
-			GameObject actionObject = (GameObject)GameObject.Find (actionGameObject);
+			GameObject actionObject = GameObject.Find (actionGameObject);
 			WbAction action = (WbAction) actionObject.GetComponent (typeof(WbAction));
 			action.setSource(this);
 			action.setSceneName(actionGameObject);
@@ -150,10 +150,10 @@ public class WbClickableGameObject : WbTimeObject
 		unHighlightObject();
 		unflashObject();
 		try {
-			( (WbClickableGameObject) ( (Component)  WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_1")).GetComponent(typeof(WbClickableGameObject))).unflashObject();
-			( (WbClickableGameObject) ( (Component)  WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_2")).GetComponent(typeof(WbClickableGameObject))).unflashObject();
-			( (WbClickableGameObject) ( (Component)  WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_3")).GetComponent(typeof(WbClickableGameObject))).unflashObject();
-			( (WbClickableGameObject) ( (Component)  WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_4")).GetComponent(typeof(WbClickableGameObject))).unflashObject();
+			( (WbClickableGameObject) WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_1").GetComponent(typeof(WbClickableGameObject))).unflashObject();
+			( (WbClickableGameObject) WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_2").GetComponent(typeof(WbClickableGameObject))).unflashObject();
+			( (WbClickableGameObject) WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_3").GetComponent(typeof(WbClickableGameObject))).unflashObject();
+			( (WbClickableGameObject) WbGameObjectManager.getGameObject("house_livingroom/Obj_Liv_Books_4").GetComponent(typeof(WbClickableGameObject))).unflashObject();
 
 		}
 		catch {
