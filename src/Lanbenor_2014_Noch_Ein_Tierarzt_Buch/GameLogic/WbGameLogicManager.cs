@@ -63,7 +63,7 @@ public class WbGameLogicManager : WbTimeObject, WbPersistanceable, WbStateable
 		actionList.Clear();
         randomGameplay = true;
         newJobChance = 0;
-        newJobLimit = LOOSE_WIN_ACTION_PRIORITY;
+        newJobLimit = 100;
         gameLogicRunning = true;
         checkLooseCondition = true;
         waitToStartNextAction = false;

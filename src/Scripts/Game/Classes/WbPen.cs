@@ -184,22 +184,22 @@ public class WbPen : WbContent, WbPersistanceable,WbStateable,WbContentObserver 
 			string petName = contentName.Split('_')[1];
 		
 			if(petName=="Cat" && currentPenType==WbPenType.CatPen) {
-				penFeed[0,(int)feedType]++;
+				penFeed[(int)WbPetType.Cat,(int)feedType]++;
 			}
 			else if(petName=="Pig" && currentPenType==WbPenType.PigPen) {
-				penFeed[4,(int)feedType]++;
+				penFeed[(int)WbPetType.Pig,(int)feedType]++;
 			}
 			else if(petName=="Foal" && currentPenType==WbPenType.HorsePen) {
-				penFeed[2,(int)feedType]++;
+				penFeed[(int)WbPetType.Foal,(int)feedType]++;
 			}
 			else if(petName=="Horse" && currentPenType==WbPenType.HorsePen) {
-				penFeed[3,(int)feedType]++;
+				penFeed[(int)WbPetType.Horse,(int)feedType]++;
 			}
 			else if(petName=="Dog" && currentPenType==WbPenType.DogPen) {
-				penFeed[1,(int)feedType]++;
+				penFeed[(int)WbPetType.Dog,(int)feedType]++;
 			}
 			else if(petName=="Rabbit" && currentPenType==WbPenType.RabbitPen) {
-				penFeed[5,(int)feedType]++;
+				penFeed[(int)WbPetType.Rabbit,(int)feedType]++;
 			}
 		}
 		

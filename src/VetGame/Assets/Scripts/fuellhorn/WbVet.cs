@@ -64,7 +64,7 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 			DontDestroyOnLoad(ph.renderer.material);
 			if(i == (int)bodyType)
 			{
-				if((int)bodyType == (int)0 || bodyType == WbVetBody.Kittel)
+				if(bodyType == WbVetBody.HoseShirt || bodyType == WbVetBody.Kittel)
 				{
 					ph.enabled = true;
 					ph.renderer.materials[1].mainTexture = this.workTextures[0];
@@ -243,7 +243,7 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
           				);
 						break;
 					case "KEEPER":
-						if(stateObject.getIntAttribute("KEEPER")==4){
+						if(stateObject.getIntAttribute("KEEPER")==(int)WbContentAvailability.NotAvailable){
 							WbContentProvider.getContentData("human_keeper/Obj_Human_Keeper").contentAvailbale();	
 						}
 						break;
@@ -322,7 +322,7 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 		ph = (Renderer)taBody[(int)bodyType].GetComponent(typeof(Renderer));
 		ph.enabled = true;
 		
-		if( (int)bodyType == 0 || bodyType == WbVetBody.Kittel)
+		if( bodyType == WbVetBody.HoseShirt || bodyType == WbVetBody.Kittel)
 		{
 			ph.renderer.materials[1].mainTexture = this.allDayUpperTexture;
 			ph.renderer.materials[0].mainTexture = this.allDayLowerTexture;
@@ -384,7 +384,7 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 			ph.enabled = false; 
 		}
 		//Schlafanzug
-		ph = (Renderer)this.taBody[2].GetComponent(typeof(Renderer));
+		ph = (Renderer)this.taBody[(int)WbVetBody.Schlafanzug].GetComponent(typeof(Renderer));
 		ph.enabled = true;
 		ph.renderer.materials[0].mainTexture = this.sleepTextures[this.textureIndex[2]];
 		ph.renderer.materials[1].mainTexture = this.sleepTextures[this.textureIndex[3]];
@@ -396,7 +396,7 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 		
 		if( sleeping )
 		{
-			ph = (Renderer)this.taBody[2].GetComponent(typeof(Renderer));
+			ph = (Renderer)this.taBody[(int)WbVetBody.Schlafanzug].GetComponent(typeof(Renderer));
 			ph.enabled = false;
 		}
 		else
@@ -408,7 +408,7 @@ public class WbVet : WbHuman, WbPersistanceable, WbStateable
 		ph = (Renderer)this.taBody[(int)this.bodyType].GetComponent(typeof(Renderer));
 		ph.enabled = true;
 		
-		if( (int)bodyType == 0 || bodyType == WbVetBody.Kittel)
+		if( bodyType == WbVetBody.HoseShirt || bodyType == WbVetBody.Kittel)
 		{
 			ph.renderer.materials[1].mainTexture = this.allDayUpperTexture;
 			ph.renderer.materials[0].mainTexture = this.allDayLowerTexture;
