@@ -25,8 +25,8 @@ public class WbConVetActionPlayed : WbCondition, WbVetActionObserver {
       }
    }
 
-   public void actionPlayed(WbVetActionType mgType) {
-      if (mgType == vetActionType)
+   public void actionPlayed(WbVetActionType actionType) {
+      if (actionType == vetActionType)
          currentvetActionPlayed++;
    }
 

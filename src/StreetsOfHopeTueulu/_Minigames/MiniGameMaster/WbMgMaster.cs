@@ -184,7 +184,7 @@ public abstract class WbMgMaster : WbAction {
 		WbGuiManager.getInstance().setGuiState(WbGuiManager.guiStates.MINIGAME);
 		
 		// Spielzeit anhalten
-		WbTimeSystem.getInstance().setTimerState(1);
+		WbTimeSystem.getInstance().setTimerState(WbTimeSystem.STATE_PAUSE);
 		
 		gui.setGameType(mgType);
 		
@@ -221,7 +221,7 @@ public abstract class WbMgMaster : WbAction {
 		// minigame over, reset variable
 		minigameActive = false;
 		// continue with game time
-		WbTimeSystem.getInstance().setTimerState(0);
+		WbTimeSystem.getInstance().setTimerState(WbTimeSystem.STATE_PLAY);
 		WbGuiManager.getInstance().setGuiState(WbGuiManager.guiStates.GAME_MENU);
 	}
 	

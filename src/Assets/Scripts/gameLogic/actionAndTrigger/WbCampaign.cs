@@ -227,7 +227,7 @@ public class WbCampaign : WbGameObject, WbPersistanceable, WbStateable {
 						this.currentTriggerAction = new WbActSetRandomCustomer ();
 					
 					if (currentTriggerAction != null) {
-						this.currentTriggerAction.setActionPriority(200);
+						this.currentTriggerAction.setActionPriority(WbGameLogicManager.SCENARIO_ACTION_PRIORITY);
 						if (buildWinAction)
 							this.currentMission.addWinAction(this.currentTriggerAction);
 						else

@@ -74,14 +74,14 @@ public class WbMission {
 	public void setLooseTrigger(WbSubmission looseTrigger) {
 		foreach (WbTrigger trigger in looseTrigger.getTriggerList()) {
 			foreach (WbTriggerAction action in trigger.getTriggerActions()) {
-				action.setActionPriority(100);
+				action.setActionPriority(WbGameLogicManager.LOOSE_WIN_ACTION_PRIORITY);
 			}
 		}
 		this.looseTrigger = looseTrigger;
 	}
 
 	public void addWinAction(WbTriggerAction action) {
-		action.setActionPriority(100);
+		action.setActionPriority(WbGameLogicManager.LOOSE_WIN_ACTION_PRIORITY);
 		this.winActions.Add(action);
 	}
 	

@@ -49,28 +49,28 @@ public class WbActSetRandomCustomer : WbTriggerAction
 		switch(key)
 		{
 			case "DOG":
-				weighting[1] = Convert.ToInt32(value);
-				index = 1;
+				weighting[(int)WbPetType.Dog] = Convert.ToInt32(value);
+				index = (int)WbPetType.Dog;
 				break;
 			case "CAT":
-				weighting[0] = Convert.ToInt32(value);
-				index = 0;
+				weighting[(int)WbPetType.Cat] = Convert.ToInt32(value);
+				index = (int)WbPetType.Cat;
 				break;
 			case "RABBIT":
-				weighting[5] = Convert.ToInt32(value);
-				index = 5;
+				weighting[(int)WbPetType.Rabbit] = Convert.ToInt32(value);
+				index = (int)WbPetType.Rabbit;
 				break;
 			case "PIG":
-				weighting[4] = Convert.ToInt32(value);
-				index = 4;
+				weighting[(int)WbPetType.Pig] = Convert.ToInt32(value);
+				index = (int)WbPetType.Pig;
                 break;
             case "FOAL":
-                weighting[2] = Convert.ToInt32(value);
-                index = 2;
+                weighting[(int)WbPetType.Foal] = Convert.ToInt32(value);
+                index = (int)WbPetType.Foal;
                 break;
             case "HORSE":
-                weighting[3] = Convert.ToInt32(value);
-                index = 3;
+                weighting[(int)WbPetType.Horse] = Convert.ToInt32(value);
+                index = (int)WbPetType.Horse;
                 break;
 			case "INDEX":
 				index = Convert.ToInt32(value);
@@ -87,12 +87,12 @@ public class WbActSetRandomCustomer : WbTriggerAction
 	{
 		string param = "";
 		
-		param += "DOG#" + weighting[1] + "#";
-		param += "CAT#" + weighting[0] + "#";
-		param += "RABBIT#" + weighting[5] + "#";
-		param += "PIG#" + weighting[4] + "#";
-		param += "FOAL#" + weighting[2] + "#";
-		param += "HORSE#" + weighting[3] + "#";
+		param += "DOG#" + weighting[(int)WbPetType.Dog] + "#";
+		param += "CAT#" + weighting[(int)WbPetType.Cat] + "#";
+		param += "RABBIT#" + weighting[(int)WbPetType.Rabbit] + "#";
+		param += "PIG#" + weighting[(int)WbPetType.Pig] + "#";
+		param += "FOAL#" + weighting[(int)WbPetType.Foal] + "#";
+		param += "HORSE#" + weighting[(int)WbPetType.Horse] + "#";
 
 		param += "INDEX#" + index;
 		return param;

@@ -72,7 +72,7 @@ public class WbActShowDialog : WbTriggerAction
 
 		staticDialogIds = dialogIds;
 
-        WbTimeSystem.getInstance().setTimerState(1);
+        WbTimeSystem.getInstance().setTimerState(WbTimeSystem.STATE_PAUSE);
     }
 
 	public override void executeAction()
@@ -134,7 +134,7 @@ public class WbActShowDialog : WbTriggerAction
 	{
         actShowDialogActive = false;
 
-        WbTimeSystem.getInstance().setTimerState(0);
+        WbTimeSystem.getInstance().setTimerState(WbTimeSystem.STATE_PLAY);
 		WbGameLogicManager.getInstance().actionfinished();
 	}
 

@@ -14,7 +14,7 @@ public class WbActShowLoosePopUp : WbTriggerAction
 	public WbActShowLoosePopUp()
 		: base()
 	{
-		actionPriority = 100;
+		actionPriority = WbGameLogicManager.LOOSE_WIN_ACTION_PRIORITY;
 		setEndLogicBlock(true);
 	}
 
@@ -24,7 +24,7 @@ public class WbActShowLoosePopUp : WbTriggerAction
 		this.freeGameLoose = freeGameLoose;
 		this.popUpTitle = popUpTitle;
 		this.popUpText  = popUpText;
-		actionPriority = 100;
+		actionPriority = WbGameLogicManager.LOOSE_WIN_ACTION_PRIORITY;
 	}
 
 

@@ -6,7 +6,7 @@ public class WbActWinScenario : WbTriggerAction
 	public WbActWinScenario()
 		: base()
 	{
-		actionPriority = 100;
+		actionPriority = WbGameLogicManager.LOOSE_WIN_ACTION_PRIORITY;
 	}
 
 	public override void startAction()
