@@ -447,8 +447,8 @@ public class WbMgFeedPet : WbMgPetMaster
 		}
 		
 
-		//convert the angle from degrees to radians: 0.017453292 = 2*PI/360
-		rad = degree  * 0.017453292f;
+		//convert the angle from degrees to radians
+		rad = degree  * Mathf.Deg2Rad;
 
 
 		//calculate the new position for the particle emitter

@@ -391,7 +391,7 @@ public class WbMgPetPet : WbMgPetMaster
 		mgPrefabComponent[name + nr.ToString()].AddComponent("WbMgPetPoint");
         petPoints[nr] = (WbMgPetPoint)mgPrefabComponent[name + nr.ToString()].GetComponent("WbMgPetPoint");
 		petPoints[nr].SetPointNumber(((short) (nr)));
-        ((WbMgPetPoint)mgPrefabComponent[name + nr.ToString()].GetComponent("WbMgPetPoint")).SetParentObject((WbMgPetPet)this);
+        ((WbMgPetPoint)mgPrefabComponent[name + nr.ToString()].GetComponent("WbMgPetPoint")).SetParentObject(this);
 		((WbMgPetPoint)mgPrefabComponent[name + nr.ToString()].GetComponent("WbMgPetPoint")).inputEvents(false);
 		sphereCollider = (SphereCollider)mgPrefabComponent[name + nr.ToString()].collider;
 		sphereCollider.isTrigger = true;	
@@ -465,7 +465,7 @@ public class WbMgPetPet : WbMgPetMaster
 			}
 		}
 		
-        if(showTime < (1f/(float)stepAlpha)){
+        if(showTime < (1f/stepAlpha)){
             currentShowPoint.renderer.material.color = 
             WbMgMaster.SetAlphaValue( currentShowPoint.renderer.material.color
                                                   , stepAlpha * Time.deltaTime);
@@ -474,7 +474,7 @@ public class WbMgPetPet : WbMgPetMaster
                 currentShowPoint.renderer.material.color = 
                 WbMgMaster.SetAlphaValue(currentShowPoint.renderer.material.color, 1);
             }
-        }else if(showTime < (showIntervall/petFoalSequence.Count - 1f/(float)stepAlpha)){
+        }else if(showTime < (showIntervall/petFoalSequence.Count - 1f/stepAlpha)){
                 currentShowPoint.renderer.material.color = 
                 WbMgMaster.SetAlphaValue(currentShowPoint.renderer.material.color, 1);
         }else if(showTime < (showIntervall/petFoalSequence.Count)){

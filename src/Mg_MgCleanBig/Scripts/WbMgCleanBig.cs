@@ -381,10 +381,10 @@ public class WbMgCleanBig : WbMgPetMaster
 
     public void rotateHosePipe()
     {
-        Vector3 worldCords;
+        Vector3 screenPoint;
         Vector2 controllerCords = WbInputProvider.currentProvider.getControllerPointerPosition();
-        worldCords = new Vector3(controllerCords.x, WbInputProvider.currentProvider.getControllerPointerPosition().y, 0);
-        if (Physics.Raycast(((Component)WbCamMain.getInstance()).camera.ScreenPointToRay(worldCords), out hit, float.PositiveInfinity))
+        screenPoint = new Vector3(controllerCords.x, WbInputProvider.currentProvider.getControllerPointerPosition().y, 0);
+        if (Physics.Raycast(WbCamMain.getInstance().camera.ScreenPointToRay(screenPoint), out hit, float.PositiveInfinity))
         {
             basisJoint.transform.LookAt(hit.point);
         }
@@ -572,10 +572,10 @@ public class WbMgCleanBig : WbMgPetMaster
             }
 
 
-            zPos = ((Camera)sceneCam.camera).ScreenToWorldPoint(new Vector3(WbInputProvider.currentProvider.getControllerPointerPosition().x,
+            zPos = sceneCam.camera.ScreenToWorldPoint(new Vector3(WbInputProvider.currentProvider.getControllerPointerPosition().x,
                     WbInputProvider.currentProvider.getControllerPointerPosition().y, 220)).z;
 
-            yPos = ((Camera)sceneCam.camera).ScreenToWorldPoint(new Vector3(WbInputProvider.currentProvider.getControllerPointerPosition().x,
+            yPos = sceneCam.camera.ScreenToWorldPoint(new Vector3(WbInputProvider.currentProvider.getControllerPointerPosition().x,
                     WbInputProvider.currentProvider.getControllerPointerPosition().y, 220)).y;
 
             if (yPos < 7f)

@@ -75,7 +75,7 @@ public class WbMgFeedHorse : WbMgPetMaster
 		particle_win.name = "Mg_MgFeedPet_WinPartikel";
 
         raycastPlane.name = "Mg_MgFeedPet_RaycastPlane";
-        raycastPlane.transform.localPosition = new Vector3((float)-1383.66, -11, -3075);
+        raycastPlane.transform.localPosition = new Vector3(-1383.66f, -11, -3075);
         raycastPlane.transform.localScale = new Vector3(918.5f, 1130, 1850);
         raycastPlane.transform.gameObject.layer = 13;
         pathLayer = 1 << raycastPlane.layer;

@@ -537,13 +537,11 @@ public abstract class WbMgMaster : WbAction {
 	}
 	
 	public static Color SetAlphaValue (Color source, float alpha) {
-		Color newColor = new Color(source.r, source.g, source.b, alpha);
-		return newColor;
+		return new Color(source.r, source.g, source.b, alpha);
 	}
 	
 	public static Color AddAlphaValue (Color source, float alpha) {
-		Color newColor = new Color(source.r, source.g, source.b, source.a + alpha);
-		return newColor;
+		return new Color(source.r, source.g, source.b, source.a + alpha);
 	}
 	
 	public static string ConvertTimeToString(int time) {
