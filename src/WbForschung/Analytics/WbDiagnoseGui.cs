@@ -1326,30 +1326,30 @@ public partial class WbDiagnoseGui:WbGuiStateBase{
 	
 	public void setInstruments(bool[,] instruments,int count)
 	{
-		int osByte = 0;
-		int dogByte = 1;
-		int countOneType = 0;
-		int countDoubleType = 0;
+		int basicRow = 0;
+		int premiumRow = 1;
+		int instrument = 0;
+		int iconCount = 0;
 		
 		smallIcons = new Texture2D[count];
 		bigIcons = new Texture2D[count];
 		
 	    //läuft durch alle 15 viecher
-		for (countOneType = 0;countOneType < 15;countOneType++)
+		for (instrument = 0;instrument < 15;instrument++)
 		{
 			//falls für dieses tier beide diagnostiken verfügbar sind
-			if(instruments[osByte,countOneType] && instruments[dogByte,countOneType])
+			if(instruments[basicRow,instrument] && instruments[premiumRow,instrument])
 			{
-				smallIcons[countDoubleType] = smallIconsComplete[15 + countOneType];
-				bigIcons[countDoubleType] = bigIconsComplete[15 + countOneType];
-				countDoubleType = countDoubleType + 1;
+				smallIcons[iconCount] = smallIconsComplete[15 + instrument];
+				bigIcons[iconCount] = bigIconsComplete[15 + instrument];
+				iconCount = iconCount + 1;
 			}
             //falls tier nur als instrument verfügbar
-			else if(instruments[osByte,countOneType])
+			else if(instruments[basicRow,instrument])
 			{
-				smallIcons[countDoubleType] = smallIconsComplete[countOneType];
-				bigIcons[countDoubleType] = bigIconsComplete[countOneType];
-				countDoubleType = countDoubleType + 1;
+				smallIcons[iconCount] = smallIconsComplete[instrument];
+				bigIcons[iconCount] = bigIconsComplete[instrument];
+				iconCount = iconCount + 1;
 			}
 		}
 		initRingMenu();
