@@ -633,38 +633,38 @@ public partial class WbMgPlayFoal02 : WbMgPetMaster
 		Vector3 tmpvector = new Vector3((walkingRect.x - (fieldSize * (t % lanes))), 0.0f, (walkingRect.y + (fieldSize * (t / lanes))));
 		objectCount++;
 		
-		int lanefinal = 0;
+		int points = 0;
 		
 		// Instantiate gewünschte Spawn-Objekte
 		switch(tmpObjectSelect) {
 			case 0:
 				mgPrefabComponent.Add("SPAWN_" + objectCount, (GameObject) Instantiate(spawn_item_0));
-				lanefinal = 225;
+				points = 225;
 				tmpvector = new Vector3(tmpvector.x, 20.7f, tmpvector.z);
 				break;
 			case 1:
 				mgPrefabComponent.Add("SPAWN_" + objectCount, (GameObject) Instantiate(spawn_item_1));
-				lanefinal = 275;
+				points = 275;
 				tmpvector = new Vector3(tmpvector.x, 14.35f, tmpvector.z);
 				break;
 			case 2:
 				mgPrefabComponent.Add("SPAWN_" + objectCount, (GameObject) Instantiate(spawn_item_2));
-				lanefinal = 250;
+				points = 250;
 				tmpvector = new Vector3(tmpvector.x, 33f, tmpvector.z);
 				break;
 			case 3:
 				mgPrefabComponent.Add("SPAWN_" + objectCount, (GameObject) Instantiate(spawn_item_3));
-				lanefinal = 275;
+				points = 275;
 				tmpvector = new Vector3(tmpvector.x, 26f, tmpvector.z);
 				break;
 			case 4:
 				mgPrefabComponent.Add("SPAWN_" + objectCount, (GameObject) Instantiate(spawn_item_4));
-				lanefinal = 250;
+				points = 250;
 				tmpvector = new Vector3(tmpvector.x, 3.2f, tmpvector.z);
 				break;
 			case 5:
 				mgPrefabComponent.Add("SPAWN_" + objectCount, (GameObject) Instantiate(spawn_item_5));
-				lanefinal = 225;
+				points = 225;
 				tmpvector = new Vector3(tmpvector.x, 52f, tmpvector.z);
 				break;
 		}
@@ -674,7 +674,7 @@ public partial class WbMgPlayFoal02 : WbMgPetMaster
 		mgPrefabComponent["SPAWN_" + objectCount].transform.localPosition = tmpvector;
 		
 		WbMgPlayFoalPointObject t_Spawn = (WbMgPlayFoalPointObject) mgPrefabComponent["SPAWN_" + objectCount].GetComponent("WbMgPlayFoalPointObject");
-		t_Spawn.initializePointObject(objectCount, lanefinal, t, this);
+		t_Spawn.initializePointObject(objectCount, points, t, this);
 	}
 	
 	/// <summary>
@@ -1129,7 +1129,7 @@ public partial class WbMgPlayFoal02 : WbMgPetMaster
 		//Füge Punkte hinzu
 		mgPoints += pickupPoints;
 		playSound(6);
-		gui.addArcardePoint((int) pickupPoints, new Vector2(WbCamMain.getInstance().camera.WorldToScreenPoint(mgPrefabComponent["SPAWN_" + objNr].transform.position).x, Screen.height - WbCamMain.getInstance().camera.WorldToScreenPoint(mgPrefabComponent["SPAWN_" + objNr].transform.position).y));
+		gui.addArcardePoint(pickupPoints, new Vector2(WbCamMain.getInstance().camera.WorldToScreenPoint(mgPrefabComponent["SPAWN_" + objNr].transform.position).x, Screen.height - WbCamMain.getInstance().camera.WorldToScreenPoint(mgPrefabComponent["SPAWN_" + objNr].transform.position).y));
 
 		pickupParticles.transform.position = mgPrefabComponent["SPAWN_" + objNr].transform.position;
 		pickupParticles.particleEmitter.Emit();

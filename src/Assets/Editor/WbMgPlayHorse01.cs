@@ -738,7 +738,7 @@ public partial class WbMgPlayHorse01 : WbMgPetMaster {
 				if (bothList[0].getState() == WbMgPlayHorse01Item.PlayHorseItemStates.NORMAL) {
 					
 					mgPoints += pointsJump;
-					gui.addArcardePoint(50,new Vector2(Screen.width / 2f, Screen.height / 2f));
+					gui.addArcardePoint(pointsJump,new Vector2(Screen.width / 2f, Screen.height / 2f));
 					if (animSpeed < 1.8f) {
 						animSpeed += 0.05f;
 					}

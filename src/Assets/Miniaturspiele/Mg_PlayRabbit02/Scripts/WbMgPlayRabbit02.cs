@@ -212,7 +212,7 @@ public partial class WbMgPlayRabbit02 : WbMgPetMaster
         
 		numberOfKnoll = knollCount;
         //get random knoll to snap it
-		currentKnoll = (int)Mathf.Round(Random.Range(0,numberOfKnoll));
+		currentKnoll = Random.Range(0,numberOfKnoll);
     }
 	
 	protected override void gameLogicReset()
@@ -388,7 +388,7 @@ public partial class WbMgPlayRabbit02 : WbMgPetMaster
 
 			if(selectedAnimal.transform.position.y < -70 && !cursorOverBunny)
 			{
-				currentKnoll = (int)Mathf.Round(Random.Range(0,numberOfKnoll));
+				currentKnoll = Random.Range(0,numberOfKnoll);
 				rabbitIsOnTop=false;
 				dontPlay = true;
 				moveShovel = true;

@@ -324,7 +324,7 @@ public class WbMgPlayFoal01 : WbMgPetMaster
                     return true;
                 case WbMgPlayFoalStates.Running:
 
-                    ray = sceneCam.camera.ScreenPointToRay((Vector3)WbInputProvider.currentProvider.getControllerPointerPosition());
+                    ray = sceneCam.camera.ScreenPointToRay(WbInputProvider.currentProvider.getControllerPointerPosition());
 
                     if (Physics.Raycast(ray, out hitGround, Mathf.Infinity, groundplaneLayer))
                     {

@@ -171,8 +171,7 @@ public partial class WbMgFeedVet : WbMgVetMaster {
 			exitMg();
 		} else {
 			petTime -= Time.deltaTime;
-			string str = WbMgMaster.ConvertTimeToString((int)(petTime*60.0f));
-			petStringTime = str;
+			petStringTime = WbMgMaster.ConvertTimeToString((int)(petTime*60.0f));
 			gui.setTime(petStringTime);
 		}
 		gui.setPoints((int)mgPoints);

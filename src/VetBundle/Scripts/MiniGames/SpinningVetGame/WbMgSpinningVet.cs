@@ -49,7 +49,7 @@ public class WbMgSpinningVet : WbMgVetMaster
 		currentVet.animation["spinningbike_out"].wrapMode = WrapMode.Once;		
 		currentVet.animation["spinning"].speed = speedFactor;
 		
-		pedalen = GameObject.Find("ter_spinbike_a_pedals_s") as GameObject;
+		pedalen = GameObject.Find("ter_spinbike_a_pedals_s");
 		pedalen.SetActiveRecursively (false);
 		animatedPedals.SetActiveRecursively (true);
 

@@ -374,7 +374,7 @@ public partial class WbMgPlayDog02 : WbMgPetMaster {
 					particlesBall.transform.position = dog_ball.transform.position;
 					particlesBall.transform.position += new Vector3(0, 20, 0);
 					
-					if(ballsCatched < 3)
+					if(ballsCatched < ballCount)
 					{
 						particlesBall.particleEmitter.emit = true;
 						
