@@ -109,11 +109,11 @@ public class WbSzenarioScreen : WbMainMenuScreen {
                 if (this.fading == 1.0f) {
                     this.fading = 0.0f;
                     this.state = states.OFF;
-                    this.goBack = false;
                     this.szenarioToShow = -1;
                     this.pageNumber = 0;
                     this.itemString = (this.pageNumber + 1) + " / " + this.numberOfPages;
                     ((WbMainMenu) this.GetComponent(typeof(WbMainMenu))).switchToScreen(this.nextScreen, this.goBack);
+                    this.goBack = false;
                     this.szenarioPosition1Group = new WbHaendlerButtonGroup(true, this.szenarioPosition1, this.szenarioActiveStyle[0], this.szenarioFocusedStyle[0], this.szenarioDisabledStyle[0], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
                     this.szenarioPosition2Group = new WbHaendlerButtonGroup(true, this.szenarioPosition2, this.szenarioActiveStyle[1], this.szenarioFocusedStyle[1], this.szenarioDisabledStyle[1], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
                     this.szenarioPosition3Group = new WbHaendlerButtonGroup(true, this.szenarioPosition3, this.szenarioActiveStyle[2], this.szenarioFocusedStyle[2], this.szenarioDisabledStyle[2], new GUIStyle[]{this.satellite1Style, this.satellite2Style, this.satellite3Style});
